@@ -1,0 +1,569 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
+using DevExpress.Mvvm;
+using DevExpress.Mvvm.POCO;
+using DevExpress.Xpf.Docking;
+using Cysavik.Kernel;
+using Cysavik.Utilities;
+using Cysavik.Views;
+using Microsoft.Win32;
+using ReportGenerator.Report;
+
+namespace CaseManagement
+{
+    /// <summary>
+    /// This view model works on the selection in the case registry. It edits the tree, drives the
+    /// case scheduler and exports reports.
+    /// </summary>
+    class CaseEditorViewModel : ViewModelBase
+    {
+        private CaseScheduler processor;
+        private ObservableCollection<BSCaseRegistry> registries;
+        private BSCaseRegistry caseRegistry;
+        private bool stimulating;
+        private BSCase selectedCase;
+
+        public CaseEditorViewModel()
+        {
+            registries = new ObservableCollection<BSCaseRegistry>();
+            // The registry starts as a non-null instance, so the Can* checks that dereference it
+            // work before any registry is assigned.
+            caseRegistry = new BSCaseRegistry(null);
+            InitCommands();
+        }
+        public BSCaseRegistry CaseRegistry
+        {
+            get => caseRegistry;
+            set => caseRegistry = value;
+        }
+        public ObservableCollection<BSCaseRegistry> Registries => registries;
+        public BSCase SelectedCase
+        {
+            get => selectedCase;
+            set => selectedCase = value;
+        }
+        public bool AllowPower
+        {
+            get => stimulating;
+            set => stimulating = value;
+        }
+        public CaseScheduler Processor { get => processor; set => processor = value; }
+        public Reporting.CaseReport CaseReport
+        {
+            get; set;
+        }
+        public void ShowStatus(string s) { }
+        public ICommand CommandAddCase
+        {
+            get; private set;
+        }
+        public ICommand CommandAddCaseSuite
+        {
+            get; private set;
+        }
+        public ICommand CommandCut
+        {
+            get; private set;
+        }
+        public ICommand CommandCopy
+        {
+            get; private set;
+        }
+        public ICommand CommandPaste
+        {
+            get; private set;
+        }
+        public ICommand CommandDelete
+        {
+            get; private set;
+        }
+        public ICommand CommandMoveUp
+        {
+            get; private set;
+        }
+        public ICommand CommandMoveDown
+        {
+            get; private set;
+        }
+        public ICommand CommandProperties
+        {
+            get; private set;
+        }
+        public ICommand CommandStimulate
+        {
+            get; private set;
+        }
+        public ICommand CommandStimulateLoop
+        {
+            get; private set;
+        }
+        public ICommand CommandStop
+        {
+            get; private set;
+        }
+        public ICommand CommandSwitchActive
+        {
+            get; private set;
+        }
+        public ICommand CommandExportReport
+        {
+            get; private set;
+        }
+
+        /* Commands */
+
+        private bool CanAddCase()
+        {
+            return true;
+        }
+
+        private void AddCase()
+        {
+            // create AddCaseView
+            AddCaseView view = new AddCaseView();
+
+            // show view
+            view.ShowDialog();
+        }
+
+        private bool CanAddCaseSuite()
+        {
+            return true;
+        }
+
+        private void AddCaseSuite()
+        {
+            // create AddCaseSuiteView
+            AddCaseSuiteView view = new AddCaseSuiteView();
+
+            // show view
+            view.ShowDialog();
+        }
+
+        private bool CanCut()
+        {
+            if (caseRegistry.SelectedItem == null)
+                return false;
+            else
+                return true;
+        }
+
+        private void Cut()
+        {
+            // get viewmodel
+            AddCaseViewModel viewModel = new AddCaseViewModel();
+            // The copy has to be taken before DeleteCase runs, because DeleteCase removes exactly
+            // the current SelectedItem.
+            viewModel.CopyCase(caseRegistry.SelectedItem);
+
+            // delete case
+            DeleteCase();
+        }
+
+        private bool CanCopy()
+        {
+            if (caseRegistry.SelectedItem == null)
+                return false;
+            else
+                return true;
+        }
+
+        private void Copy()
+        {
+            // get viewmodel
+            AddCaseViewModel viewModel = new AddCaseViewModel();
+            viewModel.CopyCase(caseRegistry.SelectedItem);
+        }
+
+        private bool CanPaste()
+        {
+            // A negative SelectedID disables paste. Paste itself also does nothing while
+            // SelectedItem is null.
+            if (caseRegistry.SelectedID < 0)
+                return false;
+            else
+                return true;
+        }
+
+        private void Paste()
+        {
+            if (caseRegistry.SelectedItem != null)
+            {
+                // get viewmodel
+                AddCaseViewModel viewModel = new AddCaseViewModel();
+                BSCase newCase = viewModel.PasteCase(caseRegistry.SelectedItem.Name);
+
+           
+                // add new case
+                if (caseRegistry.CaseRegistryItems.ContainsKey(caseRegistry.SelectedItem.ParentId))
+                    caseRegistry.CaseRegistryItems[caseRegistry.SelectedItem.ParentId].CaseList.InsertBefore(newCase, caseRegistry.SelectedItem);
+                else
+                    caseRegistry.CaseRegistryItems[0].CaseList.Insert(0, newCase);
+
+                // set selected config to new case
+                caseRegistry.SelectedItem = null;
+                // Clearing the selection first means the setter sees two changes (to null, then to
+                // the new case), so the pasted case is picked up even by logic that only reacts to
+                // a differing value.
+                caseRegistry.SelectedItem = newCase;
+            }
+        }
+
+        private bool CanDeleteCase()
+        {
+            // A CaseID of -1 disables delete.
+            if (caseRegistry.CaseID == -1)
+                return false;
+            else
+                return true;
+        }
+
+        /// <summary>
+        /// The bound objects are removed before the case leaves its parent list, while SelectedItem
+        /// still points at the case.
+        /// </summary>
+        private void DeleteCase()
+        {
+            // check if case regitry item exists
+            if (caseRegistry != null)
+            {
+                // delete bind objects
+                DeleteBoundObjects();
+
+                // remove case from case regitry
+                if (caseRegistry.CaseRegistryItems.ContainsKey(caseRegistry.SelectedItem.ParentId))
+                    caseRegistry.CaseRegistryItems[caseRegistry.SelectedItem.ParentId].CaseList.Remove(caseRegistry.SelectedItem);
+                else
+                    caseRegistry.CaseRegistryItems[0].CaseList.Remove(caseRegistry.SelectedItem);
+            }
+        }
+
+        private bool CanMoveUp()
+        {
+            if (caseRegistry.SelectedItem == null)
+                return false;
+
+            // get selected item parent
+            BSCase parent = caseRegistry.CaseRegistryItems[((BSCase)caseRegistry.SelectedItem).ParentId];
+            // The index stays -1 when no parent is found. Together with index 0 (already first),
+            // this disables moving up.
+            int index = -1;
+            if (parent != null)
+                index = parent.CaseList.IndexOf((BSCase)caseRegistry.SelectedItem);
+
+            // check index
+            if (index <= 0)
+                return false;
+            else
+                return true;
+        }
+
+        private void MoveUp()
+        {
+            // move selected item up list
+            MoveAndRefreshPositions(caseRegistry.SelectedItem, caseRegistry.CaseRegistryItems[caseRegistry.SelectedItem.ParentId], BSCasePosition.Up);
+        }
+
+        private bool CanMoveDown()
+        {
+            if (caseRegistry.SelectedItem == null)
+                return false;
+
+            // get selected item parent
+            BSCase parent = caseRegistry.CaseRegistryItems[((BSCase)caseRegistry.SelectedItem).ParentId];
+            int index = parent.CaseList.IndexOf((BSCase)caseRegistry.SelectedItem);
+
+            // check index
+            if (index >= parent.CaseList.Count - 1)
+                return false;
+            else
+                return true;
+        }
+
+        private void MoveDown()
+        {
+            // move selected item down list
+            MoveAndRefreshPositions(caseRegistry.SelectedItem, caseRegistry.CaseRegistryItems[caseRegistry.SelectedItem.ParentId], BSCasePosition.Down);
+        }
+
+        private bool CanStartProperties()
+        {
+            if (caseRegistry.SelectedItem == null)
+                return false;
+
+            // check type, control only allows a max. of one case type
+            if (((BSCase)caseRegistry.SelectedItem).CaseType == BSCaseType.CaseType)
+                return false;
+            else
+                return true;
+        }
+
+        private void StartProperties()
+        {
+            // create PropertiesView
+            PropertiesView view = new PropertiesView();
+
+            // show view
+            view.ShowDialog();
+        }
+
+        private void StimulateCase()
+        {
+            // This field backs AllowPower, and it is set before the scheduler starts.
+            this.stimulating = true;
+
+            // start case stimulation
+            processor.StartCaseStimulation(caseRegistry);
+        }
+
+        private bool CanStimulateCase()
+        {
+            // Starting needs a registry, no run already in progress, and both license checks
+            // passing. The checks short-circuit from left to right, so no license check runs while
+            // a run is active.
+            return caseRegistry == null ? false : (!caseRegistry.IsStimulating && KeyRepository.VerifyProductByNameForLicenseKey() && KeyRepository.CysavikLicenseExists());
+        }
+
+        private void StimulateLoop()
+        {
+            stimulating = true;
+
+            // start case stimulation
+            processor.StartCaseStimulation(caseRegistry, true);
+        }
+
+        private bool CanStimulateLoop()
+        {
+            // This is the same condition as CanStimulateCase, written as the negation of "running
+            // or unlicensed".
+            return caseRegistry == null ? false : !(this.caseRegistry.IsStimulating || !(KeyRepository.VerifyProductByNameForLicenseKey() && KeyRepository.CysavikLicenseExists()));
+        }
+
+        private void StopStimulation()
+        {
+            stimulating = true;
+
+            // stop case stimulation
+            processor.StopCaseStimulation();
+        }
+
+        private bool CanStopStimulation()
+        {
+            // Stop is only possible while the registry reports that a run is in progress.
+            return caseRegistry == null ? false : caseRegistry.IsStimulating;
+        }
+
+        private void SwitchActive()
+        {
+            stimulating = true;
+
+            // switch status of case
+            processor.ActiveSwitch(caseRegistry);
+        }
+
+        private bool CanSwitchActive()
+        {
+            // The registry decides whether the active toggle is offered at all.
+            return caseRegistry == null ? false : caseRegistry.EnableActiveSwitchFunction;
+        }
+
+        private bool CanExportReport()
+        {
+            return true;
+        }
+
+        private void ExportReport()
+        {
+            try
+            {
+                SaveFileDialog saveFileDialog = new SaveFileDialog();
+
+                // set file properties
+                saveFileDialog.Filter = "Cysavik Case Test Report files (*.gctr)|*.gctr";
+                saveFileDialog.DefaultExt = "gctr";
+                saveFileDialog.FileName = "defaultProjectReport";
+
+                // check result
+                if (saveFileDialog.ShowDialog() == false)
+                    return;
+
+                // The report is built from the registry at the moment of export, so it reflects
+                // the current tree and its results.
+                this.CaseReport = new Reporting.CaseReport(this.CaseRegistry);
+                DirectoryInfo directoryInfo = Info.DirectoryInfo;
+                // The report template is a file with a fixed name in the application's directory.
+                // When it is absent, the user gets a message and nothing is written.
+                string path = directoryInfo.ToString() + "/181e44e5-b099-44b2-8b8d-7b1a68cc2c1b";
+                FileInfo fileInfo = new FileInfo(path);
+                if (fileInfo.Exists)
+                {
+                    // The generator is built from the template, filled with the report data, and
+                    // then saved under the name the user picked, in that order.
+                    ReportGenerator.ReportGenerator reportGenerator = new ReportGenerator.ReportGenerator(new ReportBasics(fileInfo));
+                    reportGenerator.InsertReportData(this.CaseReport);
+                    reportGenerator.Save(saveFileDialog.FileName);
+                }
+                else
+                {
+                    MessageBox.Show("Report Template not found.\n Please contact the Contoso Services.\n", "Template not found", MessageBoxButton.OK, MessageBoxImage.Hand);
+                }
+            }
+            catch (Exception ex) { }
+        }
+
+        /* private member functions */
+        private void DeleteBoundObjects()
+        {
+            BSCase item = (BSCase)caseRegistry.SelectedItem;
+
+            // get corresponding loadcase
+            if (item.CaseType == BSCaseType.LoadcaseType)
+            {
+                // The registry item is found by value equality over the dictionary entries. If
+                // nothing matches, FirstOrDefault yields a default pair whose Value is null.
+                BSCaseRegistryItem registryItem = caseRegistry.CaseRegistryItems.FirstOrDefault(obj => obj.Value.Equals(item)).Value as BSCaseRegistryItem;
+                Loadcase caseItem;
+
+                // delete bound loadcase references
+                if (registryItem.AppData != null)
+                {
+                    caseItem = registryItem.AppData as Loadcase;
+                    // Clearing both result sets detaches the analysis results from the loadcase
+                    // that is being deleted.
+                    caseItem.AnalysisResults.LinearResults = null;
+                    caseItem.AnalysisResults.StaticNonLinearResults = null;
+                }
+            }
+            // delete bound elements
+            if (item.CaseType == BSCaseType.EntityType)
+            {
+                foreach (object o in ((BSCaseRegistryItem)item).BoundObjects)
+                {
+                    if (o is BoundElement)
+                    {
+                        BSEntity bse;
+                        // The binding is removed from the parameters of the item's direct parent
+                        // before the element instance itself is deleted.
+                        bse = (BSEntity)caseRegistry.CaseRegistryItems[((BSCase)item).ParentId];
+                        ((BoundElement)o).DeleteBinding(bse.StimulationParameters);
+                        ((BoundElement)o).DeleteInstance();
+                    }
+                    // delete bound points
+                    if (o is BoundPointEntity)
+                    {
+                        // A bound point is found through the parent of the item's first child, so
+                        // this expects the entity item to have at least one child. The loop then
+                        // walks up the ParentId chain until it reaches an EntityType case, whose
+                        // StimulationParameters own the binding.
+                        BSCase parent = caseRegistry.CaseRegistryItems[((BSCase)item.CaseList[0]).ParentId];
+                        // find parent bsentity
+                        while (parent.CaseType != BSCaseType.EntityType)
+                            parent = caseRegistry.CaseRegistryItems[((BSCase)parent).ParentId];
+
+                        ((BoundPointEntity)o).DeleteBinding(((BSEntity)parent).StimulationParameters);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// This moves an item one step within its parent, or into a neighbouring entity, and then
+        /// sends a notification about the position change. The caller's Can check must already have
+        /// guaranteed that the neighbour exists.
+        /// </summary>
+        private void MoveAndRefreshPositions(BSCase item, BSCase oldParent, BSCasePosition position)
+        {
+            BSEntity entity1 = null;
+            // get possible neighbours from list
+            BSCase neighbour;
+            switch (position)
+            {
+                case BSCasePosition.Up:
+                    // This indexes the item's position minus one. CanMoveUp only allows this when
+                    // the item's index is 1 or more, so the lookup stays in range.
+                    neighbour = (BSCase)oldParent.CaseList[oldParent.CaseList.IndexOf(item) - 1];
+                    // if entity parent child of another entity
+                    if (neighbour.CaseType != item.CaseType)
+                    {
+                        // When the neighbour above has a different case type, the item's parent is
+                        // switched to the entity above that neighbour. If that lookup gives null,
+                        // it falls back to the first child of the root list.
+                        entity1 = (BSEntity)caseRegistry.CaseRegistryItems[neighbour.ParentId];
+                        if (entity1 != null)
+                            oldParent = (BSEntity)caseRegistry.CaseRegistryItems[entity1.ParentId];
+                        else
+                            oldParent = (BSEntity)caseRegistry.CaseRegistryItems[0].CaseList[0];
+                    }
+                    else
+                    {
+                        entity1 = (BSEntity)caseRegistry.CaseRegistryItems[((BSCase)oldParent.CaseList[oldParent.CaseList.IndexOf(item) - 1]).ParentId];
+                    }
+
+                    break;
+                case BSCasePosition.Down:
+                    // This indexes the item's position plus one. CanMoveDown rules out the last
+                    // item, so for a list of 3 only indices 0 and 1 reach this line.
+                    neighbour = (BSCase)oldParent.CaseList[oldParent.CaseList.IndexOf(item) + 1];
+                    // if entity expand to child list
+                    if (neighbour.CaseType == BSCaseType.EntityType)
+                    {
+                        // When the neighbour below is an entity, the item moves into that entity
+                        // as its first child and is removed from its old parent. Both branches
+                        // below do the same thing whether or not the entity is empty.
+                        entity1 = (BSEntity)oldParent.CaseList[oldParent.CaseList.IndexOf(item) + 1];
+                        if (entity1.CaseList.Count == 0)
+                        {
+                            entity1.CaseList.MyInsert(0, item);
+                            oldParent.CaseList.Remove(item);
+                        }
+                        else
+                        {
+                            if (entity1.CaseList[0].CaseType == BSCaseType.EntityType)
+                            {
+                                entity1.CaseList.MyInsert(0, item);
+                                oldParent.CaseList.Remove(item);
+                            }
+                            else
+                            {
+                                entity1.CaseList.MyInsert(0, item);
+                                oldParent.CaseList.Remove(item);
+                            }
+                        }
+                    }
+                    break;
+                default:
+                    break;
+            }
+
+            // send position change notification
+            item.NotifyChanges(System.Enum.GetName(typeof(BSCasePosition), position));
+        }
+
+        #region ViewModel Events
+
+        private void InitCommands()
+        {
+            // Every command ignores its parameter and acts on the registry's current selection.
+            // Each command's availability comes from the paired Can method.
+            this.CommandAddCase = new DelegateCommand<object>(obj => this.AddCase(), obj => this.CanAddCase());
+            this.CommandAddCaseSuite = new DelegateCommand<object>(obj => this.AddCaseSuite(), obj => this.CanAddCaseSuite());
+            this.CommandCut = new DelegateCommand<object>(obj => this.Cut(), obj => this.CanCut());
+            this.CommandCopy = new DelegateCommand<object>(obj => this.Copy(), obj => this.CanCopy());
+            this.CommandPaste = new DelegateCommand<object>(obj => this.Paste(), obj => this.CanPaste());
+            this.CommandDelete = new DelegateCommand<object>(obj => this.DeleteCase(), obj => this.CanDeleteCase());
+            this.CommandMoveUp = new DelegateCommand<object>(obj => this.MoveUp(), obj => this.CanMoveUp());
+            this.CommandMoveDown = new DelegateCommand<object>(obj => this.MoveDown(), obj => this.CanMoveDown());
+            this.CommandProperties = new DelegateCommand<object>(obj => this.StartProperties(), obj => this.CanStartProperties());
+            this.CommandStimulate = new DelegateCommand<object>(obj => this.StimulateCase(), obj => this.CanStimulateCase());
+            this.CommandStimulateLoop = new DelegateCommand<object>(obj => this.StimulateLoop(), obj => this.CanStimulateLoop());
+            this.CommandStop = new DelegateCommand<object>(obj => this.StopStimulation(), obj => this.CanStopStimulation());
+            this.CommandSwitchActive = new DelegateCommand<object>(obj => this.SwitchActive(), obj => this.CanSwitchActive());
+            this.CommandExportReport = new DelegateCommand<object>(obj => this.ExportReport(), obj => this.CanExportReport());
+        }
+        #endregion
+    }
+}

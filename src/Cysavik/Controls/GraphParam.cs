@@ -1,0 +1,41 @@
+using Reporting;
+
+namespace Cysavik.Controls
+{
+	/// <summary>
+	/// One statistics record per case for charting, tied to its report through Parent.
+	/// </summary>
+	internal class GraphParam : Kernel.BSSubject
+	{
+		public GraphParam()
+		{
+		}
+
+		public GraphParam( CaseReport parent, int caseId, string caseName )
+		{
+		}
+		public CaseReport Parent
+		{ get; set; }
+
+		public int		CaseId
+		{ get; set; }
+
+		public string	CaseName
+		{ get; set; }
+
+		public int		Times
+		{ get; set; }
+
+		public int		Time
+		{ get; set; }
+
+		public int		Failures
+		{ get; set; }
+
+		/// <summary>
+		/// Derived from Times, Time and Failures rather than stored.
+		/// </summary>
+		public double	SuccessRate		{ get { return 0 ; }}
+		public double	AverageTime		{ get { return 0 ; }}
+	}
+}

@@ -1,0 +1,9 @@
+using System.ServiceModel;
+using Ralderel.PSupport;
+
+namespace FeedbackClientProxies
+{
+    internal partial class FeedbackServiceClient : ClientBase<IFeedbackService>, IFeedbackService
+    {
+    }
+}
