@@ -60,7 +60,7 @@ namespace CaseEditing
             // Snapshot the name and enabled flag so Cancel can restore them, since the dialog
             // edits the passed-in case directly.
             Case.OldName = Case.Name;
-            Case.OldActive = Case.Enabled;
+            Case.OldActive = Case.Active;
             checkBoxActive.IsEnabled = true;
             return;
           }
@@ -69,7 +69,7 @@ namespace CaseEditing
           // Normalises the name's casing to the constant and forces the reserved variable on; its
           // checkbox is disabled so it cannot be turned off.
           Case.Name = Kernel.BSConstants.StringVariableName;
-          Case.Enabled = true;
+          Case.Active = true;
           Case.OldName = Kernel.BSConstants.StringVariableName;
           Case.OldActive = true;
           checkBoxActive.IsEnabled = false;
@@ -90,7 +90,7 @@ namespace CaseEditing
           // Rolls back to the snapshot taken on load; if the load branch never ran, the old values
           // are whatever the case already held.
           Case.Name = Case.OldName;
-          Case.Enabled = Case.OldActive;
+          Case.Active = Case.OldActive;
         }
         DialogResult = false;
       }
@@ -108,7 +108,7 @@ namespace CaseEditing
         {
           Case.Name = textBoxName.Text;
           // With the checkbox disabled the case is always enabled regardless of its checked state.
-          Case.Enabled = (bool)(checkBoxActive.IsEnabled) ? (bool)(checkBoxActive.IsChecked) : true;
+          Case.Active = (bool)(checkBoxActive.IsEnabled) ? (bool)(checkBoxActive.IsChecked) : true;
           DialogResult = true;
         }
       }

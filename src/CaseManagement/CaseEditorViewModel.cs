@@ -13,6 +13,8 @@ using Cysavik.Utilities;
 using Cysavik.Views;
 using Microsoft.Win32;
 using ReportGenerator.Report;
+using Scripting;
+using TreeUtilities;
 
 namespace CaseManagement
 {
@@ -201,9 +203,9 @@ namespace CaseManagement
            
                 // add new case
                 if (caseRegistry.CaseRegistryItems.ContainsKey(caseRegistry.SelectedItem.ParentId))
-                    caseRegistry.CaseRegistryItems[caseRegistry.SelectedItem.ParentId].CaseList.InsertBefore(newCase, caseRegistry.SelectedItem);
+                    caseRegistry.CaseRegistryItems[caseRegistry.SelectedItem.ParentId].Children.InsertBefore(newCase, caseRegistry.SelectedItem);
                 else
-                    caseRegistry.CaseRegistryItems[0].CaseList.Insert(0, newCase);
+                    caseRegistry.CaseRegistryItems[0].Children.Insert(0, newCase);
 
                 // set selected config to new case
                 caseRegistry.SelectedItem = null;
@@ -237,9 +239,9 @@ namespace CaseManagement
 
                 // remove case from case regitry
                 if (caseRegistry.CaseRegistryItems.ContainsKey(caseRegistry.SelectedItem.ParentId))
-                    caseRegistry.CaseRegistryItems[caseRegistry.SelectedItem.ParentId].CaseList.Remove(caseRegistry.SelectedItem);
+                    caseRegistry.CaseRegistryItems[caseRegistry.SelectedItem.ParentId].Children.Remove(caseRegistry.SelectedItem);
                 else
-                    caseRegistry.CaseRegistryItems[0].CaseList.Remove(caseRegistry.SelectedItem);
+                    caseRegistry.CaseRegistryItems[0].Children.Remove(caseRegistry.SelectedItem);
             }
         }
 
@@ -254,7 +256,7 @@ namespace CaseManagement
             // this disables moving up.
             int index = -1;
             if (parent != null)
-                index = parent.CaseList.IndexOf((BSCase)caseRegistry.SelectedItem);
+                index = parent.Children.IndexOf((BSCase)caseRegistry.SelectedItem);
 
             // check index
             if (index <= 0)
@@ -276,10 +278,10 @@ namespace CaseManagement
 
             // get selected item parent
             BSCase parent = caseRegistry.CaseRegistryItems[((BSCase)caseRegistry.SelectedItem).ParentId];
-            int index = parent.CaseList.IndexOf((BSCase)caseRegistry.SelectedItem);
+            int index = parent.Children.IndexOf((BSCase)caseRegistry.SelectedItem);
 
             // check index
-            if (index >= parent.CaseList.Count - 1)
+            if (index >= parent.Children.Count - 1)
                 return false;
             else
                 return true;
@@ -297,7 +299,7 @@ namespace CaseManagement
                 return false;
 
             // check type, control only allows a max. of one case type
-            if (((BSCase)caseRegistry.SelectedItem).CaseType == BSCaseType.CaseType)
+            if (((BSCase)caseRegistry.SelectedItem).Id == BSCase.BSCASE_ROOT_PARENTID)
                 return false;
             else
                 return true;
@@ -422,50 +424,33 @@ namespace CaseManagement
             BSCase item = (BSCase)caseRegistry.SelectedItem;
 
             // get corresponding loadcase
-            if (item.CaseType == BSCaseType.LoadcaseType)
+            if (item.Type == BSCaseType.BS_BSCASE)
             {
                 // The registry item is found by value equality over the dictionary entries. If
                 // nothing matches, FirstOrDefault yields a default pair whose Value is null.
-                BSCaseRegistryItem registryItem = caseRegistry.CaseRegistryItems.FirstOrDefault(obj => obj.Value.Equals(item)).Value as BSCaseRegistryItem;
-                Loadcase caseItem;
+                BSCase registryItem = caseRegistry.CaseRegistryItems.FirstOrDefault(obj => obj.Value.Equals(item)).Value;
+                ScriptRunner caseItem;
 
                 // delete bound loadcase references
-                if (registryItem.AppData != null)
+                if (registryItem?.ScriptHost != null)
                 {
-                    caseItem = registryItem.AppData as Loadcase;
-                    // Clearing both result sets detaches the analysis results from the loadcase
-                    // that is being deleted.
-                    caseItem.AnalysisResults.LinearResults = null;
-                    caseItem.AnalysisResults.StaticNonLinearResults = null;
+                    caseItem = registryItem.ScriptHost;
+                    // Releasing the script host detaches the compiled script from the case that
+                    // is being deleted.
+                    registryItem.ScriptHost = null;
+                    caseItem.Dispose();
                 }
             }
             // delete bound elements
-            if (item.CaseType == BSCaseType.EntityType)
+            if (item.Type == BSCaseType.BS_CASESUITE)
             {
-                foreach (object o in ((BSCaseRegistryItem)item).BoundObjects)
+                foreach (BSCase o in TreeExtensions.GetDescendants(item, c => c.Children, null))
                 {
-                    if (o is BoundElement)
+                    // The script host of every case in the suite's subtree is released.
+                    if (o.ScriptHost != null)
                     {
-                        BSEntity bse;
-                        // The binding is removed from the parameters of the item's direct parent
-                        // before the element instance itself is deleted.
-                        bse = (BSEntity)caseRegistry.CaseRegistryItems[((BSCase)item).ParentId];
-                        ((BoundElement)o).DeleteBinding(bse.StimulationParameters);
-                        ((BoundElement)o).DeleteInstance();
-                    }
-                    // delete bound points
-                    if (o is BoundPointEntity)
-                    {
-                        // A bound point is found through the parent of the item's first child, so
-                        // this expects the entity item to have at least one child. The loop then
-                        // walks up the ParentId chain until it reaches an EntityType case, whose
-                        // StimulationParameters own the binding.
-                        BSCase parent = caseRegistry.CaseRegistryItems[((BSCase)item.CaseList[0]).ParentId];
-                        // find parent bsentity
-                        while (parent.CaseType != BSCaseType.EntityType)
-                            parent = caseRegistry.CaseRegistryItems[((BSCase)parent).ParentId];
-
-                        ((BoundPointEntity)o).DeleteBinding(((BSEntity)parent).StimulationParameters);
+                        o.ScriptHost.Dispose();
+                        o.ScriptHost = null;
                     }
                 }
             }
@@ -477,7 +462,7 @@ namespace CaseManagement
         /// </summary>
         private void MoveAndRefreshPositions(BSCase item, BSCase oldParent, BSCasePosition position)
         {
-            BSEntity entity1 = null;
+            BSCase entity1 = null;
             // get possible neighbours from list
             BSCase neighbour;
             switch (position)
@@ -485,52 +470,54 @@ namespace CaseManagement
                 case BSCasePosition.Up:
                     // This indexes the item's position minus one. CanMoveUp only allows this when
                     // the item's index is 1 or more, so the lookup stays in range.
-                    neighbour = (BSCase)oldParent.CaseList[oldParent.CaseList.IndexOf(item) - 1];
+                    neighbour = (BSCase)oldParent.Children[oldParent.Children.IndexOf(item) - 1];
                     // if entity parent child of another entity
-                    if (neighbour.CaseType != item.CaseType)
+                    if (neighbour.Type != item.Type)
                     {
                         // When the neighbour above has a different case type, the item's parent is
                         // switched to the entity above that neighbour. If that lookup gives null,
                         // it falls back to the first child of the root list.
-                        entity1 = (BSEntity)caseRegistry.CaseRegistryItems[neighbour.ParentId];
+                        entity1 = (BSCase)caseRegistry.CaseRegistryItems[neighbour.ParentId];
                         if (entity1 != null)
-                            oldParent = (BSEntity)caseRegistry.CaseRegistryItems[entity1.ParentId];
+                            oldParent = (BSCase)caseRegistry.CaseRegistryItems[entity1.ParentId];
                         else
-                            oldParent = (BSEntity)caseRegistry.CaseRegistryItems[0].CaseList[0];
+                            oldParent = (BSCase)caseRegistry.CaseRegistryItems[0].Children[0];
                     }
                     else
                     {
-                        entity1 = (BSEntity)caseRegistry.CaseRegistryItems[((BSCase)oldParent.CaseList[oldParent.CaseList.IndexOf(item) - 1]).ParentId];
+                        entity1 = (BSCase)caseRegistry.CaseRegistryItems[((BSCase)oldParent.Children[oldParent.Children.IndexOf(item) - 1]).ParentId];
                     }
 
                     break;
                 case BSCasePosition.Down:
                     // This indexes the item's position plus one. CanMoveDown rules out the last
                     // item, so for a list of 3 only indices 0 and 1 reach this line.
-                    neighbour = (BSCase)oldParent.CaseList[oldParent.CaseList.IndexOf(item) + 1];
+                    neighbour = (BSCase)oldParent.Children[oldParent.Children.IndexOf(item) + 1];
                     // if entity expand to child list
-                    if (neighbour.CaseType == BSCaseType.EntityType)
+                    if (neighbour.Type == BSCaseType.BS_CASESUITE)
                     {
                         // When the neighbour below is an entity, the item moves into that entity
                         // as its first child and is removed from its old parent. Both branches
                         // below do the same thing whether or not the entity is empty.
-                        entity1 = (BSEntity)oldParent.CaseList[oldParent.CaseList.IndexOf(item) + 1];
-                        if (entity1.CaseList.Count == 0)
+                        entity1 = (BSCase)oldParent.Children[oldParent.Children.IndexOf(item) + 1];
+                        item.ParentId = entity1.Id;
+                        item.Parent = entity1;
+                        if (entity1.Children.Count == 0)
                         {
-                            entity1.CaseList.MyInsert(0, item);
-                            oldParent.CaseList.Remove(item);
+                            entity1.Children.Insert(0, item);
+                            oldParent.Children.Remove(item);
                         }
                         else
                         {
-                            if (entity1.CaseList[0].CaseType == BSCaseType.EntityType)
+                            if (entity1.Children[0].Type == BSCaseType.BS_CASESUITE)
                             {
-                                entity1.CaseList.MyInsert(0, item);
-                                oldParent.CaseList.Remove(item);
+                                entity1.Children.Insert(0, item);
+                                oldParent.Children.Remove(item);
                             }
                             else
                             {
-                                entity1.CaseList.MyInsert(0, item);
-                                oldParent.CaseList.Remove(item);
+                                entity1.Children.Insert(0, item);
+                                oldParent.Children.Remove(item);
                             }
                         }
                     }

@@ -84,6 +84,7 @@ namespace CrcSelection
 
 		private void ButtonOk_Click(object sender, RoutedEventArgs e)
 		{
+			DialogResult = true;
 			Close();
 		}
 

@@ -10,6 +10,7 @@ using DevExpress.Mvvm;
 using DevExpress.Xpf.Core;
 
 using Cysavik.Kernel;
+using Cysavik.Enums;
 using Cysavik.Services;
 using Cysavik.Models;
 

@@ -62,9 +62,9 @@ namespace GeneralSettingsViews
             if (Settings == null)
                 return;
             // SelectedIndex is -1 when no entry matched the current encoding, and in that case
-            // CharEncodingType keeps its old value.
+            // CommEncodingCodePage keeps its old value.
             if (comboBoxCharEncodingType.SelectedIndex >= 0)
-                Settings.CharEncodingType = m_charEncodingList[comboBoxCharEncodingType.SelectedIndex].GetEncoding().EncodingName;
+                Settings.CommEncodingCodePage = m_charEncodingList[comboBoxCharEncodingType.SelectedIndex].CodePage;
             Settings.StorageSaveResultDir = textBoxStorageSaveResultDir.Text;
             // Text that is not a whole number or does not fit a long, such as "abc" or "1e3",
             // leaves the previous limit unchanged.
@@ -83,12 +83,12 @@ namespace GeneralSettingsViews
                 m_charEncodingList.Add(info);
                 comboBoxCharEncodingType.Items.Add(info.GetEncoding().EncodingName);
                 // The initial selection follows the document manager's current encoding, not
-                // Settings.CharEncodingType. If several entries share a name, the last match wins.
+                // Settings.CommEncodingCodePage. If several entries share a name, the last match wins.
                 if (Program.MainWindow.DocumentManagerControl.CurrentEncoding == info.GetEncoding().EncodingName)
                     comboBoxCharEncodingType.SelectedIndex = comboBoxCharEncodingType.Items.Count - 1;
             }
-            checkBoxRunOnDoubleClick.IsChecked = Settings.RunOnDoubleClick;
-            checkBoxOpenLastProjectsOnStartup.IsChecked = Settings.OpenLastProjectsOnStartup;
+            checkBoxRunOnDoubleClick.IsChecked = Settings.OpStimulateOnDoubleClick;
+            checkBoxOpenLastProjectsOnStartup.IsChecked = Settings.OpOpenLastProjectsOnStartup;
             checkBoxStorageSaveResult.IsChecked = Settings.StorageSaveResult;
             textBoxStorageSaveResultDir.Text = Settings.StorageSaveResultDir;
             checkBoxStorageFileSizeLimit.IsChecked = Settings.StorageFileSizeLimit;
@@ -106,7 +106,7 @@ namespace GeneralSettingsViews
                 return;
 
             if (checkBoxRunOnDoubleClick != null)
-                Settings.RunOnDoubleClick = checkBoxRunOnDoubleClick.IsChecked == true;
+                Settings.OpStimulateOnDoubleClick = checkBoxRunOnDoubleClick.IsChecked == true;
         }
 
         private void checkBoxOpenLastProjectsOnStartup_Checked(object sender, System.Windows.RoutedEventArgs e)
@@ -115,7 +115,7 @@ namespace GeneralSettingsViews
                 return;
 
             if (checkBoxOpenLastProjectsOnStartup != null)
-                Settings.OpenLastProjectsOnStartup = checkBoxOpenLastProjectsOnStartup.IsChecked == true;
+                Settings.OpOpenLastProjectsOnStartup = checkBoxOpenLastProjectsOnStartup.IsChecked == true;
         }
 
         private void checkBoxStorageSaveResult_Checked(object sender, System.Windows.RoutedEventArgs e)

@@ -11,11 +11,11 @@ namespace ProjectInfo
         /// <summary>
         /// The plugin class name
         /// </summary>
-        public string Name { get => default; set { } }
+        public string Name { get => name; set => name = value; }
 
         /// <summary>
         /// The plugin assembly file name
         /// </summary>
-        public string Assembly { get => default; set { } }
+        public string Assembly { get => assembly; set => assembly = value; }
     }
 }

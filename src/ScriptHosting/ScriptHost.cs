@@ -50,7 +50,7 @@ namespace ScriptHosting
             CSharpCodeProvider provider = new CSharpCodeProvider(new Dictionary<string, string> { { "CompilerVersion", this.GetConstant(0xFC950947) } });
             // The array lists the referenced assemblies, the next argument is the output name, and
             // true asks for debug information.
-            CompilerParameters options = new CompilerParameters(new string[] { path, this.GetConstant(0xFCA8A971), this.GetConstant(0xFCA7B90B), this.GetConstant(0xFC92591F), @"E:\VSS\Cysavik\Source\Program\Kernel\bin\x64\Debug\System.dll", this.GetConstant(0xFC961AFF), this.GetConstant(0xFC95C117), this.GetConstant(0xFC9A05C3) }, this.GetConstant(0xFF184200), true) {
+            CompilerParameters options = new CompilerParameters(new string[] { path, this.GetConstant(0xFCA8A971), this.GetConstant(0xFCA7B90B), this.GetConstant(0xFC92591F), "System.dll", this.GetConstant(0xFC961AFF), this.GetConstant(0xFC95C117), this.GetConstant(0xFC9A05C3) }, this.GetConstant(0xFF184200), true) {
                 // With warnings not treated as errors and the build kept in memory, nothing is
                 // written to disk.
                 TreatWarningsAsErrors = false,
@@ -61,7 +61,7 @@ namespace ScriptHosting
             // Some of these references repeat ones given to the constructor above.
             options.ReferencedAssemblies.Add(this.GetConstant(0xFCA7B90B));
             options.ReferencedAssemblies.Add(this.GetConstant(0xFC92591F));
-            options.ReferencedAssemblies.Add(@"E:\VSS\Cysavik\Source\Program\Kernel\bin\x64\Debug\System.dll");
+            options.ReferencedAssemblies.Add("System.dll");
             options.ReferencedAssemblies.Add(path);
             options.ReferencedAssemblies.Add(this.GetConstant(0xFC8C9B55));
             // Each string in b is compiled as a separate source unit into one assembly.

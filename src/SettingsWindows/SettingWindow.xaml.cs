@@ -19,8 +19,8 @@ namespace SettingsWindows
             {
                 DataContext = value;
                 // Passing null hands null to both views, and they then skip InitUI.
-                viewAppSettingsGeneral.Settings = value?.General;
-                viewAppSettingsProject.Settings = value?.Project;
+                viewAppSettingsGeneral.Settings = value?.GeneralSettings;
+                viewAppSettingsProject.Settings = value?.ProjectSettings;
             }
         }
 

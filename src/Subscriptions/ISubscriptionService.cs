@@ -1,6 +1,7 @@
 using System;
 using System.IO.Packaging;
 using System.Security.Cryptography;
+using Sa2ubcasl2uyxpoxyj85;
 
 #pragma warning disable CS1591
 namespace Subscriptions

@@ -257,6 +257,18 @@ namespace Timeline2
             InvalidateMeasure();
         }
 
+        public void LineUp()
+        {
+            offset.Y = offset.Y - 16;
+            InvalidateMeasure();
+        }
+
+        public void LineDown()
+        {
+            offset.Y = offset.Y + 16;
+            InvalidateMeasure();
+        }
+
         public void LineRight()
         {
             {

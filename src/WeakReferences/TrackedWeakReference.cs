@@ -4,6 +4,11 @@ namespace WeakReferences
 {
     internal sealed class TrackedWeakReference : WeakReference
     {
+        internal TrackedWeakReference(object target)
+            : base(target)
+        {
+        }
+
         /// <summary>
         /// Each With method returns null, so callers must not chain on the result.
         /// </summary>

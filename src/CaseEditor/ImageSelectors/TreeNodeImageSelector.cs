@@ -25,7 +25,7 @@ namespace CaseEditor.ImageSelectors
         {
             // Matches on the enum member's name, so renaming a CaseType member changes which icon
             // it gets.
-            return GetImageByType(a.CaseType.ToString());
+            return GetImageByType(a.Type.ToString());
         }
 
         private ImageSource GetImageByType(string a)

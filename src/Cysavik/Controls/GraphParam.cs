@@ -13,6 +13,9 @@ namespace Cysavik.Controls
 
 		public GraphParam( CaseReport parent, int caseId, string caseName )
 		{
+			Parent		= parent;
+			CaseId		= caseId;
+			CaseName	= caseName;
 		}
 		public CaseReport Parent
 		{ get; set; }
@@ -35,7 +38,7 @@ namespace Cysavik.Controls
 		/// <summary>
 		/// Derived from Times, Time and Failures rather than stored.
 		/// </summary>
-		public double	SuccessRate		{ get { return 0 ; }}
-		public double	AverageTime		{ get { return 0 ; }}
+		public double	SuccessRate		{ get { return Times == 0 ? 0 : (double)( Times - Failures ) / Times ; }}
+		public double	AverageTime		{ get { return Times == 0 ? 0 : (double)Time / Times ; }}
 	}
 }

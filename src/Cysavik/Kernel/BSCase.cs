@@ -246,7 +246,48 @@ namespace Cysavik.Kernel
             set { _description = value; }
         }
 
+        private string _oldName;
+        /// <summary>
+        /// 编辑前的名称，供取消时恢复
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public string OldName
+        {
+            get { return _oldName; }
+            set { _oldName = value; }
+        }
+
+        private bool _oldActive;
+        /// <summary>
+        /// 编辑前的启用标志，供取消时恢复
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public bool OldActive
+        {
+            get { return _oldActive; }
+            set { _oldActive = value; }
+        }
+
 		#endregion Properties
+
+		/// <summary>
+		/// 新建案例变量
+		/// </summary>
+		/// <param name="active">启用标志</param>
+		/// <returns>案例变量</returns>
+        public static BSCase Variable(bool active)
+        {
+            return new BSCaseVariable() { Active = active };
+        }
+
+		/// <summary>
+		/// 通知属性改变
+		/// </summary>
+		/// <param name="name">属性名</param>
+        public void NotifyChanges(string name)
+        {
+            OnPropertyChanged(name);
+        }
 
 		/// <summary>
 		/// 方案匹配
@@ -906,10 +947,10 @@ namespace Cysavik.Kernel
 		{
 			if (des != null &&index >= 0)
 			{
-				if (index >= des.Nodes.Count)
+				if (index >= des.Children.Count)
 				{
 					//添加
-					des.Nodes.Add(this);
+					des.Children.Add(this);
 					// The parent link takes the target case's id, so the target must already have
 					// its own id.
 					_parentId = des._id;
@@ -929,12 +970,12 @@ namespace Cysavik.Kernel
 				{
 					//完整继承
 					BSCase c;
-					for (int i = index; i < des.Nodes.Count; i++)
+					for (int i = index; i < des.Children.Count; i++)
 					{
 						//序号继承
-						c = des.Nodes[i];
+						c = des.Children[i];
 						// Every following sibling with the same parent gets a fresh counter id and
-						// is reparented under this case. It stays in des.Nodes. A sibling that
+						// is reparented under this case. It stays in des.Children. A sibling that
 						// already holds this case's id throws.
 						if (c.ParentId == _parentId)
 						{
@@ -959,7 +1000,7 @@ namespace Cysavik.Kernel
 					}
 
 					//插入
-					des.Nodes.Insert(index, this);
+					des.Children.Insert(index, this);
 				}
 			}
 			else
@@ -1003,7 +1044,7 @@ namespace Cysavik.Kernel
             //取代
             BSCase t = null;
 
-            foreach (BSCase c in Parent.Nodes)
+            foreach (BSCase c in Parent.Children)
             {
                 // A sibling with id 2 wins outright as the replacement. Otherwise the last sibling
                 // whose id is one above this case's id is taken.
@@ -1020,7 +1061,7 @@ namespace Cysavik.Kernel
             // and this case's id.
             if (t == null)
             {
-                foreach (BSCase c in Parent.Nodes)
+                foreach (BSCase c in Parent.Children)
                 {
                     if (c._id < this._id && c._id >= this._parentId)
                     {
@@ -1036,18 +1077,18 @@ namespace Cysavik.Kernel
                 t._id = _id;
                 t._parentId = _parentId;
                 //层级关系继承
-                while (Nodes.Count > 0)
+                while (Children.Count > 0)
                 {
-                    BSCase c = Nodes[0];
+                    BSCase c = Children[0];
                     c._parentId = t._id;
-                    Nodes.Remove(c);
-                    t.Nodes.Add(c);
+                    Children.Remove(c);
+                    t.Children.Add(c);
                 }
             }
 
             // Removal happens even when no replacement was found; the children then stay attached
             // to this detached case.
-            Parent.Nodes.Remove(this);
+            Parent.Children.Remove(this);
         }
 		/// <summary>
 		/// 将测试方案从父方案中移除，能维护父子关系完整性
@@ -1087,12 +1128,12 @@ namespace Cysavik.Kernel
 				t._id = _id;
 				t._parentId = _parentId;
 				//层级关系继承
-				while (Nodes.Count > 0)
+				while (Children.Count > 0)
 				{
-					BSCase c = Nodes[0];
+					BSCase c = Children[0];
 					c._parentId = t._id;
-					Nodes.Remove(c);
-					t.Nodes.Add(c);
+					Children.Remove(c);
+					t.Children.Add(c);
 				}
 			}
 

@@ -1,4 +1,7 @@
+using System;
 using System.Collections;
+using System.Windows;
+using log4net;
 using System.Runtime.CompilerServices;
 using Caseflow.Sessions;
 
@@ -92,6 +95,13 @@ public class BSCaseContext
 
 	public Hashtable Variants => null;
 
+	/// <summary>
+	/// Owner of the windows that scripts open: the application's main window, if there is one.
+	/// </summary>
+	public Window ParentWindow => Application.Current?.MainWindow;
+
+	public ILog Logger => BSLog.Logger;
+
 	public BSCaseContext(BSCaseRegistry registry)
 	{
 	}
@@ -120,6 +130,25 @@ public class BSCaseContext
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal void WriteStage(int value)
 	{
+	}
+
+	/// <summary>
+	/// Runs the delegate on the UI thread and returns its result; without a WPF application it
+	/// runs on the calling thread.
+	/// </summary>
+	public T UIInvoke<T>(Func<T> func)
+	{
+		var dispatcher = Application.Current?.Dispatcher;
+		return dispatcher == null ? func() : dispatcher.Invoke(func);
+	}
+
+	public void UIInvoke(Action action)
+	{
+		var dispatcher = Application.Current?.Dispatcher;
+		if (dispatcher == null)
+			action();
+		else
+			dispatcher.Invoke(action);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

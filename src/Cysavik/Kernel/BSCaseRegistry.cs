@@ -2,6 +2,8 @@ using System;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
+using System.Linq;
+using TreeUtilities;
 
 namespace Cysavik.Kernel
 {
@@ -31,6 +33,24 @@ namespace Cysavik.Kernel
 		ObservableCollection<BSCaseVariable>	m_variables		;
 		ObservableCollection<BSCase>			m_cases			;
 
+		BSCase		m_selectedItem		;
+		bool		m_isStimulating		;
+		bool		m_enableActiveSwitch	;
+
+		public BSCaseRegistry()
+		{
+			m_categories	= new ObservableCollection<BSCaseCategory>() ;
+			m_variables		= new ObservableCollection<BSCaseVariable>() ;
+			m_cases			= new ObservableCollection<BSCase>() ;
+		}
+
+		/// <summary>
+		/// The owner argument is not kept; the case editor passes null.
+		/// </summary>
+		public BSCaseRegistry( object owner ) : this()
+		{
+		}
+
 		public string	Name		{ get { return this.m_name			; } set	{ this.m_name 			= value ;}	}
 		public string	Description	{ get { return this.m_description	; } set	{ this.m_description	= value ;}	}
 		public int		WorkMode	{ get { return this.m_workMode		; } set	{ this.m_workMode		= value ;}	}
@@ -39,24 +59,62 @@ namespace Cysavik.Kernel
 		public ObservableCollection<BSCaseVariable>		CaseVariables	{ get { return m_variables		; } set { m_variables	= value ;}	}
 		public ObservableCollection<BSCase>				Cases			{ get { return m_cases			; } set { m_cases		= value ;}	}
 
+		public BSCase	SelectedItem				{ get { return m_selectedItem		; } set { m_selectedItem		= value ; OnPropertyChanged( "SelectedItem" ) ;}	}
+		public bool		IsStimulating				{ get { return m_isStimulating		; } set { m_isStimulating		= value ;}	}
+		public bool		EnableActiveSwitchFunction	{ get { return m_enableActiveSwitch	; } set { m_enableActiveSwitch	= value ;}	}
+
+		/// <summary>
+		/// Id of the selected case, -1 when nothing is selected.
+		/// </summary>
+		public int		SelectedID	{ get { return m_selectedItem == null ? -1 : m_selectedItem.Id ; }	}
+		public int		CaseID		{ get { return SelectedID ; }	}
+
+		/// <summary>
+		/// A fresh id-to-case view of the whole tree on every read. Key BSCASE_ROOT_PARENTID holds a
+		/// root node whose Children are the Cases collection itself.
+		/// </summary>
+		public Dictionary<int, BSCase>	CaseRegistryItems
+		{
+			get
+			{
+				Dictionary<int, BSCase> items = new Dictionary<int, BSCase>() ;
+				items[ BSCase.BSCASE_ROOT_PARENTID ] = new BSCase() { Children = m_cases } ;
+				foreach ( BSCase c in TreeExtensions.ToObservableCollection<BSCase>( m_cases, null, null ) )
+					items[ c.Id ] = c ;
+				return items ;
+			}
+		}
+
 		public BSCaseCategory	GetCaseCategory( int id )
 		{
-			return null ;
+			return m_categories.FirstOrDefault( c => c.Id == id ) ;
 		}
 
+		/// <summary>
+		/// Returns the new category's id: one above the highest id in use, at least BSC_CATEGORY_USER.
+		/// </summary>
 		public int	AddCaseCategory( string name )
 		{
-			return 0 ;
+			int id = BSC_CATEGORY_USER ;
+			foreach ( BSCaseCategory c in m_categories )
+				if ( c.Id >= id )
+					id = c.Id + 1 ;
+			m_categories.Add( new BSCaseCategory( id, name ) ) ;
+			return id ;
 		}
 
+		/// <summary>
+		/// Returns the number of categories removed: 1, or 0 when the id is unknown.
+		/// </summary>
 		public int	DeleteCaseCategory( int id )
 		{
-			return 0 ;
+			BSCaseCategory c = GetCaseCategory( id ) ;
+			return ( c != null && m_categories.Remove( c ) ) ? 1 : 0 ;
 		}
 
 		public BSCase	GetCase( int id )
 		{
-			return null ;
+			return TreeExtensions.ToObservableCollection<BSCase>( m_cases, null, null ).FirstOrDefault( c => c.Id == id ) ;
 		}
 
 		/// <summary>

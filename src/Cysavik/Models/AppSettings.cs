@@ -115,6 +115,7 @@ namespace Cysavik.Models
         int netLocalPort;
         string netRemoteAddress;
         int netRemotePort;
+        int period;
 
         /// <summary>
         /// Fields start at their type defaults (null strings, zero numbers, the first enum members)
@@ -195,6 +196,10 @@ namespace Cysavik.Models
         /// Gets or sets remote ethernet tcp port.
         /// </summary>
         public int NetRemotePort { get { return netRemotePort; } set { netRemotePort = value; } }
+        /// <summary>
+        /// Gets or sets communication period in milliseconds.
+        /// </summary>
+        public int Period { get { return period; } set { period = value; } }
 
         /// <summary>
         /// resets application settings to default values.
@@ -217,6 +222,7 @@ namespace Cysavik.Models
             this.NetLocalPort = 0;
             this.NetRemoteAddress = "0.0.0.0";
             this.NetRemotePort = 0;
+            this.Period = (int)CommunicationPeriod.P1000ms;
         }
 
         /// <summary>

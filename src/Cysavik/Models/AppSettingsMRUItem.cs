@@ -27,21 +27,24 @@ namespace Cysavik.Models
         /// </summary>
         public AppSettingsMRUItem(string fullName)
         {
+            this.fullName = fullName;
+            this.fileName = Path.GetFileName(fullName);
+            this.pathName = Path.GetDirectoryName(fullName);
         }
 
         /// <summary>
         /// File name of the mru item.
         /// </summary>
-        public string FileName { get => default; set { } }
+        public string FileName { get => fileName; set => fileName = value; }
 
         /// <summary>
         /// Directory of the mru item.
         /// </summary>
-        public string PathName { get => default; set { } }
+        public string PathName { get => pathName; set => pathName = value; }
 
         /// <summary>
         /// Full file name of the mru item.
         /// </summary>
-        public string FullName { get => default; set { } }
+        public string FullName { get => fullName; set => fullName = value; }
     }
 }

@@ -49,65 +49,76 @@ namespace Cysavik.Models
         /// <summary>
         /// The file name of the last opened test item source file.
         /// </summary>
-        public string CaseProjectFileName { get => default; set { } }
+        public string CaseProjectFileName { get => caseProjectFileName; set => caseProjectFileName = value; }
 
         /// <summary>
         /// The value indicating whether the current test item source is changed.
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
-        public bool CaseProjectIsChanged { get => default(bool); set { } }
+        public bool CaseProjectIsChanged { get => caseProjectIsChanged; set => caseProjectIsChanged = value; }
 
         /// <summary>
         /// The type of the seperator line in printed document.
         /// </summary>
-        public int CaseProjectPrintSeperator { get => default; set { } }
+        public int CaseProjectPrintSeperator { get => caseProjectPrintSeperator; set => caseProjectPrintSeperator = value; }
 
         /// <summary>
         /// The seperator text (multiple '-')
         /// </summary>
-        public string CaseProjectPrintSeperatorCustom { get => default; set { } }
+        public string CaseProjectPrintSeperatorCustom { get => caseProjectPrintSeperatorCustom; set => caseProjectPrintSeperatorCustom = value; }
 
         /// <summary>
         /// The value indicating whether the description of the test case printed.
         /// </summary>
-        public bool CaseProjectPrintHead { get => default(bool); set { } }
+        public bool CaseProjectPrintHead { get => caseProjectPrintHead; set => caseProjectPrintHead = value; }
 
         /// <summary>
         /// The value indicating whether the start time of the execution printed.
         /// </summary>
-        public bool CaseProjectPrintStartTime { get => default(bool); set { } }
+        public bool CaseProjectPrintStartTime { get => caseProjectPrintStartTime; set => caseProjectPrintStartTime = value; }
 
         /// <summary>
         /// The value indicating whether the execution time printed.
         /// </summary>
-        public bool CaseProjectPrintExecuteTime { get => default(bool); set { } }
+        public bool CaseProjectPrintExecuteTime { get => caseProjectPrintExecuteTime; set => caseProjectPrintExecuteTime = value; }
 
         /// <summary>
         /// The value indicating whether the collection of frames printed.
         /// </summary>
-        public bool CaseProjectPrintFrame { get => default(bool); set { } }
+        public bool CaseProjectPrintFrame { get => caseProjectPrintFrame; set => caseProjectPrintFrame = value; }
 
         /// <summary>
         /// The value indicating whether the collection of results printed.
         /// </summary>
-        public bool CaseProjectPrintResult { get => default(bool); set { } }
+        public bool CaseProjectPrintResult { get => caseProjectPrintResult; set => caseProjectPrintResult = value; }
 
         /// <summary>
         /// The file name of the last opened signal database source file.
         /// </summary>
-        public string SignalProjectFileName { get => default; set { } }
+        public string SignalProjectFileName { get => signalProjectFileName; set => signalProjectFileName = value; }
 
         /// <summary>
         /// The value indicating whether the current signal source is changed.
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
-        public bool SignalProjectIsChanged { get => default(bool); set { } }
+        public bool SignalProjectIsChanged { get => signalProjectIsChanged; set => signalProjectIsChanged = value; }
 
         /// <summary>
         /// Resets everything in this class to default value.
         /// </summary>
         public void Reset()
         {
+            this.CaseProjectFileName = string.Empty;
+            this.CaseProjectIsChanged = false;
+            this.CaseProjectPrintSeperator = 0;
+            this.CaseProjectPrintSeperatorCustom = new string('-', 40);
+            this.CaseProjectPrintHead = true;
+            this.CaseProjectPrintStartTime = true;
+            this.CaseProjectPrintExecuteTime = true;
+            this.CaseProjectPrintFrame = true;
+            this.CaseProjectPrintResult = true;
+            this.SignalProjectFileName = string.Empty;
+            this.SignalProjectIsChanged = false;
         }
     }
 
@@ -135,33 +146,38 @@ namespace Cysavik.Models
         /// <summary>
         /// Name of the application theme
         /// </summary>
-        public string ApplicationThemeName { get => default; set { } }
+        public string ApplicationThemeName { get => applicationThemeName; set => applicationThemeName = value; }
 
         /// <summary>
         /// The state of the main window,
         /// </summary>
-        public WindowState MainWindowState { get => default; set { } }
+        public WindowState MainWindowState { get => mainWindowState; set => mainWindowState = value; }
 
         /// <summary>
         /// The width of the main window,
         /// </summary>
-        public double MainWindowWidth { get => default; set { } }
+        public double MainWindowWidth { get => mainWindowWidth; set => mainWindowWidth = value; }
 
         /// <summary>
         /// The height of the main window,
         /// </summary>
-        public double MainWindowHeight { get => default; set { } }
+        public double MainWindowHeight { get => mainWindowHeight; set => mainWindowHeight = value; }
 
         /// <summary>
         /// The width of the main window's explorer window,
         /// </summary>
-        public double MainWindowExplorerWidth { get => default; set { } }
+        public double MainWindowExplorerWidth { get => mainWindowExplorerWidth; set => mainWindowExplorerWidth = value; }
 
         /// <summary>
         /// Resets everything in this class to default value.
         /// </summary>
         public void Reset()
         {
+            this.ApplicationThemeName = string.Empty;
+            this.MainWindowState = WindowState.Normal;
+            this.MainWindowWidth = 1024;
+            this.MainWindowHeight = 768;
+            this.MainWindowExplorerWidth = 250;
         }
     }
 
@@ -185,18 +201,20 @@ namespace Cysavik.Models
         /// </summary>
         public AppSettingsMRU()
         {
+            maxCount = 10;
+            mruFiles = new System.Collections.ObjectModel.ObservableCollection<AppSettingsMRUItem>();
         }
 
         /// <summary>
         /// Max item count of the mru 
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
-        public int MaxCount { get => default; set { } }
+        public int MaxCount { get => maxCount; set => maxCount = value; }
 
         /// <summary>
         /// The most recently used files.
         /// </summary>
-        public System.Collections.ObjectModel.ObservableCollection<AppSettingsMRUItem> MRUFiles { get => default; set { } }
+        public System.Collections.ObjectModel.ObservableCollection<AppSettingsMRUItem> MRUFiles { get => mruFiles; set => mruFiles = value; }
 
         /// <summary>
         /// Adds new mru item.
@@ -204,6 +222,10 @@ namespace Cysavik.Models
         /// <param name="fileName">Full file name.</param>
         public void Add(string fileName)
         {
+            Remove(fileName);
+            MRUFiles.Insert(0, new AppSettingsMRUItem(fileName));
+            while (MRUFiles.Count > MaxCount)
+                MRUFiles.RemoveAt(MRUFiles.Count - 1);
         }
 
         /// <summary>
@@ -212,6 +234,9 @@ namespace Cysavik.Models
         /// <param name="fileName">Full file name.</param>
         public void Remove(string fileName)
         {
+            for (int i = MRUFiles.Count - 1; i >= 0; i--)
+                if (string.Equals(MRUFiles[i].FullName, fileName, System.StringComparison.OrdinalIgnoreCase))
+                    MRUFiles.RemoveAt(i);
         }
 
         /// <summary>
@@ -219,6 +244,9 @@ namespace Cysavik.Models
         /// </summary>
         public void Refresh()
         {
+            for (int i = MRUFiles.Count - 1; i >= 0; i--)
+                if (i >= MaxCount || !System.IO.File.Exists(MRUFiles[i].FullName))
+                    MRUFiles.RemoveAt(i);
         }
 
         /// <summary>
@@ -226,6 +254,7 @@ namespace Cysavik.Models
         /// </summary>
         public void Reset()
         {
+            MRUFiles.Clear();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Bootstrap2;
+using CrcModels;
 
 namespace Cysavik.Controls.CrcDiscover
 {
@@ -11,13 +12,13 @@ namespace Cysavik.Controls.CrcDiscover
 	/// </summary>
 	internal abstract class CrcCatalog
 	{
-		private static List<CrcCalculator.CrcModel> allModels;
+		private static List<CrcAlgorithm> allModels;
 
-		private static List<CrcCalculator.CrcModel> crc8Models;
+		private static List<CrcAlgorithm> crc8Models;
 
-		private static List<CrcCalculator.CrcModel> crc16Models;
+		private static List<CrcAlgorithm> crc16Models;
 
-		private static List<CrcCalculator.CrcModel> crc32Models;
+		private static List<CrcAlgorithm> crc32Models;
 
 		/// <summary>
 		/// Order matters: the four lists must exist before the Add calls, and AllModels is filled
@@ -25,10 +26,10 @@ namespace Cysavik.Controls.CrcDiscover
 		/// </summary>
 		static CrcCatalog()
 		{
-			AllModels = new List<CrcCalculator.CrcModel>();
-			Crc8Models = new List<CrcCalculator.CrcModel>();
-			Crc16Models = new List<CrcCalculator.CrcModel>();
-			Crc32Models = new List<CrcCalculator.CrcModel>();
+			AllModels = new List<CrcAlgorithm>();
+			Crc8Models = new List<CrcAlgorithm>();
+			Crc16Models = new List<CrcAlgorithm>();
+			Crc32Models = new List<CrcAlgorithm>();
 
 			// In 8-bit entries the polynomial, start value and final XOR value are one-byte
 			// arrays, and new byte[1] gives a single zero byte.
@@ -75,25 +76,25 @@ namespace Cysavik.Controls.CrcDiscover
 		/// These are mutable lists handed out directly, so any caller can add or remove entries for
 		/// every user of the catalogue.
 		/// </summary>
-		public static List<CrcCalculator.CrcModel> AllModels
+		public static List<CrcAlgorithm> AllModels
 		{
 			get { return allModels; }
 			private set { allModels = value; }
 		}
 
-		public static List<CrcCalculator.CrcModel> Crc8Models
+		public static List<CrcAlgorithm> Crc8Models
 		{
 			get { return crc8Models; }
 			private set { crc8Models = value; }
 		}
 
-		public static List<CrcCalculator.CrcModel> Crc16Models
+		public static List<CrcAlgorithm> Crc16Models
 		{
 			get { return crc16Models; }
 			private set { crc16Models = value; }
 		}
 
-		public static List<CrcCalculator.CrcModel> Crc32Models
+		public static List<CrcAlgorithm> Crc32Models
 		{
 			get { return crc32Models; }
 			private set { crc32Models = value; }
@@ -101,13 +102,13 @@ namespace Cysavik.Controls.CrcDiscover
 
 		/// <summary>
 		/// The arrays are stored as given and not copied. Their lengths should match the width set
-		/// by SetDataType.
+		/// by DataType.
 		/// </summary>
-		private static CrcCalculator.CrcModel Create(string name, CrcTypes.DataType dataType, byte[] polynomial, byte[] iv, byte[] xorV, bool reflection)
+		private static CrcAlgorithm Create(string name, CrcTypes.DataType dataType, byte[] polynomial, byte[] iv, byte[] xorV, bool reflection)
 		{
-			CrcCalculator.CrcModel model = new CrcCalculator.CrcModel();
+			CrcAlgorithm model = new CrcAlgorithm();
 			model.Name = name;
-			model.SetDataType(dataType);
+			model.DataType = dataType;
 			model.Polynomial = polynomial;
 			model.IV = iv;
 			model.XorV = xorV;

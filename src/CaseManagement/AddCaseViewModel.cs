@@ -1,0 +1,46 @@
+using Cysavik.Kernel;
+
+namespace CaseManagement
+{
+    /// <summary>
+    /// Copy and paste of cases. The clipboard is shared by all instances, so a case copied
+    /// through one instance is pasted through another.
+    /// </summary>
+    class AddCaseViewModel
+    {
+        private static BSCase clipboard;
+
+        /// <summary>
+        /// Keeps a copy of the case and its subtree, so later edits of the case do not reach the
+        /// clipboard.
+        /// </summary>
+        public void CopyCase(BSCase source)
+        {
+            clipboard = CloneTree(source);
+        }
+
+        /// <summary>
+        /// Returns a new copy of the clipboard case and its subtree, or null when nothing was
+        /// copied. The name is that of the case the copy goes next to; the copy keeps its own name.
+        /// </summary>
+        public BSCase PasteCase(string name)
+        {
+            return CloneTree(clipboard);
+        }
+
+        private static BSCase CloneTree(BSCase source)
+        {
+            if (source == null)
+                return null;
+
+            BSCase copy = source.Clone();
+            foreach (BSCase child in source.Children)
+            {
+                BSCase childCopy = CloneTree(child);
+                childCopy.Parent = copy;
+                copy.Children.Add(childCopy);
+            }
+            return copy;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cysavik.Views.FileDialog
+{
+    public enum FileItemType
+    {
+        Folder,
+        File
+    }
+}

@@ -1,0 +1,12 @@
+namespace Cysavik.Views
+{
+    /// <summary>
+    /// 文件系统对象类型
+    /// </summary>
+    internal enum ItemKind
+    {
+        Drive,
+        Directory,
+        File
+    }
+}

@@ -1,0 +1,17 @@
+using System.Text;
+using System.Windows.Controls;
+using Cysavik.Services;
+
+namespace DockingPanels
+{
+    /// <summary>
+    /// The area of the main window that hosts the documents.
+    /// </summary>
+    internal class DocumentManager : ContentControl
+    {
+        /// <summary>
+        /// Name of the character encoding of the documents: the communication encoding of the settings.
+        /// </summary>
+        public string CurrentEncoding => Encoding.GetEncoding(ApplicationOptions.instance().Settings.GeneralSettings.CommEncodingCodePage).EncodingName;
+    }
+}
