@@ -13,11 +13,16 @@ namespace ActionScopes
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ActionScope(Action action)
         {
+            this.scopeState = action;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            // The action is taken out before it runs, so a second Dispose does not run it again.
+            Action action = this.scopeState as Action;
+            this.scopeState = null;
+            action?.Invoke();
         }
     }
 }

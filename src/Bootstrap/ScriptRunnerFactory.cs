@@ -25,12 +25,24 @@ namespace Bootstrap
 
         public static ScriptRunner Create(Cysavik.Kernel.BSScriptLanguage scriptLanguage, object script)
         {
-            return null;
+            return Create(scriptLanguage, script, GetPluginNames());
         }
         
+        /// <summary>
+        /// A runner for the language, or null when the case has no script. The native runner gets
+        /// an empty plugin list in place of none, since its constructor walks the list.
+        /// </summary>
         public static ScriptRunner Create(Cysavik.Kernel.BSScriptLanguage scriptLanguage, object script, object plugins)
         {
-            return null;
+            switch (scriptLanguage)
+            {
+                case Cysavik.Kernel.BSScriptLanguage.CSharp:
+                    return new ScriptHosting.ScriptHost(script as string, plugins as string[]);
+                case Cysavik.Kernel.BSScriptLanguage.CScript:
+                    return new Native.NativeScriptRunner(script as string, plugins as string[] ?? new string[0]);
+                default:
+                    return null;
+            }
         }
     }
 }

@@ -51,28 +51,16 @@ namespace CaseEditing
       {
         if (CaseRegistry != null)
         {
-          // A case named like the reserved variable name, compared case-insensitively, gets a
-          // locked name box and takes the branch below; any other name is editable.
-          textBoxName.IsEnabled = (Kernel.BSConstants.StringVariableName.ToLower() != Case.Name.ToLower());
-          if (textBoxName.IsEnabled)
-          {
-            Title = "Edit variable";
-            // Snapshot the name and enabled flag so Cancel can restore them, since the dialog
-            // edits the passed-in case directly.
-            Case.OldName = Case.Name;
-            Case.OldActive = Case.Active;
-            checkBoxActive.IsEnabled = true;
-            return;
-          }
-
-          Title = "Active variable";
-          // Normalises the name's casing to the constant and forces the reserved variable on; its
-          // checkbox is disabled so it cannot be turned off.
-          Case.Name = Kernel.BSConstants.StringVariableName;
-          Case.Active = true;
-          Case.OldName = Kernel.BSConstants.StringVariableName;
-          Case.OldActive = true;
-          checkBoxActive.IsEnabled = false;
+          // The case snapshots its name and enabled flag so Cancel can restore them, since the
+          // dialog edits the passed-in case directly. The reserved variable name, compared
+          // case-insensitively, is normalised to the constant and forced on; its name box and
+          // checkbox are locked.
+          textBoxName.IsEnabled = Case.BeginEdit();
+          checkBoxActive.IsEnabled = textBoxName.IsEnabled;
+          Title = textBoxName.IsEnabled ? "Edit variable" : "Active variable";
+          // OK writes these back, so they start from the case.
+          textBoxName.Text = Case.Name;
+          checkBoxActive.IsChecked = Case.Active;
         }
       }
       catch (Exception e)
@@ -89,8 +77,7 @@ namespace CaseEditing
         {
           // Rolls back to the snapshot taken on load; if the load branch never ran, the old values
           // are whatever the case already held.
-          Case.Name = Case.OldName;
-          Case.Active = Case.OldActive;
+          Case.CancelEdit();
         }
         DialogResult = false;
       }

@@ -28,16 +28,24 @@ namespace CaseManagement
             return CloneTree(clipboard);
         }
 
+        /// <summary>
+        /// True once a case was copied.
+        /// </summary>
+        public bool CanPasteCase => clipboard != null;
+
         private static BSCase CloneTree(BSCase source)
         {
             if (source == null)
                 return null;
 
+            // Each copy gets a fresh id, so a pasted subtree never repeats ids of the tree.
             BSCase copy = source.Clone();
+            copy.Id = BSCase.NextId();
             foreach (BSCase child in source.Children)
             {
                 BSCase childCopy = CloneTree(child);
                 childCopy.Parent = copy;
+                childCopy.ParentId = copy.Id;
                 copy.Children.Add(childCopy);
             }
             return copy;

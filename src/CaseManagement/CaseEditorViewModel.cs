@@ -28,7 +28,6 @@ namespace CaseManagement
         private ObservableCollection<BSCaseRegistry> registries;
         private BSCaseRegistry caseRegistry;
         private bool stimulating;
-        private BSCase selectedCase;
 
         public CaseEditorViewModel()
         {
@@ -36,18 +35,20 @@ namespace CaseManagement
             // The registry starts as a non-null instance, so the Can* checks that dereference it
             // work before any registry is assigned.
             caseRegistry = new BSCaseRegistry(null);
+            processor = new CaseScheduler();
             InitCommands();
         }
         public BSCaseRegistry CaseRegistry
         {
             get => caseRegistry;
-            set => caseRegistry = value;
+            // Announced so the tree shows the project after Open or New.
+            set { caseRegistry = value; RaisePropertyChanged(); }
         }
         public ObservableCollection<BSCaseRegistry> Registries => registries;
         public BSCase SelectedCase
         {
-            get => selectedCase;
-            set => selectedCase = value;
+            get => caseRegistry.SelectedItem;
+            set => caseRegistry.SelectedItem = value;
         }
         public bool AllowPower
         {
@@ -129,8 +130,9 @@ namespace CaseManagement
             // create AddCaseView
             AddCaseView view = new AddCaseView();
 
-            // show view
-            view.ShowDialog();
+            // show view; on OK the case goes in with a fresh id
+            if (view.ShowDialog() == true)
+                InsertCase(new BSCase() { Id = BSCase.NextId(), Name = view.CaseName, Type = BSCaseType.BS_BSCASE });
         }
 
         private bool CanAddCaseSuite()
@@ -143,8 +145,28 @@ namespace CaseManagement
             // create AddCaseSuiteView
             AddCaseSuiteView view = new AddCaseSuiteView();
 
-            // show view
-            view.ShowDialog();
+            // show view; on OK the suite goes in with a fresh id
+            if (view.ShowDialog() == true)
+                InsertCase(new BSCase() { Id = BSCase.NextId(), Name = view.CaseName, Type = BSCaseType.BS_CASESUITE });
+        }
+
+        /// <summary>
+        /// The new case goes into the selected suite as its last child, or after the selected case
+        /// among its siblings, or at the end of the tree when nothing is selected; it is then the
+        /// selection.
+        /// </summary>
+        internal void InsertCase(BSCase newCase)
+        {
+            BSCase selected = caseRegistry.SelectedItem;
+            BSCase parent = selected?.Type == BSCaseType.BS_CASESUITE ? selected : caseRegistry.CaseRegistryItems[selected?.ParentId ?? BSCase.BSCASE_ROOT_PARENTID];
+            int index = parent == selected || selected == null ? parent.Children.Count : parent.Children.IndexOf(selected) + 1;
+
+            // top-level cases have no Parent, as after a load
+            newCase.ParentId = parent.Id;
+            newCase.Parent = parent.Id == BSCase.BSCASE_ROOT_PARENTID ? null : parent;
+            parent.Children.Insert(index, newCase);
+            caseRegistry.SelectedItem = newCase;
+            RaisePropertyChanged(nameof(BSCaseRegistry.Cases));
         }
 
         private bool CanCut()
@@ -186,7 +208,7 @@ namespace CaseManagement
         {
             // A negative SelectedID disables paste. Paste itself also does nothing while
             // SelectedItem is null.
-            if (caseRegistry.SelectedID < 0)
+            if (caseRegistry.SelectedID < 0 || !new AddCaseViewModel().CanPasteCase)
                 return false;
             else
                 return true;
@@ -213,6 +235,9 @@ namespace CaseManagement
                 // the new case), so the pasted case is picked up even by logic that only reacts to
                 // a differing value.
                 caseRegistry.SelectedItem = newCase;
+                // Edits of the tree are announced as a change of Cases: the main view model marks
+                // the project changed on it.
+                RaisePropertyChanged(nameof(BSCaseRegistry.Cases));
             }
         }
 
@@ -232,7 +257,7 @@ namespace CaseManagement
         private void DeleteCase()
         {
             // check if case regitry item exists
-            if (caseRegistry != null)
+            if (caseRegistry?.SelectedItem != null)
             {
                 // delete bind objects
                 DeleteBoundObjects();
@@ -242,6 +267,8 @@ namespace CaseManagement
                     caseRegistry.CaseRegistryItems[caseRegistry.SelectedItem.ParentId].Children.Remove(caseRegistry.SelectedItem);
                 else
                     caseRegistry.CaseRegistryItems[0].Children.Remove(caseRegistry.SelectedItem);
+                caseRegistry.SelectedItem = null;
+                RaisePropertyChanged(nameof(BSCaseRegistry.Cases));
             }
         }
 
@@ -307,11 +334,17 @@ namespace CaseManagement
 
         private void StartProperties()
         {
-            // create PropertiesView
-            PropertiesView view = new PropertiesView();
+            // create PropertiesView; it edits a copy, which OK writes back to the case
+            BSCase item = caseRegistry.SelectedItem;
+            PropertiesView view = new PropertiesView() { DataContext = new BSCase(item) };
 
             // show view
-            view.ShowDialog();
+            if (view.ShowDialog() == true)
+            {
+                ((BSCase)view.DataContext).CopyTo(item);
+                item.NotifyChanges(nameof(BSCase.Name));
+                RaisePropertyChanged(nameof(BSCaseRegistry.Cases));
+            }
         }
 
         private void StimulateCase()
@@ -362,10 +395,10 @@ namespace CaseManagement
 
         private void SwitchActive()
         {
-            stimulating = true;
-
             // switch status of case
             processor.ActiveSwitch(caseRegistry);
+            caseRegistry.SelectedItem.NotifyChanges(nameof(BSCase.Active));
+            RaisePropertyChanged(nameof(BSCase.Active));
         }
 
         private bool CanSwitchActive()
@@ -468,26 +501,9 @@ namespace CaseManagement
             switch (position)
             {
                 case BSCasePosition.Up:
-                    // This indexes the item's position minus one. CanMoveUp only allows this when
-                    // the item's index is 1 or more, so the lookup stays in range.
-                    neighbour = (BSCase)oldParent.Children[oldParent.Children.IndexOf(item) - 1];
-                    // if entity parent child of another entity
-                    if (neighbour.Type != item.Type)
-                    {
-                        // When the neighbour above has a different case type, the item's parent is
-                        // switched to the entity above that neighbour. If that lookup gives null,
-                        // it falls back to the first child of the root list.
-                        entity1 = (BSCase)caseRegistry.CaseRegistryItems[neighbour.ParentId];
-                        if (entity1 != null)
-                            oldParent = (BSCase)caseRegistry.CaseRegistryItems[entity1.ParentId];
-                        else
-                            oldParent = (BSCase)caseRegistry.CaseRegistryItems[0].Children[0];
-                    }
-                    else
-                    {
-                        entity1 = (BSCase)caseRegistry.CaseRegistryItems[((BSCase)oldParent.Children[oldParent.Children.IndexOf(item) - 1]).ParentId];
-                    }
-
+                    // The item changes places with the sibling above it. CanMoveUp only allows this
+                    // when the item's index is 1 or more, so the index stays in range.
+                    oldParent.Children.Move(oldParent.Children.IndexOf(item), oldParent.Children.IndexOf(item) - 1);
                     break;
                 case BSCasePosition.Down:
                     // This indexes the item's position plus one. CanMoveDown rules out the last
@@ -521,6 +537,9 @@ namespace CaseManagement
                             }
                         }
                     }
+                    // otherwise the item changes places with the case below it
+                    else
+                        oldParent.Children.Move(oldParent.Children.IndexOf(item), oldParent.Children.IndexOf(item) + 1);
                     break;
                 default:
                     break;
@@ -528,6 +547,9 @@ namespace CaseManagement
 
             // send position change notification
             item.NotifyChanges(System.Enum.GetName(typeof(BSCasePosition), position));
+            // the moved case stays the selection, also where the tree dropped it while moving
+            caseRegistry.SelectedItem = item;
+            RaisePropertyChanged(nameof(BSCaseRegistry.Cases));
         }
 
         #region ViewModel Events

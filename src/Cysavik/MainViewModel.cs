@@ -37,16 +37,31 @@ namespace Cysavik
             return true;
         }
 
+        // Field
+        private bool topmost = true;
+
         /// <summary>
-        /// The value is fixed at true, so a window bound to it always stays above other windows.
+        /// Starts at true, so the window starts above other windows; the pin-top command switches it.
         /// </summary>
-        public bool Topmost => true;
+        public bool Topmost { get => topmost; private set => SetProperty(ref topmost, value); }
+
+        // Field
+        private string title;
 
         // Property
-        public string Title { get; }
+        public string Title { get => title; private set => SetProperty(ref title, value); }
+
+        // Field
+        private ModuleKind currentModule;
 
         // Property
-        public ModuleKind CurrentModule { get; private set; }
+        public ModuleKind CurrentModule { get => currentModule; private set => SetProperty(ref currentModule, value); }
+
+        /// <summary>
+        /// The program settings, so the window can bind the communication choices to
+        /// AppSettings.CommSettings.
+        /// </summary>
+        public AppSettings AppSettings => ApplicationOptions.instance().Settings;
 
         // Method
         public void SetModule2(string[] args)
@@ -113,6 +128,9 @@ namespace Cysavik
             return recentDocuments;
         }
 
+        // Property: GetRecentDocuments() for the File menu
+        public ObservableCollection<DocumentItem> RecentDocuments => GetRecentDocuments();
+
         // Method
         private void SetRecentDocuments(ObservableCollection<DocumentItem> value)
         {
@@ -170,6 +188,80 @@ namespace Cysavik
             // A failed options load is logged as a warning and construction continues, so the
             // window still opens when the options cannot be read.
             if (!ApplicationOptions.instance().Load()) LogHelper.WriteLog(ErrorLevel.Warning, "failed: MainViewModel.Load()::ApplicationOptions.Load()");
+
+            Title = "Cysavik";
+            Documents = new ObservableCollection<DocumentItem>() { new DocumentItem() { Caption = "Output" } };
+            VMCaseRegistry = new CaseEditorViewModel();
+            OnVMCaseRegistryChanged();
+            // The last case project reopens when OpOpenLastProjectsOnStartup asks for it.
+            AttachCaseRegistry(CaseProject.Start());
+            RefreshRecentDocuments();
+            VMSignalRegistry = new SignalEditor.SignalEditorViewModel();
+            OnVMSignalRegistryChanged();
+            CurrentModule = ModuleKind.Case;
+            InitCommands();
+        }
+
+        // Method
+        private void InitCommands()
+        {
+            CommandNewCaseProject = new DelegateCommand(OnExecute_CommandNewCaseProject, CanExecute_CommandNewCaseProject);
+            CommandNewSignalProject = new DelegateCommand(OnExecute_CommandNewSignalProject, CanExecute_CommandNewSignalProject);
+            CommandOpenCaseProject = new DelegateCommand(OnExecute_CommandOpenCaseProject, CanExecute_CommandOpenCaseProject);
+            CommandOpenSignalProject = new DelegateCommand(OnExecute_CommandOpenSignalProject, CanExecute_CommandOpenSignalProject);
+            SetCommandCaseSave(new DelegateCommand(OnExecute_CommandCaseSave, CanExecute_CommandCaseSave));
+            CommandClose = new DelegateCommand(OnExecute_CommandClose, CanExecute_CommandClose);
+            CommandSave = new DelegateCommand(OnExecute_CommandSave, CanExecute_CommandSave);
+            CommandSaveAs = new DelegateCommand(OnExecute_CommandSaveAs, CanExecute_CommandSaveAs);
+            CommandSaveAll = new DelegateCommand(OnExecute_CommandSaveAll, CanExecute_CommandSaveAll);
+            CommandSettings = new DelegateCommand(OnExecute_CommandSettings, CanExecute_CommandSettings);
+            CommandExit = new DelegateCommand(OnExecute_CommandExit, CanExecute_CommandExit);
+
+            CommandPower = new DelegateCommand(OnExecute_CommandPower, CanExecute_CommandPower);
+            CommandStimulate = new DelegateCommand(OnExecute_CommandStimulate, CanExecute_CommandStimulate);
+            CommandStimulateLoop = new DelegateCommand(OnExecute_CommandStimulateLoop, CanExecute_CommandStimulateLoop);
+            CommandStop = new DelegateCommand(OnExecute_CommandStop, CanExecute_CommandStop);
+            SetCommandStopLoop(new DelegateCommand(OnExecute_CommandStopLoop, CanExecute_CommandStopLoop));
+            CommandPrintHex = new DelegateCommand(OnExecue_CommandPrintHex, CanExecute_CommandPrintHex);
+            CommandClear = new DelegateCommand(OnExecute_CommandClear, CanExecute_CommandClear);
+            CommandPinTop = new DelegateCommand(OnExecute_CommandPinTop, CanExecute_CommandPinTop);
+
+            CommandReport = new DelegateCommand(OnExectue_CommandReport, CanExecute_CommandReport);
+            CommandShowCaseVariableView = new DelegateCommand(OnExecute_CommandShowCaseVariableView, CanExecute_CommandShowCaseVariableView);
+            CommandCut = new DelegateCommand(OnExecute_CommandCut, CanExecute_CommandCut);
+            CommandCopy = new DelegateCommand(OnExecute_CommandCopy, CanExecute_CommandCopy);
+            CommandPaste = new DelegateCommand(OnExecute_CommandPaste, CanExecute_CommandPaste);
+            CommandDelete = new DelegateCommand(OnExecute_CommandDelete, CanExecute_CommandDelete);
+            CommandMoveUp = new DelegateCommand(OnExecute_CommandMoveUp, CanExecute_CommandMoveUp);
+            CommandMoveDown = new DelegateCommand(OnExecute_CommandMoveDown, CanExecute_CommandMoveDown);
+            CommandProperties = new DelegateCommand(OnExecute_CommandProperties, CanExecute_CommandProperties);
+
+            CommandCalculator = new DelegateCommand<string>(OnExecute_CommandCalculator, CanExecute_CommandCalculator);
+            CommandCalculatorCS = new DelegateCommand<string>(OnExecute_CommandCalculatorCS, CanExecute_CommandCalculatorCS);
+            CommandCalculatorCRC = new DelegateCommand(OnExecute_CommandCalculatorCRC, CanExecute_CommandCalculatorCRC);
+            CommandCalculatorDES = new DelegateCommand(OnExecute_CommandCalculatorDES, CanExecute_CommandCalculatorDES);
+            CommandCalculatorHASH = new DelegateCommand(OnExecute_CommandCalculatorHASH, CanExecute_CommandCalculatorHASH);
+            CommandListASCII = new DelegateCommand<string>(OnExecute_CommandListASCII, CanExecute_CommandListASCII);
+            CommandConverterUnicode = new DelegateCommand<ModuleKind>(OnExecute_CommandConverterUnicode, CanExecute_CommandConverterUnicode);
+            CommandTheme = new DelegateCommand<ModuleKind>(OnExecute_CommandTheme, CanExecute_CommandTheme);
+            CommandHelp = new DelegateCommand<ModuleKind>(OnExecute_CommandHelp, CanExecute_CommandHelp);
+            CommandFeedback = new DelegateCommand(OnExecute_CommandFeedback, CanExecute_CommandFeedback);
+            CommandR = new DelegateCommand(OnExecute_CommandR, CanExecute_CommandR);
+            CommandAbout = new DelegateCommand(OnExecute_CommandAbout, CanExecute_CommandAbout);
+        }
+
+        /// <summary>
+        /// The command of the current module's view model that an edit or run command forwards to;
+        /// null when no module is current or the module has no such command.
+        /// </summary>
+        private ICommand GetModuleCommand(Func<CaseEditorViewModel, ICommand> caseCommand, Func<SignalEditor.SignalEditorViewModel, ICommand> signalCommand)
+        {
+            switch (CurrentModule)
+            {
+                case ModuleKind.Case: return caseCommand(VMCaseRegistry);
+                case ModuleKind.Signal: return signalCommand(VMSignalRegistry);
+                default: return null;
+            }
         }
 
         // Method
@@ -180,101 +272,290 @@ namespace Cysavik
         // Method
         private void OnPropertyChnaged_VMCaseRegistry(object sender, PropertyChangedEventArgs e)
         {
+            CaseProject.MarkChanged(e.PropertyName);
+            RefreshCaseRegistry();
         }
 
         // Method
         private void OnPropertyChanged_VMSignalRegistry(object sender, PropertyChangedEventArgs e)
         {
+            SignalProject.MarkChanged(e.PropertyName);
+            RefreshSignalRegistry();
         }
 
         // Method
         private void AttachCaseRegistry(BSCaseRegistry caseRegistry)
         {
+            // AppData.Case is the open project: its changes keep reaching OnPropertyChnaged_Case.
+            AppData.Case.PropertyChanged -= OnPropertyChnaged_Case;
+            AppData.Case = caseRegistry;
+            AppData.Case.PropertyChanged += OnPropertyChnaged_Case;
+            VMCaseRegistry.CaseRegistry = caseRegistry;
+            CurrentModule = ModuleKind.Case;
+            RefreshCaseRegistry();
+            // The case variable view follows AppData.Case through this.
+            RaisePropertyChanged(nameof(AppData));
         }
 
         // Method
         private void AttachSignalRegistry(BSSignalRegistry signalRegistry)
         {
+            // A run of the previous project stops; the project's signals go out on the program's channel.
+            VMSignalRegistry.Processor?.Stop();
+            VMSignalRegistry.Processor = new SignalProcessing.SignalProcessor(AppData.Channel);
+            VMSignalRegistry.SignalRegistry = signalRegistry;
+            RefreshSignalRegistry();
         }
 
         // Method
         private void RefreshCaseRegistry()
         {
+            Title = "Cysavik - " + CaseProject.Name;
+        }
+
+        /// <summary>
+        /// The open, save and changed-flag work on the program's settings (see CaseProjectFile).
+        /// </summary>
+        private CaseProjectFile CaseProject => new CaseProjectFile(ApplicationOptions.instance().Settings);
+
+        private const string CaseProjectFilter = "Case projects (*.xml)|*.xml|All files (*.*)|*.*";
+
+        /// <summary>
+        /// True when the case project may be closed: it is unchanged, or the user saved it or
+        /// chose not to.
+        /// </summary>
+        internal bool QueryCloseCaseProject()
+        {
+            if (!ApplicationOptions.instance().Settings.ProjectSettings.CaseProjectIsChanged)
+                return true;
+            switch (ThemedMessageBox.Show("Cysavik", "Save the changes to the case project?", MessageBoxButton.YesNoCancel, MessageBoxImage.Question))
+            {
+                case MessageBoxResult.Yes: return SaveCaseProject(false);
+                case MessageBoxResult.No: return true;
+                default: return false;
+            }
+        }
+
+        /// <summary>
+        /// Save as, or a project without a file, asks for the file first.
+        /// </summary>
+        private bool SaveCaseProject(bool saveAs)
+        {
+            string fileName = ApplicationOptions.instance().Settings.ProjectSettings.CaseProjectFileName;
+            if (saveAs || string.IsNullOrEmpty(fileName))
+            {
+                Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog() { Filter = CaseProjectFilter, FileName = fileName };
+                if (dialog.ShowDialog() != true)
+                    return false;
+                fileName = dialog.FileName;
+            }
+            bool saved = CaseProject.Save(AppData.Case, fileName);
+            if (!saved)
+                ThemedMessageBox.Show("Cysavik", "The case project cannot be saved to " + fileName + ".", MessageBoxButton.OK, MessageBoxImage.Error);
+            RefreshCaseRegistry();
+            RefreshRecentDocuments();
+            return saved;
+        }
+
+        private void OpenCaseProject(string fileName)
+        {
+            if (!QueryCloseCaseProject())
+                return;
+            BSCaseRegistry registry = CaseProject.Open(fileName);
+            if (registry == null)
+                ThemedMessageBox.Show("Cysavik", "The case project " + fileName + " cannot be opened.", MessageBoxButton.OK, MessageBoxImage.Error);
+            else
+                AttachCaseRegistry(registry);
+            RefreshRecentDocuments();
+        }
+
+        /// <summary>
+        /// The recent files of the settings, each opening its file; the list is filled in place,
+        /// so the File menu keeps its binding.
+        /// </summary>
+        private void RefreshRecentDocuments()
+        {
+            if (recentDocuments == null)
+                SetRecentDocuments(new ObservableCollection<DocumentItem>());
+            recentDocuments.Clear();
+            foreach (AppSettingsMRUItem item in ApplicationOptions.instance().Settings.MRUSettings.MRUFiles)
+            {
+                string fileName = item.FullName;
+                recentDocuments.Add(new DocumentItem() { Caption = fileName, Command = new DelegateCommand(() => OpenCaseProject(fileName)) });
+            }
         }
 
         // Method
         private void RefreshSignalRegistry()
         {
+            if (CurrentModule == ModuleKind.Signal)
+                Title = "Cysavik - " + SignalProject.Name;
+        }
+
+        /// <summary>
+        /// The open, save and changed-flag work on the program's settings (see SignalProjectFile).
+        /// </summary>
+        private SignalProjectFile SignalProject => new SignalProjectFile(ApplicationOptions.instance().Settings);
+
+        private const string SignalProjectFilter = "Signal projects (*.xml)|*.xml|All files (*.*)|*.*";
+
+        /// <summary>
+        /// True when the signal project may be closed: it is unchanged, or the user saved it or
+        /// chose not to.
+        /// </summary>
+        internal bool QueryCloseSignalProject()
+        {
+            if (!ApplicationOptions.instance().Settings.ProjectSettings.SignalProjectIsChanged)
+                return true;
+            switch (ThemedMessageBox.Show("Cysavik", "Save the changes to the signal project " + SignalProject.Name + "?", MessageBoxButton.YesNoCancel, MessageBoxImage.Question))
+            {
+                case MessageBoxResult.Yes: return SaveSignalProject(false);
+                case MessageBoxResult.No: return true;
+                default: return false;
+            }
+        }
+
+        /// <summary>
+        /// Save as, or a project without a file, asks for the file first.
+        /// </summary>
+        private bool SaveSignalProject(bool saveAs)
+        {
+            string fileName = ApplicationOptions.instance().Settings.ProjectSettings.SignalProjectFileName;
+            if (saveAs || string.IsNullOrEmpty(fileName))
+            {
+                Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog() { Filter = SignalProjectFilter, FileName = fileName };
+                if (dialog.ShowDialog() != true)
+                    return false;
+                fileName = dialog.FileName;
+            }
+            bool saved = SignalProject.Save(VMSignalRegistry.SignalRegistry, fileName);
+            if (!saved)
+                ThemedMessageBox.Show("Cysavik", "The signal project cannot be saved to " + fileName + ".", MessageBoxButton.OK, MessageBoxImage.Error);
+            RefreshSignalRegistry();
+            return saved;
         }
 
         // Method
         private BulletinStripView FindBulletinStrip(Control control)
         {
-            return null;
+            // The logical tree holds the strip as soon as the window's content is set; the panels
+            // on the way are not Controls, so the walk goes over DependencyObjects.
+            return Find(control);
+            BulletinStripView Find(DependencyObject parent)
+            {
+                foreach (object child in LogicalTreeHelper.GetChildren(parent))
+                {
+                    BulletinStripView view = child as BulletinStripView ?? (child is DependencyObject d ? Find(d) : null);
+                    if (view != null) return view;
+                }
+                return null;
+            }
         }
 
         // Method
-        private void RemoveBulletinStrip(BulletinStripView view)
+        internal void RemoveBulletinStrip(BulletinStripView view)
         {
+            // Only the main window's own strip is removed, by its close button.
+            if (IsBulletinStripOf(view, Program.MainWindow) && view.Parent is Panel panel)
+                panel.Children.Remove(view);
         }
 
         // Method
         private bool IsBulletinStripOf(BulletinStripView view, Control control)
         {
-            return true;
+            return view != null && control != null && FindBulletinStrip(control) == view;
         }
 
         // Method
         private void OnPropertyChnaged_Case(object sender, PropertyChangedEventArgs e)
         {
+            CaseProject.MarkChanged(e.PropertyName);
+            RefreshCaseRegistry();
         }
 
         // Method
         private void OnEventChannel(object sender, LogEventArgs e)
         {
+            AppSettingsGeneral settings = ApplicationOptions.instance().Settings.GeneralSettings;
+            string line = e.ToLine(settings);
+            if (line != null)
+            {
+                // The output is the first document; its oldest lines go past ViewDisplayLength.
+                ObservableCollection<string> lines = Documents[0].Lines;
+                lines.Add(line);
+                while (lines.Count > settings.ViewDisplayLength)
+                    lines.RemoveAt(0);
+            }
+            if (e.Type == LogEventType.Sent)
+                StatusCommTransInfo = "T : " + AppData.Channel.SentCount;
         }
 
         #region Status...
-        // Property
-        public StatusType StatusInfoType { get; set; }
+        // Field
+        private StatusType statusInfoType;
+        private string statusInfo;
+        private string statusCommTransInfo;
+        private string statusCommInfo;
 
         // Property
-        public string StatusInfo { get; set; }
+        public StatusType StatusInfoType { get => statusInfoType; set => SetProperty(ref statusInfoType, value); }
 
         // Property
-        public string StatusCommTransInfo { get; set; }
+        public string StatusInfo { get => statusInfo; set => SetProperty(ref statusInfo, value); }
+
+        // Property
+        public string StatusCommTransInfo { get => statusCommTransInfo; set => SetProperty(ref statusCommTransInfo, value); }
 
         // Method
         public void ClearStatusMessages()
         {
+            SetStatus(StatusType.READY, "");
         }
 
         // Method
         public void SetCommBusy(bool busy)
         {
+            // Busy means the port is open: the power command then offers to switch it off.
+            string glyph = busy ? "pack://application:,,,/Res/PowerOff" : "pack://application:,,,/Res/PowerOn";
+            CommandPowerCaption = busy ? "Power Off" : "Power On";
+            CommandPowerGlyph = DevExpress.Xpf.Editors.Helpers.ImageLoadHelper.GetImageFromPackUri(glyph + "16.png", System.Reflection.Assembly.GetExecutingAssembly());
+            CommandPowerLargeGlyph = DevExpress.Xpf.Editors.Helpers.ImageLoadHelper.GetImageFromPackUri(glyph + "32.png", System.Reflection.Assembly.GetExecutingAssembly());
+            StatusCommInfo = busy ? AppData.Channel.PortName : "None";
         }
 
         // Property
-        public string StatusCommInfo { get; set; }
+        public string StatusCommInfo { get => statusCommInfo; set => SetProperty(ref statusCommInfo, value); }
 
         // Method
         public void ResetCommStatus()
         {
+            StatusCommTransInfo = "T : 0";
         }
 
         // Method
         public void AppendStatusInfo(string info)
         {
+            StatusInfo = string.IsNullOrEmpty(StatusInfo) ? info : StatusInfo + " " + info;
         }
 
         // Method
         public void SetStatus(StatusType type, string info)
         {
+            StatusInfoType = type;
+            StatusInfo = info;
         }
 
         // Method
         public void RefreshCommPorts()
         {
+            // The list is changed in place, so a chosen port that is still there stays chosen.
+            ObservableCollection<string> names = AppStatic.SerialPortName("Not Installed");
+            for (int i = CommPorts.Count - 1; i >= 0; i--)
+                if (!names.Contains(CommPorts[i]))
+                    CommPorts.RemoveAt(i);
+            foreach (string name in names)
+                if (!CommPorts.Contains(name))
+                    CommPorts.Add(name);
         }
         #endregion
 
@@ -332,6 +613,9 @@ namespace Cysavik
             commandCaseSave = value;
         }
 
+        // Property: GetCommandCaseSave() for bindings
+        public ICommand CommandCaseSave => GetCommandCaseSave();
+
         // Property
         public ICommand CommandClose { get; private set; }
         // Property
@@ -347,12 +631,16 @@ namespace Cysavik
 
         // Property
         public ICommand CommandPower { get; private set; }
+        // Field: the glyphs are kept as object, so this class loads where WPF is missing (tests on Mono)
+        private string commandPowerCaption;
+        private object commandPowerGlyph;
+        private object commandPowerLargeGlyph;
         // Property
-        public string CommandPowerCaption { get; private set; }
+        public string CommandPowerCaption { get => commandPowerCaption; private set => SetProperty(ref commandPowerCaption, value); }
         // Property
-        public ImageSource CommandPowerGlyph { get; private set; }
+        public ImageSource CommandPowerGlyph { get => (ImageSource)commandPowerGlyph; private set => SetProperty(ref commandPowerGlyph, value); }
         // Property
-        public ImageSource CommandPowerLargeGlyph { get; private set; }
+        public ImageSource CommandPowerLargeGlyph { get => (ImageSource)commandPowerLargeGlyph; private set => SetProperty(ref commandPowerLargeGlyph, value); }
 
         // Property
         public ICommand CommandStimulate { get; private set; }
@@ -385,12 +673,18 @@ namespace Cysavik
             commandStopLoop = value;
         }
 
+        // Property: GetCommandStopLoop() for bindings
+        public ICommand CommandStopLoop => GetCommandStopLoop();
+
+        // Field
+        private bool showCaseReport;
+        private bool showCaseVariableView;
         // Property
-        public bool ShowCaseReport { get; private set; }
+        public bool ShowCaseReport { get => showCaseReport; private set => SetProperty(ref showCaseReport, value); }
         // Property
         public ICommand CommandReport { get; private set; }
         // Property
-        public bool ShowCaseVariableView { get; private set; }
+        public bool ShowCaseVariableView { get => showCaseVariableView; private set => SetProperty(ref showCaseVariableView, value); }
         // Property
         public ICommand CommandShowCaseVariableView { get; private set; }
         // Property
@@ -441,8 +735,8 @@ namespace Cysavik
         //
         void OnExectue_CommandReport()
         {
-            // ShowCaseReport is only ever set to true here. It is an auto-property that raises no
-            // change notification, so a binding does not see this change on its own.
+            // ShowCaseReport is only ever set to true here; it raises PropertyChanged, so the
+            // window's report panel shows.
             ShowCaseReport = true;
         }
 
@@ -451,8 +745,8 @@ namespace Cysavik
         // Method
         private void OnExecute_CommandShowCaseVariableView()
         {
-            // ShowCaseVariableView is only ever set to true here, with no change notification, as
-            // with ShowCaseReport.
+            // ShowCaseVariableView is only ever set to true here, and notifies as ShowCaseReport
+            // does.
             ShowCaseVariableView = true;
         }
         // Method
@@ -460,166 +754,289 @@ namespace Cysavik
         // Method
         private void OnExecute_CommandCalculator(string tabName = null)
         {
+            Tools.ToolsWindow.Open(tabName ?? "Calculator");
         }
         // Method
         private bool CanExecute_CommandCalculatorCS(string tabName = null) { return true; }
         // Method
         private void OnExecute_CommandCalculatorCS(string tabName = null)
         {
+            Tools.ToolsWindow.Open(tabName ?? "CS");
         }
 
         // Method
         private bool CanExecute_CommandListASCII(string str) { return true; }
         // Method
-        private void OnExecute_CommandListASCII(string str) { }
+        private void OnExecute_CommandListASCII(string str) { Tools.ToolsWindow.Open("ASCII"); }
 
         // Method
         private bool CanExecute_CommandConverterUnicode(
             ModuleKind regMode = ModuleKind.None) { return true; }
         // Method
         private void OnExecute_CommandConverterUnicode(
-            ModuleKind regMode = ModuleKind.None) { }
+            ModuleKind regMode = ModuleKind.None) { Tools.ToolsWindow.Open("Unicode"); }
         // Method
         private bool CanExecute_CommandTheme(ModuleKind regMode = ModuleKind.None) { return true; }
         // Method
-        private void OnExecute_CommandTheme(ModuleKind regMode = ModuleKind.None) { }
+        private void OnExecute_CommandTheme(ModuleKind regMode = ModuleKind.None)
+        {
+            // The name is kept in the settings, saved on exit and applied again at start.
+            OnExecute_CommandThemeDViolet();
+            ApplicationOptions.instance().Settings.ViewSettings.ApplicationThemeName = "DarkViolet";
+        }
         // Method
         private bool CanExecute_CommandHelp(ModuleKind regMode = ModuleKind.None) { return true; }
         // Method
-        private void OnExecute_CommandHelp(ModuleKind regMode = ModuleKind.None) { }
+        private void OnExecute_CommandHelp(ModuleKind regMode = ModuleKind.None)
+        {
+            // The system's viewer for .html files shows the page.
+            System.Diagnostics.Process.Start(HelpPage.Write());
+        }
 
         // Method
-        private bool CanExecute_CommandCut() { return true; }
+        private bool CanExecute_CommandCut() { return GetModuleCommand(c => c.CommandCut, s => s.CommandCut)?.CanExecute(null) == true; }
         // Method
-        private void OnExecute_CommandCut() { }
+        private void OnExecute_CommandCut() { GetModuleCommand(c => c.CommandCut, s => s.CommandCut)?.Execute(null); }
         // Method
-        private bool CanExecute_CommandCopy() { return true; }
+        private bool CanExecute_CommandCopy() { return GetModuleCommand(c => c.CommandCopy, s => s.CommandCopy)?.CanExecute(null) == true; }
         // Method
-        private void OnExecute_CommandCopy() { }
+        private void OnExecute_CommandCopy() { GetModuleCommand(c => c.CommandCopy, s => s.CommandCopy)?.Execute(null); }
         // Method
-        private bool CanExecute_CommandPaste() { return true; }
+        private bool CanExecute_CommandPaste() { return GetModuleCommand(c => c.CommandPaste, s => s.CommandPaste)?.CanExecute(null) == true; }
         // Method
-        private void OnExecute_CommandPaste() { }
+        private void OnExecute_CommandPaste() { GetModuleCommand(c => c.CommandPaste, s => s.CommandPaste)?.Execute(null); }
         // Method
-        private bool CanExecute_CommandDelete() { return true; }
+        private bool CanExecute_CommandDelete() { return GetModuleCommand(c => c.CommandDelete, s => s.CommandDelete)?.CanExecute(null) == true; }
         // Method
-        private void OnExecute_CommandDelete() { }
+        private void OnExecute_CommandDelete() { GetModuleCommand(c => c.CommandDelete, s => s.CommandDelete)?.Execute(null); }
         // Method
-        private bool CanExecute_CommandMoveUp() { return true; }
+        private bool CanExecute_CommandMoveUp() { return GetModuleCommand(c => c.CommandMoveUp, s => s.CommandMoveUp)?.CanExecute(null) == true; }
         // Method
-        private void OnExecute_CommandMoveUp() { }
+        private void OnExecute_CommandMoveUp() { GetModuleCommand(c => c.CommandMoveUp, s => s.CommandMoveUp)?.Execute(null); }
         // Method
-        private bool CanExecute_CommandMoveDown() { return true; }
+        private bool CanExecute_CommandMoveDown() { return GetModuleCommand(c => c.CommandMoveDown, s => s.CommandMoveDown)?.CanExecute(null) == true; }
         // Method
-        private void OnExecute_CommandMoveDown() { }
+        private void OnExecute_CommandMoveDown() { GetModuleCommand(c => c.CommandMoveDown, s => s.CommandMoveDown)?.Execute(null); }
         // Method
-        private bool CanExecute_CommandProperties() { return true; }
+        private bool CanExecute_CommandProperties() { return GetModuleCommand(c => c.CommandProperties, s => s.CommandProperties)?.CanExecute(null) == true; }
         // Method
-        private void OnExecute_CommandProperties() { }
+        private void OnExecute_CommandProperties() { GetModuleCommand(c => c.CommandProperties, s => s.CommandProperties)?.Execute(null); }
 
         // Method
         private bool CanExecute_CommandPower() { return true; }
         // Method
-        void OnExecute_CommandPower() { }
+        void OnExecute_CommandPower()
+        {
+            Channel channel = AppData.Channel;
+            try
+            {
+                if (channel.IsOpen)
+                    channel.Close();
+                else
+                {
+                    channel.Open(ApplicationOptions.instance().Settings.CommSettings);
+                    ResetCommStatus();
+                }
+            }
+            catch (Exception ex)
+            {
+                // Settings the port refuses (no port chosen, a bad rate) leave it closed, and so does
+                // a port that fails while closing.
+                SetStatus(StatusType.ERROR, ex.Message);
+            }
+            SetCommBusy(channel.IsOpen);
+        }
         // Method
         private bool CanExecute_CommandStimulate()
         {
-            return true;
+            return GetModuleCommand(c => c.CommandStimulate, s => s.CommandStimulate)?.CanExecute(null) == true;
         }
         // Method
-        private void OnExecute_CommandStimulate() { }
+        private void OnExecute_CommandStimulate() { GetModuleCommand(c => c.CommandStimulate, s => s.CommandStimulate)?.Execute(null); }
         // Method
-        private bool CanExecute_CommandStimulateLoop() { return true; }
+        private bool CanExecute_CommandStimulateLoop() { return GetModuleCommand(c => c.CommandStimulateLoop, s => s.CommandStimulateLoop)?.CanExecute(null) == true; }
         // Method
-        private void OnExecute_CommandStimulateLoop() { }
+        private void OnExecute_CommandStimulateLoop() { GetModuleCommand(c => c.CommandStimulateLoop, s => s.CommandStimulateLoop)?.Execute(null); }
         // Method
-        private bool CanExecute_CommandStop() { return true; }
+        private bool CanExecute_CommandStop() { return GetModuleCommand(c => c.CommandStop, s => s.CommandStop)?.CanExecute(null) == true; }
         // Method
-        private void OnExecute_CommandStop() { }
+        private void OnExecute_CommandStop() { GetModuleCommand(c => c.CommandStop, s => s.CommandStop)?.Execute(null); }
+        // Method: a loop stops through the module's Stop
+        private bool CanExecute_CommandStopLoop() { return GetModuleCommand(c => c.CommandStop, s => s.CommandStop)?.CanExecute(null) == true; }
         // Method
-        private bool CanExecute_CommandStopLoop() { return true; }
-        // Method
-        private void OnExecute_CommandStopLoop() { }
+        private void OnExecute_CommandStopLoop() { GetModuleCommand(c => c.CommandStop, s => s.CommandStop)?.Execute(null); }
         // Method
         private bool CanExecute_CommandPrintHex() { return true; }
         // Method
-        private void OnExecue_CommandPrintHex() { }
+        private void OnExecue_CommandPrintHex()
+        {
+            // Lines printed from now on follow the new setting.
+            AppSettingsGeneral settings = ApplicationOptions.instance().Settings.GeneralSettings;
+            settings.ViewPrintHex = !settings.ViewPrintHex;
+        }
         // Method
         private bool CanExecute_CommandClear() { return true; }
         // Method
-        private void OnExecute_CommandClear() { }
+        private void OnExecute_CommandClear()
+        {
+            Documents[0].Lines.Clear();
+            ClearStatusMessages();
+        }
         // Method
         private bool CanExecute_CommandPinTop() { return true; }
         // Method
-        private void OnExecute_CommandPinTop() { }
+        private void OnExecute_CommandPinTop() { Topmost = !Topmost; }
 
         // Method
         private bool CanExecute_CommandNewCaseProject() { return true; }
         // Method
-        private void OnExecute_CommandNewCaseProject() { }
+        private void OnExecute_CommandNewCaseProject()
+        {
+            if (QueryCloseCaseProject())
+                AttachCaseRegistry(CaseProject.New());
+        }
         // Method
         private bool CanExecute_CommandNewSignalProject() { return true; }
         // Method
-        private void OnExecute_CommandNewSignalProject() { }
+        private void OnExecute_CommandNewSignalProject()
+        {
+            if (!QueryCloseSignalProject())
+                return;
+            CurrentModule = ModuleKind.Signal;
+            AttachSignalRegistry(SignalProject.New());
+        }
         // Method
         private bool CanExecute_CommandOpenCaseProject() { return true; }
         // Method
-        private void OnExecute_CommandOpenCaseProject() { }
+        private void OnExecute_CommandOpenCaseProject()
+        {
+            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog() { Filter = CaseProjectFilter };
+            if (dialog.ShowDialog() == true)
+                OpenCaseProject(dialog.FileName);
+        }
         // Method
         private bool CanExecute_CommandOpenSignalProject() { return true; }
         // Method
-        private void OnExecute_CommandOpenSignalProject() { }
+        private void OnExecute_CommandOpenSignalProject()
+        {
+            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog() { Filter = SignalProjectFilter };
+            if (dialog.ShowDialog() != true || !QueryCloseSignalProject())
+                return;
+            BSSignalRegistry registry = SignalProject.Open(dialog.FileName);
+            if (registry == null)
+            {
+                ThemedMessageBox.Show("Cysavik", "The signal project " + dialog.FileName + " cannot be opened.", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            CurrentModule = ModuleKind.Signal;
+            AttachSignalRegistry(registry);
+        }
         // Method
         private bool CanExecute_CommandCaseSave() { return true; }
         // Method
-        private void OnExecute_CommandCaseSave() { }
+        private void OnExecute_CommandCaseSave() { SaveCaseProject(false); }
 
         // Method
         private bool CanExecute_CommandClose() { return true; }
         // Method
-        private void OnExecute_CommandClose() { }
+        private void OnExecute_CommandClose()
+        {
+            // Closing leaves an empty project without a file, so nothing reopens at the next start.
+            if (CurrentModule == ModuleKind.Case && QueryCloseCaseProject())
+                AttachCaseRegistry(CaseProject.New());
+            if (CurrentModule == ModuleKind.Signal && QueryCloseSignalProject())
+                AttachSignalRegistry(SignalProject.New());
+        }
         // Method
         private bool CanExecute_CommandSave() { return true; }
         // Method
-        private void OnExecute_CommandSave() { }
+        private void OnExecute_CommandSave()
+        {
+            if (CurrentModule == ModuleKind.Case)
+                SaveCaseProject(false);
+            if (CurrentModule == ModuleKind.Signal)
+                SaveSignalProject(false);
+        }
         // Method
         private bool CanExecute_CommandSaveAs() { return true; }
         // Method
-        private void OnExecute_CommandSaveAs() { }
+        private void OnExecute_CommandSaveAs()
+        {
+            if (CurrentModule == ModuleKind.Case)
+                SaveCaseProject(true);
+            if (CurrentModule == ModuleKind.Signal)
+                SaveSignalProject(true);
+        }
         // Method
         private bool CanExecute_CommandSaveAll() { return true; }
         // Method
-        private void OnExecute_CommandSaveAll() { }
+        private void OnExecute_CommandSaveAll()
+        {
+            if (ApplicationOptions.instance().Settings.ProjectSettings.CaseProjectIsChanged)
+                SaveCaseProject(false);
+            if (ApplicationOptions.instance().Settings.ProjectSettings.SignalProjectIsChanged)
+                SaveSignalProject(false);
+        }
         // Method
         private bool CanExecute_CommandSettings() { return true; }
         // Method
-        private void OnExecute_CommandSettings() { }
+        private void OnExecute_CommandSettings()
+        {
+            // OK has written the views into the program's settings, which are saved at once.
+            // Cancel keeps what the check boxes and the browse button already wrote, as the window
+            // documents.
+            ApplicationOptions options = ApplicationOptions.instance();
+            SettingsWindows.SettingsWindow window = new SettingsWindows.SettingsWindow() { Owner = Application.Current.MainWindow, Settings = options.Settings };
+            if (window.ShowDialog() == true && !options.Save())
+                LogHelper.WriteLog(ErrorLevel.Warning, "failed: MainViewModel.OnExecute_CommandSettings()::ApplicationOptions.Save()");
+        }
         // Method
         private bool CanExecute_CommandExit() { return true; }
         // Method
-        private void OnExecute_CommandExit() { }
+        private void OnExecute_CommandExit()
+        {
+            // Closing the main window ends the program; Program.Main then saves the settings.
+            Application.Current.MainWindow?.Close();
+        }
 
         // Method
         private bool CanExecute_CommandCalculatorCRC() { return true; }
         // Method
-        private void OnExecute_CommandCalculatorCRC() { }
+        private void OnExecute_CommandCalculatorCRC() { Tools.ToolsWindow.Open("CRC"); }
         // Method
         private bool CanExecute_CommandCalculatorDES() { return true; }
         // Method
-        private void OnExecute_CommandCalculatorDES() { }
+        private void OnExecute_CommandCalculatorDES() { Tools.ToolsWindow.Open("DES"); }
         // Method
         private bool CanExecute_CommandCalculatorHASH() { return true; }
         // Method
-        private void OnExecute_CommandCalculatorHASH() { }
+        private void OnExecute_CommandCalculatorHASH() { Tools.ToolsWindow.Open("HASH"); }
         // Method
         private bool CanExecute_CommandAbout() { return true; }
         // Method
-        private void OnExecute_CommandAbout() { }
+        private void OnExecute_CommandAbout()
+        {
+            new LogoPanel.AboutWindow { Owner = Program.MainWindow }.ShowDialog();
+        }
+        // Method
+        private bool CanExecute_CommandFeedback() { return true; }
+        // Method
+        private void OnExecute_CommandFeedback()
+        {
+            new FeedbackDialogs.FeedbackWindow { Owner = Program.MainWindow, DataContext = new Ralderel.PSupport.Feedback() }.ShowDialog();
+        }
+        // Method
+        private bool CanExecute_CommandR() { return true; }
+        // Method
+        private void OnExecute_CommandR()
+        {
+            new LicenseActivation.LicenseActivationWindow { Owner = Program.MainWindow }.ShowDialog();
+        }
 
         private void OnExecute_CommandStopProject() { }
 
         // Method
-        void OnExecute_CommandThemeDViolet()
+        internal void OnExecute_CommandThemeDViolet()
         {
             // The DevExpress theme name is set before the custom resources are swapped, so the
             // DevExpress controls and the window resources switch in the same call.

@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using Cysavik.Services;
 
 namespace Cysavik
 {
@@ -17,9 +18,17 @@ namespace Cysavik
         [STAThread]
         public static int Main(string[] args)
         {
-            Application app = new Application() { ShutdownMode = ShutdownMode.OnMainWindowClose };
+            App app = new App();
+            app.InitializeComponent();
             MainWindow = new MainWindow();
-            return app.Run(MainWindow);
+            // The main window's view model has loaded the settings; the kept theme applies before
+            // the window shows, and the settings are saved once the window has closed.
+            if (ApplicationOptions.instance().Settings.ViewSettings.ApplicationThemeName == "DarkViolet")
+                ((MainViewModel)MainWindow.DataContext).OnExecute_CommandThemeDViolet();
+            int exitCode = app.Run(MainWindow);
+            if (!ApplicationOptions.instance().Save())
+                LogHelper.WriteLog(ErrorLevel.Warning, "failed: Program.Main()::ApplicationOptions.Save()");
+            return exitCode;
         }
     }
 }

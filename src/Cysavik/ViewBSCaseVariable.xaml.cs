@@ -2,6 +2,7 @@ using Cysavik.Kernel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows;
@@ -12,7 +13,7 @@ namespace Cysavik
 {
   namespace Views
   {
-    internal partial class ViewBSCaseVariable : UserControl
+    internal partial class ViewBSCaseVariable : UserControl, INotifyPropertyChanged
     {
       #region Attributes
 
@@ -32,6 +33,8 @@ namespace Cysavik
         set
         {
           mCaseRegistry = value;
+          // The list shows the registry's own variables, so edits here are the project's.
+          CaseVariables = value?.CaseVariables;
         }
       }
 
@@ -44,6 +47,7 @@ namespace Cysavik
         set
         {
           mCaseVariables = value;
+          PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CaseVariables)));
         }
       }
 
@@ -64,6 +68,8 @@ namespace Cysavik
 
       #region Events
 
+      public event PropertyChangedEventHandler PropertyChanged;
+
       #endregion
 
       #region Constructors
@@ -83,6 +89,18 @@ namespace Cysavik
         DataContext = this;
         CaseVariables = null;
         CaseRegistry = null;
+        // The view follows the open case project: the main view model announces AppData whenever
+        // it attaches another registry (open, new, close).
+        MainViewModel lMain = Thread.currentMainViewModel;
+        if (lMain != null)
+        {
+          CaseRegistry = lMain.AppData.Case;
+          lMain.PropertyChanged += (Sender, Arguments) =>
+          {
+            if (Arguments.PropertyName == nameof(MainViewModel.AppData))
+              CaseRegistry = lMain.AppData.Case;
+          };
+        }
       }
       #endregion
 

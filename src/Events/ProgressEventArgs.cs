@@ -7,5 +7,14 @@ namespace Events
     /// </summary>
     internal class ProgressEventArgs : EventArgs
     {
+        /// <summary>
+        /// What went wrong, e.g. the kind of a serial line error.
+        /// </summary>
+        public string Message { get; }
+
+        public ProgressEventArgs(string message)
+        {
+            Message = message;
+        }
     }
 }

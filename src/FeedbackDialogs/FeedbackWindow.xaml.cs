@@ -1,5 +1,8 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
+using DevExpress.Xpf.Core;
+using FeedbackClientProxies;
 using Ralderel.PSupport;
 
 namespace FeedbackDialogs
@@ -22,15 +25,32 @@ namespace FeedbackDialogs
 
         void buttonOK_Click(object sender, RoutedEventArgs e)
         {
+            if (!CheckFeedback(Feedback))
+            {
+                ThemedMessageBox.Show(Title, "Please enter a title and a description.", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
+            try
+            {
+                int id = FeedbackSender.Send(new FeedbackServiceClient(), Feedback);
+                ThemedMessageBox.Show(Title, $"Thank you. Your feedback was received as number {id}.", MessageBoxButton.OK, MessageBoxImage.Information);
+                DialogResult = true;
+            }
+            catch (Exception ex)
+            {
+                ThemedMessageBox.Show(Title, "The feedback could not be sent: " + ex.Message, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         void comboBoxType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (Feedback != null && comboBoxType.SelectedItem is FeedbackType type)
+                Feedback.Type = type;
         }
 
         bool CheckFeedback(Feedback feedback)
         {
-            return true;
+            return FeedbackSender.Check(feedback);
         }
     }
 }

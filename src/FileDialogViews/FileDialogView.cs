@@ -1,9 +1,15 @@
+using DevExpress.Mvvm;
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Editors;
+using Cysavik.Views;
 using Cysavik.Views.FileDialog;
+using Icons;
+using Shell;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -38,35 +44,64 @@ namespace FileDialogViews
     private ICommand cancelCommand;
     private PropertyChangedEventHandler propertyChanged;
     private ICommand moveUpCommand;
+    private FolderItem folder;
+    private FileItem selectedFileItem;
+    private ObservableCollection<FileItem> fileItems = new ObservableCollection<FileItem>();
+    private ObservableCollection<string> fileFilters = new ObservableCollection<string>();
+    private string selectedFileFilter;
 
     public FileDialogView()
     {
+      this.confirmCommand = new DelegateCommand(() => this.CloseHost(true), () => this.Folder != null && !string.IsNullOrEmpty(this.txtFileName.Text));
+      this.cancelCommand = new DelegateCommand(() => this.CloseHost(false));
+      this.MoveUpCommand = new DelegateCommand(this.MoveUp, this.CanMoveUp);
+      // The grid shows this collection through its default view, so RefreshData applies the
+      // current filter patterns again.
+      System.Windows.Data.CollectionViewSource.GetDefaultView(this.fileItems).Filter = this.MatchesFilter;
       this.InitializeComponent();
     }
 
     public ObservableCollection<FolderRoot> FolderRoots => this.folderRoots;
 
+    /// <summary>
+    /// Setting the folder records its path (CurrentDirectoryPath, GetFolderPath) and lists its
+    /// subfolders and files in FileItems.
+    /// </summary>
     public FolderItem Folder
     {
       get
       {
-        return null;
+        return this.folder;
       }
       set
       {
+        this.folder = value;
+        this.folderPath = (object) value?.Path;
+        this.NavigateToFolder(value?.Path);
+        this.LoadFileItems();
+        this.OnPropertyChanged(nameof (Folder));
       }
     }
 
+    /// <summary>
+    /// Selecting a file (not a folder) puts its name in the file-name box.
+    /// </summary>
     public FileItem SelectedFileItem
     {
       get
       {
-        return null;
+        return this.selectedFileItem;
       }
       set
       {
+        this.selectedFileItem = value;
+        if (value != null && !(value is FolderItem))
+          this.txtFileName.Text = value.Name;
+        this.OnPropertyChanged(nameof (SelectedFileItem));
       }
     }
+
+    public ObservableCollection<FileItem> FileItems => this.fileItems;
 
     /// <summary>
     /// Holds null until NavigateToFolder has been called, because the field is only ever set there.
@@ -76,11 +111,14 @@ namespace FileDialogViews
       return (string) this.currentDirectoryPath;
     }
 
+    /// <summary>
+    /// Filter texts such as "*.trd;*.txt" for the host to fill; empty shows every file.
+    /// </summary>
     public ObservableCollection<string> FileFilters
     {
       get
       {
-        return null;
+        return this.fileFilters;
       }
     }
 
@@ -88,10 +126,13 @@ namespace FileDialogViews
     {
       get
       {
-        return null;
+        return this.selectedFileFilter;
       }
       set
       {
+        this.selectedFileFilter = value;
+        this.OnPropertyChanged(nameof (SelectedFileFilter));
+        this.UpdateFilterPatterns();
       }
     }
 
@@ -128,14 +169,19 @@ namespace FileDialogViews
       this.folderPath = (object) value;
     }
 
+    /// <summary>
+    /// Stores Folder.Path joined with the typed name as the file name (GetFileName) and closes the
+    /// host window with true.
+    /// </summary>
     public ICommand ConfirmCommand
     {
       get
       {
-        return null;
+        return this.confirmCommand;
       }
       set
       {
+        this.confirmCommand = value;
       }
     }
 
@@ -143,10 +189,11 @@ namespace FileDialogViews
     {
       get
       {
-        return null;
+        return this.cancelCommand;
       }
       set
       {
+        this.cancelCommand = value;
       }
     }
 
@@ -164,14 +211,17 @@ namespace FileDialogViews
     {
       add
       {
+        this.propertyChanged += value;
       }
       remove
       {
+        this.propertyChanged -= value;
       }
     }
 
     protected virtual void OnPropertyChanged(string propertyName)
     {
+      this.propertyChanged?.Invoke((object) this, new PropertyChangedEventArgs(propertyName));
     }
 
     public ICommand MoveUpCommand { get; private set; }
@@ -183,28 +233,101 @@ namespace FileDialogViews
     private void UpdateFilterPatterns()
     {
       this.filterPatterns.Clear();
-      " ".Split(new string[1]
+      (this.SelectedFileFilter ?? "").Split(new string[2]
       {
-        this.GetFolderPath()
+        ";",
+        " "
       }, StringSplitOptions.RemoveEmptyEntries).ForEach<string>(new Action<string>(this.filterPatterns.Add));
       this.view.DataControl.RefreshData();
     }
 
     private bool CanMoveUp()
     {
-      return true;
+      return !string.IsNullOrEmpty(this.Folder?.Path) && Directory.GetParent(this.Folder.Path) != null;
     }
 
     private void MoveUp()
     {
+      DirectoryInfo parent = Directory.GetParent(this.Folder.Path);
+      this.Folder = new FolderItem(parent.FullName) { Name = parent.Name };
     }
 
     private void RefreshFolders()
     {
+      this.folderRoots.Clear();
+      this.folderRoots.Add(ShellFolders.GetRootFolder());
+      this.folderRoots.Add(ShellFolders.GetUserRoot());
+      this.folderRoots.Add(ShellFolders.GetNetworkRoot());
     }
 
     private void OnLoaded(object sender, RoutedEventArgs e)
     {
+      this.RefreshFolders();
+    }
+
+    /// <summary>
+    /// Lists the subfolders, then the files of Folder. As in FolderItem, a folder that cannot be
+    /// read gives an empty or partial list.
+    /// </summary>
+    private void LoadFileItems()
+    {
+      this.fileItems.Clear();
+      if (string.IsNullOrEmpty(this.Folder?.Path))
+        return;
+      try
+      {
+        DirectoryInfo directory = new DirectoryInfo(this.Folder.Path);
+        foreach (DirectoryInfo subfolder in directory.GetDirectories())
+          this.fileItems.Add(new FolderItem(subfolder.FullName)
+          {
+            Name = subfolder.Name,
+            Image = "fileDialog|Icon".ToIcon(16, true),
+            Type = FileItemType.Folder.ToString(),
+            Date = subfolder.LastWriteTime.ToString("g")
+          });
+        foreach (FileInfo file in directory.GetFiles())
+          this.fileItems.Add(new FileItem()
+          {
+            Path = file.FullName,
+            Name = file.Name,
+            Image = IconCache.GetIconForFile((object) file.FullName, false),
+            Type = FileItemType.File.ToString(),
+            Date = file.LastWriteTime.ToString("g"),
+            Size = file.Length.ToString("N0")
+          });
+      }
+      catch
+      {
+      }
+    }
+
+    /// <summary>
+    /// Folders always pass; a file passes when there is no pattern or its name matches one
+    /// (wildcards * and ?, case ignored).
+    /// </summary>
+    private bool MatchesFilter(object item)
+    {
+      return item is FolderItem || this.filterPatterns.Count == 0 || this.filterPatterns.Any<string>((Func<string, bool>) (pattern => Regex.IsMatch(((FileItem) item).Name, "^" + Regex.Escape(pattern).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase)));
+    }
+
+    /// <summary>
+    /// Ends the dialog with the result; a host window shown without ShowDialog is just closed.
+    /// </summary>
+    private void CloseHost(bool result)
+    {
+      if (result)
+        this.SetFolderPath(System.IO.Path.Combine(this.Folder.Path, this.txtFileName.Text));
+      Window window = Window.GetWindow((DependencyObject) this);
+      if (window == null)
+        return;
+      try
+      {
+        window.DialogResult = new bool?(result);
+      }
+      catch (InvalidOperationException)
+      {
+        window.Close();
+      }
     }
 
     /// <summary>
@@ -227,9 +350,9 @@ namespace FileDialogViews
 
     private void OnFolderSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
     {
-      // A cleared selection sets the name to null. Otherwise the selected item is cast to
-      // TreeViewItem and its header text is used.
-      this.Folder.Name = e.NewValue == null ? (string) null : ((TreeViewItem) e.NewValue).Header.ToString();
+      // The tree is bound to FolderRoots, so the selected item is the FolderItem itself; a cleared
+      // selection clears the folder.
+      this.Folder = e.NewValue as FolderItem;
       this.UpdateFilterPatterns();
     }
 
@@ -241,8 +364,8 @@ namespace FileDialogViews
       {
         if (!(filter is TreeViewItem) || filter == null)
           return HitTestFilterBehavior.Continue;
-        string path = ((FolderRoot)((TreeViewItem)filter).DataContext).Path;
-        ((TreeViewItem) filter).IsSelected = path == this.Folder.Path;
+        string path = (((TreeViewItem)filter).DataContext as FolderItem)?.Path;
+        ((TreeViewItem) filter).IsSelected = path == this.Folder?.Path;
         return HitTestFilterBehavior.ContinueSkipChildren;
       }), (HitTestResultCallback) (result => HitTestResultBehavior.Continue), new PointHitTestParameters(e.GetPosition((IInputElement) this.treeFolders)));
     }
@@ -253,9 +376,10 @@ namespace FileDialogViews
       // UpdateFilterPatterns is the one that clears.
       if (e.NewValue == null)
         return;
-      e.NewValue.ToString().Split(new string[1]
+      e.NewValue.ToString().Split(new string[2]
       {
-        this.ComputeDisplayPath()
+        ";",
+        " "
       }, StringSplitOptions.RemoveEmptyEntries).ForEach<string>(new Action<string>(this.filterPatterns.Add));
       this.view.DataControl.RefreshData();
     }

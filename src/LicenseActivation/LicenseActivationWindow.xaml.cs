@@ -2,6 +2,7 @@ using DevExpress.Data.Utils.ServiceModel;
 using DevExpress.Xpf.Core;
 using System;
 using System.Configuration;
+using System.ServiceModel;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -17,6 +18,7 @@ namespace LicenseActivation
         public LicenseActivationWindow()
         {
             InitializeComponent();
+            textBoxEquipmentSN.Text = MachineIdentity.EquipmentSN;
             SetStatus(Strings.WelcomeActivate);
         }
 
@@ -87,7 +89,8 @@ namespace LicenseActivation
                             SetStatus(license == null ? Strings.StatusActivateFailed : Strings.StatusActivateSuccess);
                         }, DispatcherPriority.Normal);
                     }
-                    catch (ServerException)
+                    // A server that cannot be reached fails the activation the same way.
+                    catch (Exception ex) when (ex is ServerException || ex is CommunicationException || ex is TimeoutException)
                     {
                         Dispatcher.Invoke(() =>
                         {

@@ -21,8 +21,8 @@ namespace ProjectSettingsViews
         }
 
         /// <summary>
-        /// Only the separator combo sets this, and ApplyProjectSettings does not copy it into
-        /// Settings.
+        /// Only the separator combo sets this; ApplyProjectSettings keeps the combo index, which
+        /// names the same separator, in Settings.CaseProjectPrintSeperator.
         /// </summary>
         public BSCasePrintSeperator CasePrintSeperator { get; set; }
 
@@ -38,8 +38,9 @@ namespace ProjectSettingsViews
         {
             if (Settings == null)
                 return;
-            // Only the custom text and the check boxes are written here. The separator selection
-            // itself is not stored back into Settings.CaseProjectPrintSeperator.
+            // The separator is kept as its combo index; -1 (no selection) keeps the old value.
+            if (comboBoxCaseProjectPrintSeperator.SelectedIndex >= 0)
+                Settings.CaseProjectPrintSeperator = comboBoxCaseProjectPrintSeperator.SelectedIndex;
             Settings.CaseProjectPrintSeperatorCustom = textBoxCaseProjectPrintSeperatorCustom.Text;
             Settings.CaseProjectPrintHead = checkBoxCaseProjectPrintHead.IsChecked == true;
             Settings.CaseProjectPrintStartTime = checkBoxCaseProjectPrintStartTime.IsChecked == true;

@@ -29,6 +29,7 @@ namespace ScriptEvaluation
             {
                 // Replaces any earlier Results; compiler errors are reported in them.
                 this.Results = this.Compile(a, b);
+                this.cachedBuild = new General { Name = a, Sources = b, Results = this.Results };
             }
         }
 

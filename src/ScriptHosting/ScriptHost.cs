@@ -31,6 +31,7 @@ namespace ScriptHosting
                 // Replaces Results entirely; compiler errors are returned in the results rather
                 // than thrown.
                 this.Results = this.Compile(a, b);
+                this.cachedBuild = new General { Name = a, Sources = b, Results = this.Results };
             }
         }
 

@@ -30,6 +30,7 @@ namespace ScriptLoading
                 // Results is overwritten on every compile; errors appear in the results and are
                 // not thrown.
                 this.Results = this.Compile(a, b);
+                this.cachedBuild = new General { Name = a, Sources = b, Results = this.Results };
             }
         }
 

@@ -1,5 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Linq;
+using System.Reflection;
 
 namespace Scripting
 {
@@ -16,6 +18,7 @@ namespace Scripting
         protected object Options;
         private string script;
         private string[] plugins;
+        private bool running;
 
         /// <summary>
         /// Output of the last compile of a managed runner.
@@ -55,14 +58,17 @@ namespace Scripting
         {
             get{return this.script;}
         }
+        /// <summary>
+        /// True while a script runs in Evaluate.
+        /// </summary>
         public bool IsRunning()
         {
-            return false;
+            return this.running;
         }
         
         public string GetDisplayName()
         {
-            return default(string);
+            return this.Language.ToString();
         }
 
         public  void Dispose()
@@ -80,12 +86,36 @@ namespace Scripting
         }
 
         /// <summary>
-        /// Runs a compiled script against its context. Invoking the compiled entry is not written
-        /// yet, so no script code runs and the result is always Continue.
+        /// Runs a compiled script against its context. Without a build yet, Script is compiled
+        /// first under the context's file name. The entry is the first public static
+        /// Evaluate(BSCaseContext) of the build; a false return, a build with errors, no entry or
+        /// an exception from the script give Stop, anything else Continue.
         /// </summary>
         protected virtual ScriptResult Evaluate(ScriptContext context)
         {
-            return ScriptResult.Continue;
+            if (this.Results == null)
+                this.Run(context.FileName, new string[] { this.script });
+            if (this.Results.Errors.HasErrors)
+                return ScriptResult.Stop;
+            MethodInfo entry = this.Results.CompiledAssembly.GetExportedTypes()
+                .Select(t => t.GetMethod("Evaluate", BindingFlags.Public | BindingFlags.Static, null, new Type[] { typeof(Cysavik.Kernel.BSCaseContext) }, null))
+                .FirstOrDefault(m => m != null);
+            if (entry == null)
+                return ScriptResult.Stop;
+            this.running = true;
+            try
+            {
+                return false.Equals(entry.Invoke(null, new object[] { context.Case })) ? ScriptResult.Stop : ScriptResult.Continue;
+            }
+            catch (TargetInvocationException ex)
+            {
+                Cysavik.Kernel.BSLog.WriteLineError(context.FileName, ex.InnerException, true);
+                return ScriptResult.Stop;
+            }
+            finally
+            {
+                this.running = false;
+            }
         }
 
         /// <summary>

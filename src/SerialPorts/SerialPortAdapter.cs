@@ -99,6 +99,12 @@ namespace SerialPorts
             set { sp.Handshake = value; }
         }
 
+        public int ReadTimeout
+        {
+            get { return sp.ReadTimeout; }
+            set { sp.ReadTimeout = value; }
+        }
+
         public bool IsOpen()
         {
             return sp.IsOpen;
@@ -215,17 +221,22 @@ namespace SerialPorts
 
         void PinChanged(object sender, SerialPinChangedEventArgs e)
         {
-
+            // A line change (CTS, DSR, CD, break, ring) is handed on through Error too: the handle
+            // has no other event.
+            OnError(new ProgressEventArgs(e.EventType.ToString()));
         }
 
         void ErrorRecieved(object sender, SerialErrorReceivedEventArgs e)
         {
-
+            OnError(new ProgressEventArgs(e.EventType.ToString()));
         }
 
         void DataRecieved(object sender, SerialDataReceivedEventArgs e)
         {
-
+            // The bytes are taken by the reader of the channel through Read (Mono never raises this
+            // event), so nothing is read here; only an end-of-file character is handed on.
+            if (e.EventType == SerialData.Eof)
+                OnError(new ProgressEventArgs(e.EventType.ToString()));
         }
     }
 }

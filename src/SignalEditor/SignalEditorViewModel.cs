@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Input;
 
 using DevExpress.Mvvm;
@@ -9,32 +10,64 @@ using SignalProcessing;
 namespace SignalEditor
 {
     /// <summary>
-    /// Each command pairs with an OnCanExecute and an OnExecute method below; every OnCanExecute
-    /// returns true, so no command is ever disabled by its own state.
+    /// Each command pairs with an OnCanExecute and an OnExecute method below; a command is enabled
+    /// when it has something to work on (a selection, a clipboard, an open channel for a run).
     /// </summary>
     internal class SignalEditorViewModel : ViewModelBase
     {
         private ICommand refreshCommand;
 
+        /// <summary>
+        /// Shared by all instances, so a signal copied in one editor can be pasted in another.
+        /// </summary>
+        private static BSSignal clipboard;
+
+        private BSSignalRegistry signalRegistry;
+        private BSSignal selectedSignal;
+
         public SignalEditorViewModel()
         {
+            SignalRegistry = new BSSignalRegistry();
+            CommandAdd = new DelegateCommand(OnExecuteAdd, OnCanExecuteAdd);
+            CommandImport = new DelegateCommand(OnExecuteImport, OnCanExecuteImport);
+            CommandCut = new DelegateCommand(OnExecuteCut, OnCanExecuteCut);
+            CommandCopy = new DelegateCommand(OnExecuteCopy, OnCanExecuteCopy);
+            CommandPaste = new DelegateCommand(OnExecutePaste, OnCanExecutePaste);
+            CommandDelete = new DelegateCommand(OnExecuteDelete, OnCanExecuteDelete);
+            CommandMoveUp = new DelegateCommand(OnExecuteMoveUp, OnCanExecuteMoveUp);
+            CommandMoveDown = new DelegateCommand(OnExecuteMoveDown, OnCanExecuteMoveDown);
+            CommandCheckAll = new DelegateCommand(OnExecuteCheckAll, OnCanExecuteCheckAll);
+            CommandUncheckAll = new DelegateCommand(OnExecuteUncheckAll, OnCanExecuteUncheckAll);
+            CommandStimulate = new DelegateCommand(OnExecuteStimulate, OnCanExecuteStimulate);
+            SetRefreshCommand(new DelegateCommand(OnExecuteRefresh, OnCanExecuteRefresh));
+            CommandStimulateLoop = new DelegateCommand(OnExecuteStimulateLoop, OnCanExecuteStimulateLoop);
+            CommandStop = new DelegateCommand(OnExecuteStop, OnCanExecuteStop);
+            CommandProperties = new DelegateCommand(OnExecuteProperties, OnCanExecuteProperties);
         }
 
         /// <summary>
-        /// Plain auto-property with a public setter, so any caller may swap the registry without
-        /// notifying bound views.
+        /// The project being edited; Signals follows it. Only this assignment raises
+        /// "SignalRegistry"; every edit of the signals raises "Signals", which marks the project
+        /// changed.
         /// </summary>
-        public BSSignalRegistry SignalRegistry { get; set; }
+        public BSSignalRegistry SignalRegistry
+        {
+            get { return signalRegistry; }
+            set
+            {
+                signalRegistry = value;
+                Signals = value.Signals;
+                selectedSignal = null;
+                RaisePropertyChanged(nameof(SignalRegistry));
+                RaisePropertyChanged(nameof(SelectedSignal));
+            }
+        }
         /// <summary>
         /// Only this class can replace the collection; views follow added or removed signals
         /// through the collection's own change events.
         /// </summary>
         public ObservableCollection<BSSignal> Signals { get; private set; }
-        /// <summary>
-        /// Plain auto-property: assigning it raises no change notification from ViewModelBase, so a
-        /// bound view does not see later assignments.
-        /// </summary>
-        public BSSignal SelectedSignal { get; set; }
+        public BSSignal SelectedSignal { get => selectedSignal; set => SetProperty(ref selectedSignal, value); }
 
         public SignalProcessor Processor { get; set; }
 
@@ -69,6 +102,30 @@ namespace SignalEditor
         public ICommand CommandProperties { get; private set; }
 
 
+        /// <summary>
+        /// Puts the signal after the selected one, or last, selects it and reports the edit.
+        /// </summary>
+        private void Insert(BSSignal signal)
+        {
+            Signals.Insert(SelectedSignal == null ? Signals.Count : Signals.IndexOf(SelectedSignal) + 1, signal);
+            SelectedSignal = signal;
+            RaisePropertyChanged(nameof(Signals));
+        }
+
+        /// <summary>
+        /// Adds clones of the signals of another signal project file after the selection; false
+        /// when the file cannot be loaded.
+        /// </summary>
+        public bool Import(string fileName)
+        {
+            BSSignalRegistry registry = BSSignalRegistrySerializer.Load(fileName);
+            if (registry == null)
+                return false;
+            foreach (BSSignal signal in registry.Signals)
+                Insert(signal.Clone());
+            return true;
+        }
+
         private bool OnCanExecuteAdd()
         {
             return true;
@@ -76,6 +133,7 @@ namespace SignalEditor
 
         private void OnExecuteAdd()
         {
+            Insert(new BSSignal() { Name = "Signal" + (Signals.Count + 1), DataFormat = BSSignalFormat.Hex, Data = "", Active = true });
         }
 
         private bool OnCanExecuteImport()
@@ -85,87 +143,117 @@ namespace SignalEditor
 
         private void OnExecuteImport()
         {
+            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog() { Filter = "Signal projects (*.xml)|*.xml|All files (*.*)|*.*" };
+            if (dialog.ShowDialog() == true && !Import(dialog.FileName))
+                DevExpress.Xpf.Core.ThemedMessageBox.Show("Cysavik", "The signals of " + dialog.FileName + " cannot be imported.", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
         }
 
         private bool OnCanExecuteCut()
         {
-            return true;
+            return SelectedSignal != null;
         }
 
         private void OnExecuteCut()
         {
+            OnExecuteCopy();
+            OnExecuteDelete();
         }
 
         private bool OnCanExecuteCopy()
         {
-            return true;
+            return SelectedSignal != null;
         }
 
         private void OnExecuteCopy()
         {
+            clipboard = SelectedSignal.Clone();
         }
 
         private bool OnCanExecutePaste()
         {
-            return true;
+            return clipboard != null;
         }
 
         private void OnExecutePaste()
         {
+            Insert(clipboard.Clone());
         }
 
         private bool OnCanExecuteDelete()
         {
-            return true;
+            return SelectedSignal != null;
         }
 
+        /// <summary>
+        /// The signal that takes the deleted one's place, else the one before it, is selected.
+        /// </summary>
         private void OnExecuteDelete()
         {
+            int index = Signals.IndexOf(SelectedSignal);
+            Signals.RemoveAt(index);
+            SelectedSignal = Signals.ElementAtOrDefault(index) ?? Signals.LastOrDefault();
+            RaisePropertyChanged(nameof(Signals));
         }
 
         private bool OnCanExecuteMoveUp()
         {
-            return true;
+            return SelectedSignal != null && Signals.IndexOf(SelectedSignal) > 0;
         }
 
         private void OnExecuteMoveUp()
         {
+            int index = Signals.IndexOf(SelectedSignal);
+            Signals.Move(index, index - 1);
+            RaisePropertyChanged(nameof(Signals));
         }
 
         private bool OnCanExecuteMoveDown()
         {
-            return true;
+            return SelectedSignal != null && Signals.IndexOf(SelectedSignal) < Signals.Count - 1;
         }
 
         private void OnExecuteMoveDown()
         {
+            int index = Signals.IndexOf(SelectedSignal);
+            Signals.Move(index, index + 1);
+            RaisePropertyChanged(nameof(Signals));
         }
 
         private bool OnCanExecuteCheckAll()
         {
-            return true;
+            return Signals.Any(s => !s.Active);
         }
 
         private void OnExecuteCheckAll()
         {
+            SetActive(true);
         }
 
         private bool OnCanExecuteUncheckAll()
         {
-            return true;
+            return Signals.Any(s => s.Active);
         }
 
         private void OnExecuteUncheckAll()
         {
+            SetActive(false);
+        }
+
+        private void SetActive(bool active)
+        {
+            foreach (BSSignal signal in Signals)
+                signal.Active = active;
+            RaisePropertyChanged(nameof(Signals));
         }
 
         private bool OnCanExecuteStimulate()
         {
-            return true;
+            return Processor != null && Processor.CanStart && Signals.Any(s => s.Active);
         }
 
         private void OnExecuteStimulate()
         {
+            Processor.Start(Signals, false);
         }
 
         private bool OnCanExecuteRefresh()
@@ -173,35 +261,50 @@ namespace SignalEditor
             return true;
         }
 
+        /// <summary>
+        /// Shows the project's signals again, e.g. after the project was changed outside the editor.
+        /// </summary>
         private void OnExecuteRefresh()
         {
+            SignalRegistry = SignalRegistry;
         }
 
         private bool OnCanExecuteStimulateLoop()
         {
-            return true;
+            return OnCanExecuteStimulate();
         }
 
         private void OnExecuteStimulateLoop()
         {
+            Processor.Start(Signals, true);
         }
 
         private bool OnCanExecuteStop()
         {
-            return true;
+            return Processor != null && Processor.IsRunning;
         }
 
         private void OnExecuteStop()
         {
+            Processor.Stop();
         }
 
         private bool OnCanExecuteProperties()
         {
-            return true;
+            return SelectedSignal != null;
         }
 
+        /// <summary>
+        /// The dialog edits a copy; OK puts the copy in the signal's place.
+        /// </summary>
         private void OnExecuteProperties()
         {
+            BSSignal signal = SelectedSignal.Clone();
+            if (new SignalPropertiesWindow() { DataContext = signal, Owner = System.Windows.Application.Current?.MainWindow }.ShowDialog() != true)
+                return;
+            Signals[Signals.IndexOf(SelectedSignal)] = signal;
+            SelectedSignal = signal;
+            RaisePropertyChanged(nameof(Signals));
         }
     }
 }

@@ -276,9 +276,20 @@ namespace Timeline2
             }
         }
 
+        /// <summary>
+        /// When part of the visual's rectangle lies outside the rendered area, scrolls so that it
+        /// starts at the top left corner; returns the rectangle in the panel's coordinates.
+        /// </summary>
         public Rect MakeVisible(Visual visual, Rect rectangle)
         {
-            return new Rect();
+            Rect bounds = visual.TransformToAncestor(this).TransformBounds(rectangle);
+            if (!new Rect(RenderSize).Contains(bounds))
+            {
+                SetHorizontalOffset(offset.X + bounds.X);
+                SetVerticalOffset(offset.Y + bounds.Y);
+                bounds.Location = new Point();
+            }
+            return bounds;
         }
 
         public void MouseWheelDown()
@@ -355,12 +366,14 @@ namespace Timeline2
 
         public void SetHorizontalOffset(double offset)
         {
-
+            this.offset.X = offset;
+            InvalidateMeasure();
         }
 
         public void SetVerticalOffset(double offset)
         {
-
+            this.offset.Y = offset;
+            InvalidateMeasure();
         }
 
         public double VerticalOffset

@@ -2,6 +2,7 @@
 // WPF ListBox and TreeView, with only the members Cysavik calls.
 using System;
 using System.Collections;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
@@ -39,7 +40,7 @@ namespace DevExpress.Xpf.Grid
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(DataControlBase));
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(DataControlBase),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => (d as TreeListControl)?.SelectNode(e.NewValue)));
 
         protected readonly ItemsControl items;
         DataViewBase view;
@@ -80,17 +81,39 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
+    /// <summary>One grid column: shows the row's FieldName property under Header.</summary>
+    public class GridColumn
+    {
+        public string FieldName { get; set; }
+
+        public object Header { get; set; }
+    }
+
+    /// <summary>A ListView; once the XAML is read, its Columns become the columns of a GridView.</summary>
     public class GridControl : DataControlBase
     {
-        public GridControl() : base(new ListBox())
+        public GridControl() : base(new ListView())
         {
             items.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(SelectedItem)) { Source = this, Mode = BindingMode.TwoWay });
+        }
+
+        public Collection<GridColumn> Columns { get; } = new Collection<GridColumn>();
+
+        protected override void OnInitialized(EventArgs e)
+        {
+            base.OnInitialized(e);
+            if (Columns.Count == 0)
+                return;
+            GridView grid = new GridView();
+            foreach (GridColumn column in Columns)
+                grid.Columns.Add(new GridViewColumn { Header = column.Header ?? column.FieldName, DisplayMemberBinding = new Binding(column.FieldName) });
+            ((ListView)items).View = grid;
         }
     }
 
     /// <summary>
     /// A TreeView whose nodes take their children from ChildNodesSelector and their icon from
-    /// NodeImageSelector; selecting a node sets SelectedItem.
+    /// NodeImageSelector; selecting a node sets SelectedItem, and setting SelectedItem selects its node.
     /// </summary>
     public class TreeListControl : DataControlBase
     {
@@ -116,6 +139,44 @@ namespace DevExpress.Xpf.Grid
         public IChildNodesSelector ChildNodesSelector { get; set; }
 
         public TreeListNodeImageSelector NodeImageSelector { get; set; }
+
+        /// <summary>Selects the node of the item, expanding the nodes above it.</summary>
+        internal void SelectNode(object item)
+        {
+            items.UpdateLayout();
+            TreeViewItem node = item == null ? null : FindNode(items, item);
+            if (node != null)
+                node.IsSelected = true;
+        }
+
+        TreeViewItem FindNode(ItemsControl parent, object item)
+        {
+            foreach (object child in parent.Items)
+            {
+                TreeViewItem node = parent.ItemContainerGenerator.ContainerFromItem(child) as TreeViewItem;
+                if (node == null)
+                    continue;
+                if (Equals(child, item))
+                    return node;
+                if (Contains(child, item))
+                {
+                    node.IsExpanded = true;
+                    node.UpdateLayout();
+                    return FindNode(node, item);
+                }
+            }
+            return null;
+        }
+
+        bool Contains(object parent, object item)
+        {
+            IEnumerable children = ChildNodesSelector?.SelectChildren(parent);
+            if (children != null)
+                foreach (object child in children)
+                    if (Equals(child, item) || Contains(child, item))
+                        return true;
+            return false;
+        }
 
         class FuncConverter : IValueConverter
         {

@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using System.Text;
-using Crc16Calculation;
-using Crc32Calculation;
-using Crc8Calculation;
-using Cysavik.Controls.CrcDiscover;
 using CrcModels;
+using CrcTypes;
+using Cysavik.Controls.CrcDiscover;
 using Xunit;
 
 namespace Cysavik.Tests
@@ -14,34 +12,31 @@ namespace Cysavik.Tests
 	{
 		private static readonly byte[] Check = Encoding.ASCII.GetBytes("123456789");
 
-		// The catalogue stores each parameter in machine byte order; the engines read them back the same way.
-		private static CrcAlgorithm Model(System.Collections.Generic.List<CrcAlgorithm> list, int width, uint poly, uint iv, uint xorV, bool reflection)
+		[Fact]
+		public void CatalogueAndCustomModelsGiveTheStandardCheckValues()
 		{
-			return list.Single(m => ToUInt(m.Polynomial) == poly && ToUInt(m.IV) == iv && ToUInt(m.XorV) == xorV && m.Reflection == reflection && m.Polynomial.Length * 8 == width);
-		}
+			// Every family the chooser offers computes; the check values of the standard models are among them.
+			Assert.Contains(0xF4u, CrcCalculator.Models("CRC8").Select(m => CrcCalculator.Compute(m, Check)));
+			Assert.Contains(0xBB3Du, CrcCalculator.Models("CRC16").Select(m => CrcCalculator.Compute(m, Check)));
+			Assert.Contains(0xCBF43926u, CrcCalculator.Models("CRC32").Select(m => CrcCalculator.Compute(m, Check)));
+			Assert.Equal(CrcCatalog.AllModels.Count, CrcCalculator.Models("All Algorithms").Count);
 
-		private static uint ToUInt(byte[] b)
-		{
-			return b.Length == 1 ? b[0] : b.Length == 2 ? BitConverter.ToUInt16(b, 0) : BitConverter.ToUInt32(b, 0);
+			Assert.Equal(0x29B1u, CrcCalculator.Compute(CrcCalculator.Custom(DataType.Crc16, 0x1021, 0xFFFF, 0, false), Check));
+			Assert.Equal(0xCBF43926u, CrcCalculator.Compute(CrcCalculator.Custom(DataType.Crc32, 0x04C11DB7, 0xFFFFFFFF, 0xFFFFFFFF, true), Check));
+			Assert.Equal(0xA1u, CrcCalculator.Compute(CrcCalculator.Custom(DataType.Crc8, 0x31, 0, 0, true), Check));
+			// A parameter wider than the model is refused rather than cut.
+			Assert.Throws<ArgumentOutOfRangeException>(() => CrcCalculator.Custom(DataType.Crc8, 0x107, 0, 0, false));
 		}
 
 		[Fact]
-		public void CatalogueModelsGiveTheStandardCheckValues()
+		public void FindReturnsOnlyTheModelsGivingTheExpectedValue()
 		{
-			CrcAlgorithm m8 = Model(CrcCatalog.Crc8Models, 8, 0x07, 0, 0, false);
-			Assert.Equal(new byte[] { 0xF4 }, new Crc8(m8.Polynomial[0], m8.IV[0], m8.XorV[0], m8.Reflection).ComputeHash(Check));
-
-			CrcAlgorithm arc = Model(CrcCatalog.Crc16Models, 16, 0x8005, 0, 0, true);
-			byte[] crc16 = new Crc16((ushort)ToUInt(arc.Polynomial), (ushort)ToUInt(arc.IV), (ushort)ToUInt(arc.XorV), arc.Reflection).ComputeHash(Check);
-			Assert.Equal(0xBB3D, BitConverter.ToUInt16(crc16, 0));
-
-			CrcAlgorithm ccitt = Model(CrcCatalog.Crc16Models, 16, 0x1021, 0xFFFF, 0, false);
-			byte[] false16 = new Crc16((ushort)ToUInt(ccitt.Polynomial), (ushort)ToUInt(ccitt.IV), (ushort)ToUInt(ccitt.XorV), ccitt.Reflection).ComputeHash(Check);
-			Assert.Equal(0x29B1, BitConverter.ToUInt16(false16, 0));
-
-			CrcAlgorithm m32 = Model(CrcCatalog.Crc32Models, 32, 0x04C11DB7, 0xFFFFFFFF, 0xFFFFFFFF, true);
-			byte[] crc32 = new Crc32(ToUInt(m32.Polynomial), ToUInt(m32.IV), ToUInt(m32.XorV), m32.Reflection).ComputeHash(Check);
-			Assert.Equal(0xCBF43926u, BitConverter.ToUInt32(crc32, 0));
+			CrcAlgorithm arc = CrcCalculator.Find(CrcCatalog.AllModels, Check, 0xBB3D).Single();
+			Assert.Equal(0x8005, BitConverter.ToUInt16(arc.Polynomial, 0));
+			Assert.True(arc.Reflection);
+			Assert.Empty(CrcCalculator.Find(CrcCalculator.Models("CRC8"), Check, 0xBB3D));
+			// An empty frame gives IV ^ XorV: zero for the four 32-bit models whose IV and XorV are both all ones.
+			Assert.Equal(4, CrcCalculator.Find(CrcCatalog.Crc32Models, new byte[0], 0).Count);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using Cysavik.Kernel;
 using DevExpress.Xpf.Grid;
 
 namespace CaseEditor.Selectors
@@ -5,11 +6,11 @@ namespace CaseEditor.Selectors
     internal class ChildNodesSelector : IChildNodesSelector
     {
         /// <summary>
-        /// Always returns null, whatever object is passed in.
+        /// A case's children; nothing for any other object.
         /// </summary>
         public System.Collections.IEnumerable SelectChildren(object o)
         {
-            return null;
+            return (o as BSCase)?.Children;
         }
     }
 }

@@ -50,6 +50,25 @@ namespace Cysavik.Kernel
                 c.CopyTo(this);
         }
 
+        /// <summary>
+        /// 全局序列越过已用的方案ID，装载后新方案不会重号
+        /// </summary>
+        /// <param name="id">已用的方案ID</param>
+        internal static void ReserveId(int id)
+        {
+            if (id > _lastId)
+                _lastId = id;
+        }
+
+        /// <summary>
+        /// 全局序列的下一个方案ID
+        /// </summary>
+        /// <returns>新的方案ID</returns>
+        internal static int NextId()
+        {
+            return ++_lastId;
+        }
+
 		#region Properties
         private int _parentId;			//父节点ID
         private int _id;				//测试方案ID
@@ -269,6 +288,32 @@ namespace Cysavik.Kernel
         }
 
 		#endregion Properties
+
+		/// <summary>
+		/// 开始编辑：保存名称和启用标志供取消时恢复；保留变量（名称不分大小写）改为规范名称并强制启用
+		/// </summary>
+		/// <returns>名称可否修改</returns>
+        public bool BeginEdit()
+        {
+            bool editable = !string.Equals(Name, BSConstants.StringVariableName, StringComparison.OrdinalIgnoreCase);
+            if (!editable)
+            {
+                Name = BSConstants.StringVariableName;
+                Active = true;
+            }
+            OldName = Name;
+            OldActive = Active;
+            return editable;
+        }
+
+		/// <summary>
+		/// 取消编辑：恢复开始编辑时的名称和启用标志
+		/// </summary>
+        public void CancelEdit()
+        {
+            Name = OldName;
+            Active = OldActive;
+        }
 
 		/// <summary>
 		/// 新建案例变量
@@ -947,6 +992,7 @@ namespace Cysavik.Kernel
 		{
 			if (des != null &&index >= 0)
 			{
+				Parent = des;
 				if (index >= des.Children.Count)
 				{
 					//添加

@@ -1,9 +1,12 @@
 using System;
 using System.Collections;
+using System.Linq;
+using System.Text;
 using System.Windows;
 using log4net;
 using System.Runtime.CompilerServices;
 using Caseflow.Sessions;
+using Cysavik.Services;
 
 namespace Cysavik.Kernel;
 
@@ -13,6 +16,18 @@ namespace Cysavik.Kernel;
 /// </summary>
 public class BSCaseContext
 {
+	/// <summary>
+	/// Stages a run writes with WriteStage: the whole script, or the request, process and respond
+	/// steps of the native engine.
+	/// </summary>
+	public const int BSSTAGE_EXECUTE = 0;
+
+	public const int BSSTAGE_REQUEST = 1;
+
+	public const int BSSTAGE_PROCESS = 2;
+
+	public const int BSSTAGE_RESPOND = 3;
+
 	private BSCaseRegistry registry;
 
 	private string name;
@@ -31,69 +46,83 @@ public class BSCaseContext
 
 	private bool power;
 
+	/// <summary>
+	/// The program's AppSettingsComm unless the run sets others.
+	/// </summary>
 	public object CommParameters
 	{
-		get => null;
-		set { }
+		get => parameters;
+		set => parameters = value;
 	}
 
 	public bool Power
 	{
-		get => true;
-		set { }
+		get => power;
+		set => power = value;
 	}
 
 	public string Msg
 	{
-		get => null;
-		set { }
+		get => session.Message;
+		set => session.Message = value;
 	}
 
-	public int MatchResult => 0;
+	public int MatchResult => (int)session.MatchResult;
 
+	/// <summary>
+	/// The case's RespondIndex: the respond channel that is sent.
+	/// </summary>
 	public int ExpectedRespond
 	{
-		get => 0;
-		set { }
+		get => session.Case.RespondIndex;
+		set => session.Case.RespondIndex = value;
 	}
 
-	public string CaseProjectName => null;
+	public string CaseProjectName => registry.Name;
 
-	public string WorkingDirectory => null;
+	public string WorkingDirectory => ApplicationOptions.instance().Settings.GeneralSettings.OpWorkingDirectory;
 
-	public string CaseName => null;
+	public string CaseName => session.Case.Name;
 
 	public int ByteInterval
 	{
-		get => 0;
-		set { }
+		get => session.Case.ByteInterval;
+		set => session.Case.ByteInterval = value;
 	}
 
 	public int FrameInterval
 	{
-		get => 0;
-		set { }
+		get => session.Case.FrameInterval;
+		set => session.Case.FrameInterval = value;
 	}
 
 	public int CaseInterval
 	{
-		get => 0;
-		set { }
+		get => session.Case.CaseInterval;
+		set => session.Case.CaseInterval = value;
 	}
 
+	/// <summary>
+	/// The case keeps whole units, so a fraction is dropped.
+	/// </summary>
 	public double Timeout
 	{
-		get => 0;
-		set { }
+		get => session.Case.Timeout;
+		set => session.Case.Timeout = (int)value;
 	}
 
 	public int Loops
 	{
-		get => 0;
-		set { }
+		get => session.Case.Loops;
+		set => session.Case.Loops = value;
 	}
 
-	public Hashtable Variants => null;
+	public Hashtable Variants => variants;
+
+	/// <summary>
+	/// Text to and from frames uses the comm code page of the settings.
+	/// </summary>
+	private Encoding CommEncoding => Encoding.GetEncoding(ApplicationOptions.instance().Settings.GeneralSettings.CommEncodingCodePage);
 
 	/// <summary>
 	/// Owner of the windows that scripts open: the application's main window, if there is one.
@@ -104,6 +133,9 @@ public class BSCaseContext
 
 	public BSCaseContext(BSCaseRegistry registry)
 	{
+		this.registry = registry;
+		this.variants = new Hashtable();
+		this.parameters = ApplicationOptions.instance().Settings.CommSettings;
 	}
 
 	/// <summary>
@@ -113,23 +145,25 @@ public class BSCaseContext
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal CaseSession ReadState()
 	{
-		return null;
+		return session;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal void WriteState(CaseSession value)
 	{
+		session = value;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal int ReadStage()
 	{
-		return 0;
+		return stage;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal void WriteStage(int value)
 	{
+		stage = value;
 	}
 
 	/// <summary>
@@ -154,29 +188,35 @@ public class BSCaseContext
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void AppendMsg(string msg)
 	{
+		session.Message += msg;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public object GetVariant(object key)
 	{
-		return null;
+		return variants[key];
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void SetVariant(object key, object val)
 	{
+		variants[key] = val;
 	}
 
+	/// <summary>
+	/// The unit methods read and write the session's frames by its unit format and length, as
+	/// BSCase.Parse, GetUnitData and SetUnitData do.
+	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public string GetRequestValue(int unitIndex)
 	{
-		return null;
+		return session.Case.Parse(session.RequestData, session.UnitLength, session.UnitFormat, unitIndex);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public int SetRequestValue(int unitIndex, string unitValue)
 	{
-		return 0;
+		return session.Case.SetUnitData(session.RequestData, session.UnitLength, session.UnitFormat, unitIndex, unitValue);
 	}
 
 	/// <summary>
@@ -186,55 +226,61 @@ public class BSCaseContext
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public string GetRespondValue(int respondIndex, int unitIndex)
 	{
-		return null;
+		return session.Case.Parse(session.RespondData[respondIndex], session.UnitLength, session.UnitFormat, unitIndex);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public int SetRespondValue(int respondIndex, int unitIndex, string unitValue)
 	{
-		return 0;
+		return session.Case.SetUnitData(session.RespondData[respondIndex], session.UnitLength, session.UnitFormat, unitIndex, unitValue);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public byte[] GetRequestData()
 	{
-		return null;
+		return session.RequestData;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public byte[] GetRespondData(int respondIndex)
 	{
-		return null;
+		return session.RespondData[respondIndex];
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public byte[] GetMatchData()
 	{
-		return null;
+		return session.MatchData;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public byte[] GetMatchData(int unitIndex)
 	{
-		return null;
+		return session.Case.GetUnitData(session.MatchData, session.UnitLength, session.UnitFormat, unitIndex);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public string GetMatchValue(int unitIndex)
 	{
-		return null;
+		return session.Case.Parse(session.MatchData, session.UnitLength, session.UnitFormat, unitIndex);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public string GetCaseVariable(string name)
 	{
-		return null;
+		return registry.CaseVariables.FirstOrDefault(v => v.Name == name)?.Value;
 	}
 
+	/// <summary>
+	/// False when the registry has no variable of that name.
+	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public bool SetCaseVariable(string name, string value)
 	{
-		return true;
+		BSCaseVariable variable = registry.CaseVariables.FirstOrDefault(v => v.Name == name);
+		if (variable != null)
+			variable.Value = value;
+		return variable != null;
 	}
 
 	/// <summary>
@@ -243,12 +289,19 @@ public class BSCaseContext
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public bool SetCaseVariable(string name, string value, string valueMask)
 	{
-		return true;
+		BSCaseVariable variable = registry.CaseVariables.FirstOrDefault(v => v.Name == name);
+		if (variable != null)
+		{
+			variable.Value = value;
+			variable.ValueMask = valueMask;
+		}
+		return variable != null;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void GotoCase(int offset)
 	{
+		session.GotoOffset = offset;
 	}
 
 	/// <summary>
@@ -258,12 +311,12 @@ public class BSCaseContext
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public string DecodeString(byte[] data, int index, int count)
 	{
-		return null;
+		return CommEncoding.GetString(data, index, count);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public byte[] EncodeString(string data)
 	{
-		return null;
+		return CommEncoding.GetBytes(data);
 	}
 }

@@ -35,7 +35,6 @@ namespace Cysavik.Kernel
 
 		BSCase		m_selectedItem		;
 		bool		m_isStimulating		;
-		bool		m_enableActiveSwitch	;
 
 		public BSCaseRegistry()
 		{
@@ -61,7 +60,16 @@ namespace Cysavik.Kernel
 
 		public BSCase	SelectedItem				{ get { return m_selectedItem		; } set { m_selectedItem		= value ; OnPropertyChanged( "SelectedItem" ) ;}	}
 		public bool		IsStimulating				{ get { return m_isStimulating		; } set { m_isStimulating		= value ;}	}
-		public bool		EnableActiveSwitchFunction	{ get { return m_enableActiveSwitch	; } set { m_enableActiveSwitch	= value ;}	}
+		/// <summary>
+		/// The active switch is offered for a selected case while no run is going.
+		/// </summary>
+		public bool		EnableActiveSwitchFunction	{ get { return m_selectedItem != null && !m_isStimulating ; }	}
+
+		/// <summary>
+		/// Outcomes of the last run by case id (times run, total time in ms, failures), recorded by the
+		/// case scheduler for the report; not part of the project file.
+		/// </summary>
+		internal Dictionary<int, Cysavik.Controls.GraphParam>	Outcomes	{ get ; } = new Dictionary<int, Cysavik.Controls.GraphParam>() ;
 
 		/// <summary>
 		/// Id of the selected case, -1 when nothing is selected.
@@ -128,7 +136,7 @@ namespace Cysavik.Kernel
 
 		public BSCase	GetNextCase( BSCase current )
 		{
-			return null ;
+			return GetNextCase( null, current ) ;
 		}
 
 		/// <summary>
@@ -136,15 +144,20 @@ namespace Cysavik.Kernel
 		/// </summary>
 		public BSCase	GetNextCase( BSCase root, BSCase current )
 		{
-			return null ;
+			return GetNextCase( root, current, null ) ;
 		}
 
 		/// <summary>
-		/// The filter lets callers skip cases during the walk.
+		/// The filter lets callers skip cases during the walk. A rejected suite is skipped but its
+		/// children are still visited; a current case outside the walk ends it (null).
 		/// </summary>
 		public BSCase	GetNextCase( BSCase root, BSCase current, Predicate<BSCase> filter )
 		{
-			return null ;
+			IList<BSCase> cases = GetWalk( root ) ;
+			int index = ( current == null ) ? 0 : cases.IndexOf( current ) + 1 ;
+			if ( index == 0 && current != null )
+				return null ;
+			return cases.Skip( index ).FirstOrDefault( c => filter == null || filter( c ) ) ;
 		}
 
 		/// <summary>
@@ -153,10 +166,22 @@ namespace Cysavik.Kernel
 		/// </summary>
 		public void	GetSlaveCases( BSCase root, IList<BSCase> cases )
 		{
+			foreach ( BSCase c in GetWalk( root ) )
+				cases.Add( c ) ;
 		}
 
 		public void	GetSlaveCases( IList<BSCase> cases )
 		{
+			GetSlaveCases( null, cases ) ;
+		}
+
+		/// <summary>
+		/// Depth-first, parent before children: the cases under root, or the whole tree when root
+		/// is null.
+		/// </summary>
+		IList<BSCase>	GetWalk( BSCase root )
+		{
+			return TreeExtensions.ToObservableCollection<BSCase>( root == null ? m_cases : root.Children, null, null ) ;
 		}
 
 		public IList<string>	GetProtocolUnitNames()

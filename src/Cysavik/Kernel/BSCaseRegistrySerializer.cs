@@ -1,5 +1,9 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 using System.Collections.Generic;
+using TreeUtilities;
 
 namespace Cysavik.Kernel
 {
@@ -31,14 +35,68 @@ namespace Cysavik.Kernel
 		public List<BSCaseVariable>		CaseVariables	{ get { return m_caseVariables	; } set { m_caseVariables	= value ;}	}
 		public List<BSCase>				Cases			{ get { return m_cases			; } set { m_cases			= value ;}	}
 
+		/// <summary>
+		/// The tree is written flat, parent before children; each case keeps its place through
+		/// ParentId. False when the file cannot be written.
+		/// </summary>
 		public static	bool	Save( string fileName, BSCaseRegistry registry )
 		{
-			return true ;
+			BSCaseRegistrySerializer s = new BSCaseRegistrySerializer() ;
+			s.Name				= registry.Name ;
+			s.Description		= registry.Description ;
+			s.WorkMode			= registry.WorkMode ;
+			s.CaseCategories	= new List<BSCaseCategory>( registry.CaseCategories ) ;
+			s.CaseVariables		= new List<BSCaseVariable>( registry.CaseVariables ) ;
+			s.Cases				= new List<BSCase>( TreeExtensions.ToObservableCollection<BSCase>( registry.Cases, null, null ) ) ;
+			try
+			{
+				// Written to memory first, so a failure cannot leave a truncated project file.
+				MemoryStream stream = new MemoryStream() ;
+				new XmlSerializer( typeof( BSCaseRegistrySerializer ) ).Serialize( stream, s ) ;
+				File.WriteAllBytes( fileName, stream.ToArray() ) ;
+				return true ;
+			}
+			catch ( Exception )
+			{
+				return false ;
+			}
 		}
 
+		/// <summary>
+		/// Rebuilds the tree from ParentId with Parent set, and moves the case id counter past the
+		/// largest loaded id. Null when the file is missing or malformed, or a case names a parent
+		/// that is not in the file.
+		/// </summary>
 		public static	BSCaseRegistry	Load( string fileName )
 		{
-			return null ;
+			try
+			{
+				BSCaseRegistrySerializer s ;
+				using ( FileStream stream = File.OpenRead( fileName ) )
+					s = (BSCaseRegistrySerializer)new XmlSerializer( typeof( BSCaseRegistrySerializer ) ).Deserialize( stream ) ;
+
+				BSCaseRegistry registry = new BSCaseRegistry() { Name = s.Name, Description = s.Description, WorkMode = s.WorkMode } ;
+				foreach ( BSCaseCategory c in s.CaseCategories ?? new List<BSCaseCategory>() )
+					registry.CaseCategories.Add( c ) ;
+				foreach ( BSCaseVariable v in s.CaseVariables ?? new List<BSCaseVariable>() )
+					registry.CaseVariables.Add( v ) ;
+
+				List<BSCase> cases = s.Cases ?? new List<BSCase>() ;
+				Dictionary<int, BSCase> byId = cases.ToDictionary( c => c.Id ) ;
+				foreach ( BSCase c in cases )
+				{
+					if ( c.ParentId == BSCase.BSCASE_ROOT_PARENTID )
+						c.AttachTo( registry.Cases, registry.Cases.Count, c.Id ) ;
+					else
+						c.AttachTo( byId[ c.ParentId ], byId[ c.ParentId ].Children.Count, c.Id ) ;
+					BSCase.ReserveId( c.Id ) ;
+				}
+				return registry ;
+			}
+			catch ( Exception )
+			{
+				return null ;
+			}
 		}
 
 		private static	string	Decode( object encoded )

@@ -46,37 +46,37 @@ namespace Cysavik.Kernel
         public string Name
         {
             get { return this.name; }
-            set { this.name = value; }
+            set { this.name = value; this.OnPropertyChanged("Name"); }
         }
 
         public BSSignalFormat DataFormat
         {
             get { return this.dataFormat; }
-            set { this.dataFormat = value; }
+            set { this.dataFormat = value; this.OnPropertyChanged("DataFormat"); }
         }
 
         public string Data
         {
             get { return this.data; }
-            set { this.data = value; }
+            set { this.data = value; this.OnPropertyChanged("Data"); }
         }
 
         public int Latency
         {
             get { return this.latency; }
-            set { this.latency = value; }
+            set { this.latency = value; this.OnPropertyChanged("Latency"); }
         }
 
         public bool Active
         {
             get { return this.active; }
-            set { this.active = value; }
+            set { this.active = value; this.OnPropertyChanged("Active"); }
         }
 
         public string Description
         {
             get { return this.description; }
-            set { this.description = value; }
+            set { this.description = value; this.OnPropertyChanged("Description"); }
         }
     }
 }

@@ -28,12 +28,18 @@ namespace Cysavik.Models
         AppSettingsMRU mruSettings;
 
         /// <summary>
-        /// Leaves every section null. XmlSerializer needs this public parameterless constructor and
-        /// fills in only the sections present in the XML, so a file that lacks a section still
-        /// yields null for that section.
+        /// Creates every section with its Reset defaults. XmlSerializer needs this public
+        /// parameterless constructor and replaces only the sections present in the XML, so a file
+        /// that lacks a section keeps the defaults for that section.
         /// </summary>
         public AppSettings()
         {
+            generalSettings = new AppSettingsGeneral();
+            commSettings = new AppSettingsComm();
+            viewSettings = new AppSettingsView();
+            projectSettings = new AppSettingsProject();
+            mruSettings = new AppSettingsMRU();
+            Reset();
         }
 
         /// <summary>
@@ -84,10 +90,9 @@ namespace Cysavik.Models
         /// </summary>
         public void Reset()
         {
-            // Each section is dereferenced without a null check, so all five properties must be
-            // assigned, by deserialization or by the caller, before Reset runs; otherwise it
-            // throws NullReferenceException at the first missing section and leaves the sections
-            // before it already reset.
+            // Each section is dereferenced without a null check: the constructor creates all five,
+            // so only a caller that sets a section to null makes Reset throw
+            // NullReferenceException at that section, leaving the sections before it already reset.
             this.GeneralSettings.Reset();
             this.CommSettings.Reset();
             this.ViewSettings.Reset();

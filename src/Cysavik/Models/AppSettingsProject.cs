@@ -132,10 +132,10 @@ namespace Cysavik.Models
         /// </summary>
         private string applicationThemeName;
         /// <summary>
-        /// Main-window layout stored so the window can be restored. WindowState is a WPF enum, so
-        /// XmlSerializer writes it by member name.
+        /// Main-window layout stored so the window can be restored. The state mirrors the WPF
+        /// WindowState, and XmlSerializer writes it by member name.
         /// </summary>
-        private WindowState mainWindowState;
+        private AppSettingsWindowState mainWindowState;
         private double mainWindowWidth;
         private double mainWindowHeight;
         /// <summary>
@@ -151,7 +151,7 @@ namespace Cysavik.Models
         /// <summary>
         /// The state of the main window,
         /// </summary>
-        public WindowState MainWindowState { get => mainWindowState; set => mainWindowState = value; }
+        public AppSettingsWindowState MainWindowState { get => mainWindowState; set => mainWindowState = value; }
 
         /// <summary>
         /// The width of the main window,
@@ -174,7 +174,7 @@ namespace Cysavik.Models
         public void Reset()
         {
             this.ApplicationThemeName = string.Empty;
-            this.MainWindowState = WindowState.Normal;
+            this.MainWindowState = AppSettingsWindowState.Normal;
             this.MainWindowWidth = 1024;
             this.MainWindowHeight = 768;
             this.MainWindowExplorerWidth = 250;

@@ -8,9 +8,9 @@ namespace Cysavik.Services
     internal class AppData
     {
         /// <summary>
-        /// The open case project.
+        /// The open case project; opening another one replaces it.
         /// </summary>
-        public BSCaseRegistry Case { get; }
+        public BSCaseRegistry Case { get; set; }
 
         /// <summary>
         /// The communication link to the device.

@@ -1,27 +1,49 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
+using Bootstrap;
 using Cysavik.Models;
+using ProjectInfo;
 
 namespace Cysavik.Services
 {
     /// <summary>
     /// Owns the program settings and keeps them in AppSettings.xml in the user's application data
-    /// folder.
+    /// folder, and the list of plugin assemblies in the Plugins folder beside the program.
     /// </summary>
     internal class ApplicationOptions
     {
+        static readonly ApplicationOptions options = new ApplicationOptions(
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Cysavik", "AppSettings.xml"),
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugins"));
+
         /// <summary>
         /// Path of the settings file.
         /// </summary>
-        static readonly string FileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Cysavik", "AppSettings.xml");
+        readonly string fileName;
 
-        static readonly ApplicationOptions options = new ApplicationOptions();
+        /// <summary>
+        /// Folder whose assemblies are the plugins.
+        /// </summary>
+        readonly string pluginDirectory;
 
         /// <summary>
         /// The settings; every section is present.
         /// </summary>
-        public AppSettings Settings { get; private set; } = CreateDefault();
+        public AppSettings Settings { get; private set; } = new AppSettings();
+
+        /// <summary>
+        /// The plugin assemblies that Load found, by name.
+        /// </summary>
+        public List<AssemblyReference> Plugins { get; private set; } = new List<AssemblyReference>();
+
+        internal ApplicationOptions(string fileName, string pluginDirectory)
+        {
+            this.fileName = fileName;
+            this.pluginDirectory = pluginDirectory;
+        }
 
         public static ApplicationOptions instance()
         {
@@ -29,25 +51,24 @@ namespace Cysavik.Services
         }
 
         /// <summary>
-        /// Reads the settings file. Without a file the defaults stay and the load counts as done;
-        /// a file that cannot be read leaves the defaults and returns false.
+        /// Lists the plugins and hands their names to the script runners, then reads the settings
+        /// file. Without a file every section has its defaults and the load counts as done; a file
+        /// that cannot be read also gives the defaults, and returns false.
         /// </summary>
         public bool Load()
         {
-            if (!File.Exists(FileName))
+            Plugins = FindPlugins(pluginDirectory);
+            ScriptRunnerFactory.SetPluginNames(Plugins.Select(plugin => plugin.Name).ToArray());
+
+            Settings = new AppSettings();
+            if (!File.Exists(fileName))
                 return true;
             try
             {
-                using (FileStream stream = File.OpenRead(FileName))
+                using (FileStream stream = File.OpenRead(fileName))
                 {
-                    AppSettings settings = (AppSettings)new XmlSerializer(typeof(AppSettings)).Deserialize(stream);
-                    AppSettings defaults = CreateDefault();
-                    settings.GeneralSettings = settings.GeneralSettings ?? defaults.GeneralSettings;
-                    settings.CommSettings = settings.CommSettings ?? defaults.CommSettings;
-                    settings.ViewSettings = settings.ViewSettings ?? defaults.ViewSettings;
-                    settings.ProjectSettings = settings.ProjectSettings ?? defaults.ProjectSettings;
-                    settings.MRUSettings = settings.MRUSettings ?? defaults.MRUSettings;
-                    Settings = settings;
+                    // Sections missing from the file keep the defaults the constructor gave them.
+                    Settings = (AppSettings)new XmlSerializer(typeof(AppSettings)).Deserialize(stream);
                 }
                 return true;
             }
@@ -64,8 +85,8 @@ namespace Cysavik.Services
         {
             try
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(FileName));
-                using (FileStream stream = File.Create(FileName))
+                Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+                using (FileStream stream = File.Create(fileName))
                 {
                     new XmlSerializer(typeof(AppSettings)).Serialize(stream, Settings);
                 }
@@ -77,18 +98,17 @@ namespace Cysavik.Services
             }
         }
 
-        static AppSettings CreateDefault()
+        /// <summary>
+        /// The assemblies (*.dll) of the folder, in name order; none when the folder is missing.
+        /// </summary>
+        static List<AssemblyReference> FindPlugins(string directory)
         {
-            AppSettings settings = new AppSettings()
-            {
-                GeneralSettings = new AppSettingsGeneral(),
-                CommSettings = new AppSettingsComm(),
-                ViewSettings = new AppSettingsView(),
-                ProjectSettings = new AppSettingsProject(),
-                MRUSettings = new AppSettingsMRU()
-            };
-            settings.Reset();
-            return settings;
+            if (!Directory.Exists(directory))
+                return new List<AssemblyReference>();
+            return Directory.GetFiles(directory, "*.dll")
+                .OrderBy(file => file, StringComparer.OrdinalIgnoreCase)
+                .Select(file => new AssemblyReference() { Name = Path.GetFileNameWithoutExtension(file), Assembly = Path.GetFileName(file) })
+                .ToList();
         }
     }
 }

@@ -1,17 +1,12 @@
-using System.Windows;
-
 namespace Cysavik.Views;
 
 /// <summary>
-/// Window for adding a case suite to the case tree.
+/// Window for adding a case suite to the case tree: the add case window under another title.
 /// </summary>
-internal class AddCaseSuiteView : Window
+internal class AddCaseSuiteView : AddCaseView
 {
 	public AddCaseSuiteView()
 	{
 		Title = "Add case suite";
-		Width = 400;
-		Height = 300;
-		WindowStartupLocation = WindowStartupLocation.CenterOwner;
 	}
 }

@@ -19,12 +19,14 @@ namespace Cysavik.Views
         }
 
         /// <summary>
-        /// The image resource under that key ("group|name") scaled to size x size pixels, or null
-        /// when there is none; freeze makes it usable from any thread.
+        /// The image resource under that key ("group|name") scaled to size x size pixels, or a blank
+        /// (transparent) size x size placeholder when there is none; freeze makes it usable from any
+        /// thread.
         /// </summary>
         public static ImageSource ToIcon(this string key, int size, bool freeze)
         {
-            ImageSource image = Application.Current?.TryFindResource(key) as ImageSource;
+            ImageSource image = Application.Current?.TryFindResource(key) as ImageSource
+                ?? BitmapSource.Create(size, size, 96, 96, PixelFormats.Bgra32, null, new byte[size * size * 4], size * 4);
             BitmapSource bitmap = image as BitmapSource;
             if (bitmap != null && bitmap.PixelWidth > 0 && bitmap.PixelWidth != size)
             {

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Ports;
+using System.Text;
+using System.Threading.Tasks;
+using Cysavik.Models;
+using Cysavik.Services;
+using Xunit;
+
+namespace Cysavik.Tests
+{
+	public class CommunicationTests : IDisposable
+	{
+		// The cable: a socat pty pair; the program opens one end, the test plays the device on the other.
+		private readonly string dir = Path.Combine(Path.GetTempPath(), "CysavikLink" + Guid.NewGuid().ToString("N"));
+		private readonly Process socat;
+
+		public CommunicationTests()
+		{
+			Directory.CreateDirectory(dir);
+			socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={End("program")} pty,raw,echo=0,link={End("device")}") { UseShellExecute = false });
+			for (int i = 0; i < 50 && !(File.Exists(End("program")) && File.Exists(End("device"))); i++)
+				System.Threading.Thread.Sleep(100);
+		}
+
+		public void Dispose()
+		{
+			socat.Kill();
+			socat.WaitForExit();
+			Directory.Delete(dir, true);
+		}
+
+		private string End(string name) => Path.Combine(dir, name);
+
+		[Fact]
+		public async Task PowerOnExchangesBytesWithTheDeviceAndPowerOffRunsTheCloseHandlers()
+		{
+			AppSettingsComm settings = new AppSettingsComm();
+			settings.Reset();
+			settings.Port = End("program");
+			Channel channel = new Channel();
+			BlockingCollection<LogEventArgs> events = new BlockingCollection<LogEventArgs>();
+			channel.OnEventChannel += (sender, e) => events.Add(e);
+			// The adapter retries an open that fails until it succeeds, so the test bounds the wait.
+			Task open = Task.Run(() => channel.Open(settings));
+			Assert.Same(open, await Task.WhenAny(open, Task.Delay(5000)));
+			await open;
+			Assert.Equal(settings.Port, channel.PortName);
+
+			using (SerialPort device = new SerialPort(End("device"), 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 })
+			{
+				device.Open();
+				device.Write(new byte[] { 0x7E, 0x01, 0x00, 0xFF }, 0, 4);
+				List<byte> received = new List<byte>();
+				while (received.Count < 4)
+				{
+					Assert.True(events.TryTake(out LogEventArgs e, 5000), "nothing was received");
+					Assert.Equal(LogEventType.Received, e.Type);
+					received.AddRange(e.Data);
+				}
+				Assert.Equal(new byte[] { 0x7E, 0x01, 0x00, 0xFF }, received);
+
+				channel.Send(new byte[] { 0x55, 0xAA });
+				Assert.True(events.TryTake(out LogEventArgs sent, 5000));
+				Assert.Equal(LogEventType.Sent, sent.Type);
+				Assert.Equal(2, channel.SentCount);
+				byte[] buffer = new byte[2];
+				for (int count = 0; count < 2; )
+					count += device.Read(buffer, count, 2 - count);
+				Assert.Equal(new byte[] { 0x55, 0xAA }, buffer);
+			}
+
+			channel.Close();
+			Assert.True(events.TryTake(out LogEventArgs closed, 5000));
+			Assert.Equal(LogEventType.Info, closed.Type);
+			Assert.Equal(settings.Port + " closed", closed.Message);
+			Assert.False(channel.IsOpen);
+			Assert.Null(channel.PortName);
+		}
+
+		[Fact]
+		public void LoggedLinesAreHexOrTextInTheCodePageAndFollowThePrintSettings()
+		{
+			AppSettingsGeneral settings = new AppSettingsGeneral { CommEncodingCodePage = 936, ViewPrintHex = true, ViewPrintTimestamp = false, ViewPrintOutputData = true, ViewPrintError = true };
+			LogEventArgs received = new LogEventArgs(LogEventType.Received, Encoding.GetEncoding(936).GetBytes("OK\u4e2d"), null);
+			Assert.Equal("Received: 4F 4B D6 D0", received.ToLine(settings));
+			settings.ViewPrintHex = false;
+			Assert.Equal("Received: OK\u4e2d", received.ToLine(settings));
+			settings.ViewPrintTimestamp = true;
+			Assert.Equal(received.Time.ToString("HH:mm:ss.fff ") + "Received: OK\u4e2d", received.ToLine(settings));
+
+			// Sent data and errors are printed only when asked; received data always.
+			LogEventArgs sent = new LogEventArgs(LogEventType.Sent, new byte[] { 0x31 }, null);
+			LogEventArgs error = new LogEventArgs(LogEventType.Error, null, "Frame");
+			settings.ViewPrintTimestamp = false;
+			Assert.Equal("Sent: 1", sent.ToLine(settings));
+			Assert.Equal("Error: Frame", error.ToLine(settings));
+			settings.ViewPrintOutputData = false;
+			settings.ViewPrintError = false;
+			Assert.Null(sent.ToLine(settings));
+			Assert.Null(error.ToLine(settings));
+			Assert.NotNull(received.ToLine(settings));
+		}
+	}
+}
