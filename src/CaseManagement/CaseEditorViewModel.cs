@@ -35,7 +35,6 @@ namespace CaseManagement
             // The registry starts as a non-null instance, so the Can* checks that dereference it
             // work before any registry is assigned.
             caseRegistry = new BSCaseRegistry(null);
-            processor = new CaseScheduler();
             InitCommands();
         }
         public BSCaseRegistry CaseRegistry
@@ -56,9 +55,14 @@ namespace CaseManagement
             set => stimulating = value;
         }
         public CaseScheduler Processor { get => processor; set => processor = value; }
+        private Reporting.CaseReport caseReport;
+        /// <summary>
+        /// The report the report view shows and the export writes; it notifies, so the view follows.
+        /// </summary>
         public Reporting.CaseReport CaseReport
         {
-            get; set;
+            get => caseReport;
+            set => SetProperty(ref caseReport, value);
         }
         public void ShowStatus(string s) { }
         public ICommand CommandAddCase
@@ -366,10 +370,15 @@ namespace CaseManagement
 
         private void StimulateLoop()
         {
+            // The dialog asks how many times the run repeats, 0 for ever; Cancel starts nothing.
+            LoopSettings.LoopSettingsWindow window = new LoopSettings.LoopSettingsWindow() { Owner = Application.Current.MainWindow };
+            if (window.ShowDialog() != true)
+                return;
+
             stimulating = true;
 
             // start case stimulation
-            processor.StartCaseStimulation(caseRegistry, true);
+            processor.StartCaseStimulation(caseRegistry, window.LoopTimes);
         }
 
         private bool CanStimulateLoop()
@@ -381,7 +390,7 @@ namespace CaseManagement
 
         private void StopStimulation()
         {
-            stimulating = true;
+            stimulating = false;
 
             // stop case stimulation
             processor.StopCaseStimulation();

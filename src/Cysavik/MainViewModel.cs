@@ -290,6 +290,9 @@ namespace Cysavik
             AppData.Case.PropertyChanged -= OnPropertyChnaged_Case;
             AppData.Case = caseRegistry;
             AppData.Case.PropertyChanged += OnPropertyChnaged_Case;
+            // A run of the previous project stops; the open project's cases run and answer on the program's channel.
+            VMCaseRegistry.Processor?.StopCaseStimulation();
+            VMCaseRegistry.Processor = VMCaseRegistry.Processor ?? new CaseScheduler(AppData);
             VMCaseRegistry.CaseRegistry = caseRegistry;
             CurrentModule = ModuleKind.Case;
             RefreshCaseRegistry();
@@ -735,6 +738,8 @@ namespace Cysavik
         //
         void OnExectue_CommandReport()
         {
+            // The report shows the open project's cases with the outcomes of their last run.
+            VMCaseRegistry.CaseReport = new Reporting.CaseReport(VMCaseRegistry.CaseRegistry);
             // ShowCaseReport is only ever set to true here; it raises PropertyChanged, so the
             // window's report panel shows.
             ShowCaseReport = true;

@@ -24,6 +24,14 @@ namespace Cysavik
         }
 
         /// <summary>
+        /// The port list is read again from the machine each time it opens.
+        /// </summary>
+        private void OnPortsDropDownOpened(object sender, System.EventArgs e)
+        {
+            ((MainViewModel)DataContext).RefreshCommPorts();
+        }
+
+        /// <summary>
         /// Program.Main saves the settings once the window has closed. A minimized window is kept
         /// as normal, so the next start shows it.
         /// </summary>

@@ -28,8 +28,9 @@ namespace Cysavik.Tests
 			Add(vm, "d");
 			vm.CaseRegistry.SelectedItem = null;
 			Assert.Equal("Untitled *", file.Name);
-			project = new CaseProjectFile(new AppSettings());
-			vm.PropertyChanged += (s, e) => project.MarkChanged(e.PropertyName);
+			CaseProjectFile fresh = new CaseProjectFile(new AppSettings());
+			vm.PropertyChanged += (s, e) => fresh.MarkChanged(e.PropertyName);
+			project = fresh;
 			return vm;
 		}
 
@@ -150,6 +151,7 @@ namespace Cysavik.Tests
 		public void SwitchActiveTogglesTheSelectedCaseWhileNoRunIsGoing()
 		{
 			CaseEditorViewModel vm = Sample(out CaseProjectFile project);
+			vm.Processor = new CaseScheduler(new AppData());
 			BSCase a = Find(vm, "a");
 			vm.CaseRegistry.SelectedItem = a;
 			vm.CommandSwitchActive.Execute(null);

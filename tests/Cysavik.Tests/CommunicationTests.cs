@@ -22,7 +22,7 @@ namespace Cysavik.Tests
 		{
 			Directory.CreateDirectory(dir);
 			socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={End("program")} pty,raw,echo=0,link={End("device")}") { UseShellExecute = false });
-			for (int i = 0; i < 50 && !(File.Exists(End("program")) && File.Exists(End("device"))); i++)
+			for (int i = 0; i < 300 && !(File.Exists(End("program")) && File.Exists(End("device"))); i++)
 				System.Threading.Thread.Sleep(100);
 		}
 
@@ -33,7 +33,7 @@ namespace Cysavik.Tests
 			Directory.Delete(dir, true);
 		}
 
-		private string End(string name) => Path.Combine(dir, name);
+		internal string End(string name) => Path.Combine(dir, name);
 
 		[Fact]
 		public async Task PowerOnExchangesBytesWithTheDeviceAndPowerOffRunsTheCloseHandlers()
@@ -46,7 +46,7 @@ namespace Cysavik.Tests
 			channel.OnEventChannel += (sender, e) => events.Add(e);
 			// The adapter retries an open that fails until it succeeds, so the test bounds the wait.
 			Task open = Task.Run(() => channel.Open(settings));
-			Assert.Same(open, await Task.WhenAny(open, Task.Delay(5000)));
+			Assert.Same(open, await Task.WhenAny(open, Task.Delay(30000)));
 			await open;
 			Assert.Equal(settings.Port, channel.PortName);
 

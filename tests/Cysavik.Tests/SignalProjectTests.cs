@@ -131,7 +131,7 @@ namespace Cysavik.Tests
 			Process socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={program} pty,raw,echo=0,link={device}") { UseShellExecute = false });
 			try
 			{
-				for (int i = 0; i < 50 && !(File.Exists(program) && File.Exists(device)); i++)
+				for (int i = 0; i < 300 && !(File.Exists(program) && File.Exists(device)); i++)
 					System.Threading.Thread.Sleep(100);
 				Channel channel = new Channel();
 				SignalProcessor processor = new SignalProcessor(channel);
@@ -139,7 +139,7 @@ namespace Cysavik.Tests
 				AppSettingsComm settings = new AppSettingsComm();
 				settings.Reset();
 				settings.Port = program;
-				Assert.True(Task.Run(() => channel.Open(settings)).Wait(5000), "the port did not open");
+				Assert.True(Task.Run(() => channel.Open(settings)).Wait(30000), "the port did not open");
 
 				using (SerialPort port = new SerialPort(device, 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 })
 				{

@@ -50,8 +50,14 @@ namespace CaseEditor.Views
         {
         }
 
+        /// <summary>
+        /// With OpStimulateOnDoubleClick on, a double-click on a case starts the run as Stimulate does.
+        /// </summary>
         private void OnTreeDoubleClick(object a, MouseButtonEventArgs b)
         {
+            ICommand stimulate = (DataContext as CaseManagement.CaseEditorViewModel)?.CommandStimulate;
+            if (Cysavik.Services.ApplicationOptions.instance().Settings.GeneralSettings.OpStimulateOnDoubleClick && treeList.SelectedItem != null && stimulate?.CanExecute(null) == true)
+                stimulate.Execute(null);
         }
 
         private void OnTreeMouseButton(object a, MouseButtonEventArgs b)

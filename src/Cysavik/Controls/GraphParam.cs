@@ -26,6 +26,12 @@ namespace Cysavik.Controls
 		public string	CaseName
 		{ get; set; }
 
+		/// <summary>
+		/// When the case was first sent in the run.
+		/// </summary>
+		public System.DateTime	Start
+		{ get; set; }
+
 		public int		Times
 		{ get; set; }
 

@@ -81,12 +81,12 @@ namespace Cysavik.Services
         }
 
         /// <summary>
-        /// A changed selection is view state, and a new registry in the case editor is the project
-        /// being attached; neither changes the project.
+        /// A changed selection or run report is view state, and a new registry in the case editor is
+        /// the project being attached; none of them changes the project.
         /// </summary>
         public void MarkChanged(string propertyName)
         {
-            if (propertyName != "SelectedItem" && propertyName != "SelectedCase" && propertyName != "CaseRegistry")
+            if (propertyName != "SelectedItem" && propertyName != "SelectedCase" && propertyName != "CaseRegistry" && propertyName != "CaseReport")
                 project.CaseProjectIsChanged = true;
         }
     }

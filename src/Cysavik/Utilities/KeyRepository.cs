@@ -1,8 +1,9 @@
 namespace Cysavik.Utilities
 {
     /// <summary>
-    /// Licence gates. The program holds no licence store and no means to verify a licence key, so
-    /// both gates stay closed until a real licence check exists.
+    /// Licence gates. Activation stores the licence record in the program's appSettings and import
+    /// copies the certificate (LicenseActivation.FileOperator); either is only valid with the maker's
+    /// signature, whose key this program does not hold, so both gates stay closed.
     /// </summary>
     internal static class KeyRepository
     {
