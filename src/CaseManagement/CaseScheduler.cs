@@ -39,7 +39,7 @@ namespace CaseManagement
         /// <summary>
         /// Text to bytes in the comm code page of the settings.
         /// </summary>
-        private static Encoding CommEncoding => Encoding.GetEncoding(ApplicationOptions.instance().Settings.GeneralSettings.CommEncodingCodePage);
+        private static Encoding CommEncoding => ApplicationOptions.instance().Settings.GeneralSettings.CommEncoding;
 
         public void StartCaseStimulation(BSCaseRegistry registry)
         {

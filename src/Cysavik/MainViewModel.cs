@@ -198,7 +198,6 @@ namespace Cysavik
             RefreshRecentDocuments();
             VMSignalRegistry = new SignalEditor.SignalEditorViewModel();
             OnVMSignalRegistryChanged();
-            CurrentModule = ModuleKind.Case;
             InitCommands();
         }
 

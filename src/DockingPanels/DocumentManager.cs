@@ -1,4 +1,3 @@
-using System.Text;
 using System.Windows.Controls;
 using Cysavik.Services;
 
@@ -12,6 +11,6 @@ namespace DockingPanels
         /// <summary>
         /// Name of the character encoding of the documents: the communication encoding of the settings.
         /// </summary>
-        public string CurrentEncoding => Encoding.GetEncoding(ApplicationOptions.instance().Settings.GeneralSettings.CommEncodingCodePage).EncodingName;
+        public string CurrentEncoding => ApplicationOptions.instance().Settings.GeneralSettings.CommEncoding.EncodingName;
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Cysavik.Kernel;
@@ -77,7 +76,7 @@ namespace SignalProcessing
         {
             if (signal.DataFormat == BSSignalFormat.Hex)
                 return HexText.Parse(signal.Data);
-            return Encoding.GetEncoding(ApplicationOptions.instance().Settings.GeneralSettings.CommEncodingCodePage).GetBytes(signal.Data ?? "");
+            return ApplicationOptions.instance().Settings.GeneralSettings.CommEncoding.GetBytes(signal.Data ?? "");
         }
     }
 }

@@ -122,7 +122,7 @@ public class BSCaseContext
 	/// <summary>
 	/// Text to and from frames uses the comm code page of the settings.
 	/// </summary>
-	private Encoding CommEncoding => Encoding.GetEncoding(ApplicationOptions.instance().Settings.GeneralSettings.CommEncodingCodePage);
+	private Encoding CommEncoding => ApplicationOptions.instance().Settings.GeneralSettings.CommEncoding;
 
 	/// <summary>
 	/// Owner of the windows that scripts open: the application's main window, if there is one.

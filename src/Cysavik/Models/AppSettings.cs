@@ -285,6 +285,11 @@ namespace Cysavik.Models
         /// </summary>
         public int CommEncodingCodePage { get { return commEncodingCodePage; } set { commEncodingCodePage = value; } }
         /// <summary>
+        /// Gets the comm encoding of CommEncodingCodePage.
+        /// </summary>
+        [XmlIgnore]
+        public System.Text.Encoding CommEncoding { get { return System.Text.Encoding.GetEncoding(commEncodingCodePage); } }
+        /// <summary>
         /// Gets or sets culture of the view.
         /// </summary>
         public string ViewCulture { get { return viewCulture; } set { viewCulture = value; } }

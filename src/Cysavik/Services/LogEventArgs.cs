@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Cysavik.Models;
 
 namespace Cysavik.Services
@@ -52,7 +51,7 @@ namespace Cysavik.Services
                 return null;
             string text = Data == null ? Message
                 : settings.ViewPrintHex ? BitConverter.ToString(Data).Replace('-', ' ')
-                : Encoding.GetEncoding(settings.CommEncodingCodePage).GetString(Data);
+                : settings.CommEncoding.GetString(Data);
             string line = Type + ": " + text;
             return settings.ViewPrintTimestamp ? Time.ToString("HH:mm:ss.fff ") + line : line;
         }
