@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
@@ -125,23 +124,18 @@ namespace Cysavik.Tests
 		[Fact]
 		public void TheProcessorSendsTheActiveSignalsInOrderOnTheSerialLinkUntilStopped()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "CysavikSignal" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			string program = Path.Combine(dir, "program"), device = Path.Combine(dir, "device");
-			Process socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={program} pty,raw,echo=0,link={device}") { UseShellExecute = false });
-			try
+			// The serial link of the communication tests: a socat pty pair.
+			using (CommunicationTests link = new CommunicationTests())
 			{
-				for (int i = 0; i < 300 && !(File.Exists(program) && File.Exists(device)); i++)
-					System.Threading.Thread.Sleep(100);
 				Channel channel = new Channel();
 				SignalProcessor processor = new SignalProcessor(channel);
 				Assert.False(processor.CanStart);
 				AppSettingsComm settings = new AppSettingsComm();
 				settings.Reset();
-				settings.Port = program;
+				settings.Port = link.End("program");
 				Assert.True(Task.Run(() => channel.Open(settings)).Wait(30000), "the port did not open");
 
-				using (SerialPort port = new SerialPort(device, 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 })
+				using (SerialPort port = new SerialPort(link.End("device"), 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 })
 				{
 					port.Open();
 					byte[] Read(int count)
@@ -170,12 +164,6 @@ namespace Cysavik.Tests
 					Assert.True(processor.CanStart);
 				}
 				channel.Close();
-			}
-			finally
-			{
-				socat.Kill();
-				socat.WaitForExit();
-				Directory.Delete(dir, true);
 			}
 		}
 	}

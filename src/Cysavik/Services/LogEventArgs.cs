@@ -50,7 +50,7 @@ namespace Cysavik.Services
             if (Type == LogEventType.Sent && !settings.ViewPrintOutputData || Type == LogEventType.Error && !settings.ViewPrintError)
                 return null;
             string text = Data == null ? Message
-                : settings.ViewPrintHex ? BitConverter.ToString(Data).Replace('-', ' ')
+                : settings.ViewPrintHex ? Cysavik.Tools.HexText.Format(Data)
                 : settings.CommEncoding.GetString(Data);
             string line = Type + ": " + text;
             return settings.ViewPrintTimestamp ? Time.ToString("HH:mm:ss.fff ") + line : line;
