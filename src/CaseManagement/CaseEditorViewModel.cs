@@ -346,7 +346,8 @@ namespace CaseManagement
             if (view.ShowDialog() == true)
             {
                 ((BSCase)view.DataContext).CopyTo(item);
-                item.NotifyChanges(nameof(BSCase.Name));
+                // CopyTo writes the fields directly; an empty name reports every one of them.
+                item.NotifyChanges(string.Empty);
                 RaisePropertyChanged(nameof(BSCaseRegistry.Cases));
             }
         }

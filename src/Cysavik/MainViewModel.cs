@@ -54,8 +54,15 @@ namespace Cysavik
         // Field
         private ModuleKind currentModule;
 
-        // Property
-        public ModuleKind CurrentModule { get => currentModule; private set => SetProperty(ref currentModule, value); }
+        /// <summary>
+        /// The open project the window shows and edits; the user chooses it, and New and Open of a
+        /// project choose its module. The title follows it.
+        /// </summary>
+        public ModuleKind CurrentModule
+        {
+            get => currentModule;
+            set { SetProperty(ref currentModule, value); RefreshCaseRegistry(); RefreshSignalRegistry(); }
+        }
 
         /// <summary>
         /// The program settings, so the window can bind the communication choices to
@@ -198,7 +205,11 @@ namespace Cysavik
             RefreshRecentDocuments();
             VMSignalRegistry = new SignalEditor.SignalEditorViewModel();
             OnVMSignalRegistryChanged();
+            // The last signal project reopens too, on its own.
+            AttachSignalRegistry(SignalProject.Start());
             InitCommands();
+            // The power button shows the closed port from the start.
+            SetCommBusy(false);
         }
 
         // Method
@@ -312,7 +323,8 @@ namespace Cysavik
         // Method
         private void RefreshCaseRegistry()
         {
-            Title = "Cysavik - " + CaseProject.Name;
+            if (CurrentModule == ModuleKind.Case)
+                Title = "Cysavik - " + CaseProject.Name;
         }
 
         /// <summary>
@@ -518,10 +530,10 @@ namespace Cysavik
         public void SetCommBusy(bool busy)
         {
             // Busy means the port is open: the power command then offers to switch it off.
-            string glyph = busy ? "pack://application:,,,/Res/PowerOff" : "pack://application:,,,/Res/PowerOn";
+            commBusy = busy;
             CommandPowerCaption = busy ? "Power Off" : "Power On";
-            CommandPowerGlyph = DevExpress.Xpf.Editors.Helpers.ImageLoadHelper.GetImageFromPackUri(glyph + "16.png", System.Reflection.Assembly.GetExecutingAssembly());
-            CommandPowerLargeGlyph = DevExpress.Xpf.Editors.Helpers.ImageLoadHelper.GetImageFromPackUri(glyph + "32.png", System.Reflection.Assembly.GetExecutingAssembly());
+            RaisePropertyChanged(nameof(CommandPowerGlyph));
+            RaisePropertyChanged(nameof(CommandPowerLargeGlyph));
             StatusCommInfo = busy ? AppData.Channel.PortName : "None";
         }
 
@@ -633,16 +645,21 @@ namespace Cysavik
 
         // Property
         public ICommand CommandPower { get; private set; }
-        // Field: the glyphs are kept as object, so this class loads where WPF is missing (tests on Mono)
+        // Field
         private string commandPowerCaption;
-        private object commandPowerGlyph;
-        private object commandPowerLargeGlyph;
+        private bool commBusy;
         // Property
         public string CommandPowerCaption { get => commandPowerCaption; private set => SetProperty(ref commandPowerCaption, value); }
+        // Property: the glyphs are loaded only when the view reads them, so this class runs where WPF is missing (tests on Mono)
+        public ImageSource CommandPowerGlyph => GetPowerGlyph("16.png");
         // Property
-        public ImageSource CommandPowerGlyph { get => (ImageSource)commandPowerGlyph; private set => SetProperty(ref commandPowerGlyph, value); }
-        // Property
-        public ImageSource CommandPowerLargeGlyph { get => (ImageSource)commandPowerLargeGlyph; private set => SetProperty(ref commandPowerLargeGlyph, value); }
+        public ImageSource CommandPowerLargeGlyph => GetPowerGlyph("32.png");
+        // Method
+        private ImageSource GetPowerGlyph(string size)
+        {
+            string glyph = commBusy ? "pack://application:,,,/Res/PowerOff" : "pack://application:,,,/Res/PowerOn";
+            return DevExpress.Xpf.Editors.Helpers.ImageLoadHelper.GetImageFromPackUri(glyph + size, System.Reflection.Assembly.GetExecutingAssembly());
+        }
 
         // Property
         public ICommand CommandStimulate { get; private set; }

@@ -18,6 +18,7 @@ namespace Cysavik
         [STAThread]
         public static int Main(string[] args)
         {
+            LogHelper.Configure();
             App app = new App();
             app.InitializeComponent();
             MainWindow = new MainWindow();

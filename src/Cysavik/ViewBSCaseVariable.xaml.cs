@@ -254,6 +254,7 @@ namespace Cysavik
             // Name and enabled changes are not raised to the view here, so the list is refreshed
             // to show them.
             listViewData.Items.Refresh();
+            CaseRegistry?.OnCaseVariablesChanged();
           }
         }
         catch (Exception ex)

@@ -82,8 +82,9 @@ namespace GeneralSettingsViews
             {
                 m_charEncodingList.Add(info);
                 comboBoxCharEncodingType.Items.Add(info.GetEncoding().EncodingName);
-                // The initial selection follows the document manager's current encoding, not
-                // Settings.CommEncodingCodePage. If several entries share a name, the last match wins.
+                // The initial selection is the entry named like the document manager's current
+                // encoding, which is Settings.CommEncodingCodePage's. If several entries share a
+                // name, the last match wins.
                 if (Program.MainWindow.DocumentManagerControl.CurrentEncoding == info.GetEncoding().EncodingName)
                     comboBoxCharEncodingType.SelectedIndex = comboBoxCharEncodingType.Items.Count - 1;
             }

@@ -85,7 +85,7 @@ namespace LicenseActivation
                         // thread.
                         Dispatcher.Invoke(() =>
                         {
-                            textBoxEquipmentSN.IsEnabled = (license == null);
+                            textEditUserSN.IsEnabled = textEditLicenseSN.IsEnabled = buttonActivate.IsEnabled = (license == null);
                             SetStatus(license == null ? Strings.StatusActivateFailed : Strings.StatusActivateSuccess);
                         }, DispatcherPriority.Normal);
                     }
@@ -95,7 +95,7 @@ namespace LicenseActivation
                         Dispatcher.Invoke(() =>
                         {
                             ThemedMessageBox.Show(Strings.Information, Strings.StatusActivateFailed, MessageBoxButton.OK, MessageBoxImage.Error);
-                            textBoxEquipmentSN.IsEnabled = true;
+                            textEditUserSN.IsEnabled = textEditLicenseSN.IsEnabled = buttonActivate.IsEnabled = true;
                             SetStatus(Strings.StatusActivateFailed);
                         });
                     }

@@ -28,6 +28,8 @@ namespace LoopSettings
     public LoopSettingsWindow()
     {
       InitializeComponent();
+      // Checked here, not in the XAML, so its handler runs after the count box exists.
+      radioButtonLoopInfinite.IsChecked = true;
     }
 
     #endregion

@@ -143,18 +143,9 @@ namespace SerialPorts
 
         bool DriverHandle.Open()
         {
-            // Keeps calling Open until the port reports open. Every exception is swallowed, so
-            // this blocks until an open succeeds and always returns true.
-            while (!IsOpen())
-            {
-                try
-                {
-                    sp.Open();
-                    break;
-                }
-                catch (Exception) { }
-            }
-            
+            // Opens the port once; a port that is missing or held by another program throws to the
+            // caller, so this returns true only when the port is open.
+            sp.Open();
             return true;
         }
 

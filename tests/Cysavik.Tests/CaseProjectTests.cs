@@ -83,6 +83,10 @@ namespace Cysavik.Tests
 			vm.AppData.Case.SelectedItem = new BSCase();
 			Assert.Equal("Cysavik - " + new CaseProjectFile(ApplicationOptions.instance().Settings).Name, vm.Title);
 			Assert.DoesNotContain("*", vm.Title);
+			// A variable added is a change of the project.
+			vm.AppData.Case.CaseVariables.Add(new BSCaseVariable() { Name = "v" });
+			Assert.True(ApplicationOptions.instance().Settings.ProjectSettings.CaseProjectIsChanged);
+			Assert.EndsWith("*", vm.Title);
 		}
 
 		[Fact]

@@ -27,11 +27,7 @@ namespace Cysavik.Tests
 			AppSettingsComm settings = new AppSettingsComm();
 			settings.Reset();
 			settings.Port = link.End("program");
-			// The adapter retries an open that fails until it succeeds, so the wait is bounded; a
-			// thread of its own does not wait for the busy thread pool.
-			System.Threading.Thread open = new System.Threading.Thread(() => data.Channel.Open(settings));
-			open.Start();
-			Assert.True(open.Join(5000));
+			data.Channel.Open(settings);
 			device = new SerialPort(link.End("device"), 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 };
 			device.Open();
 			scheduler = new CaseScheduler(data);

@@ -6,6 +6,7 @@ using System.IO;
 using System.IO.Ports;
 using System.Text;
 using System.Threading.Tasks;
+using Cysavik.Enums;
 using Cysavik.Models;
 using Cysavik.Services;
 using Xunit;
@@ -44,10 +45,7 @@ namespace Cysavik.Tests
 			Channel channel = new Channel();
 			BlockingCollection<LogEventArgs> events = new BlockingCollection<LogEventArgs>();
 			channel.OnEventChannel += (sender, e) => events.Add(e);
-			// The adapter retries an open that fails until it succeeds, so the test bounds the wait.
-			Task open = Task.Run(() => channel.Open(settings));
-			Assert.Same(open, await Task.WhenAny(open, Task.Delay(30000)));
-			await open;
+			channel.Open(settings);
 			Assert.Equal(settings.Port, channel.PortName);
 
 			using (SerialPort device = new SerialPort(End("device"), 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 })
@@ -79,6 +77,28 @@ namespace Cysavik.Tests
 			Assert.Equal(settings.Port + " closed", closed.Message);
 			Assert.False(channel.IsOpen);
 			Assert.Null(channel.PortName);
+		}
+
+		[Fact]
+		public async Task PowerOnAPortThatDoesNotExistReturnsLeavesTheChannelClosedAndShowsTheError()
+		{
+			MainViewModel vm = new MainViewModel();
+			AppSettingsComm comm = ApplicationOptions.instance().Settings.CommSettings;
+			string port = comm.Port;
+			comm.Port = End("missing");
+			Task power = Task.Run(() => vm.CommandPower.Execute(null));
+			try
+			{
+				Assert.Same(power, await Task.WhenAny(power, Task.Delay(5000)));
+			}
+			finally
+			{
+				comm.Port = port;
+			}
+			await power;
+			Assert.False(vm.AppData.Channel.IsOpen);
+			Assert.Null(vm.AppData.Channel.PortName);
+			Assert.Equal(StatusType.ERROR, vm.StatusInfoType);
 		}
 
 		[Fact]

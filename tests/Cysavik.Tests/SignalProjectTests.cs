@@ -48,6 +48,12 @@ namespace Cysavik.Tests
 			BSSignal c = r.Signals[2];
 			Assert.Equal(new object[] { BSSignalFormat.Text, "OK", true, 20, "c!" }, new object[] { c.DataFormat, c.Data, c.Active, c.Latency, c.Description });
 			Assert.False(r.Signals[1].Active);
+			// At start the last project reopens when the settings ask for it.
+			Assert.Equal(4, project.Start().Signals.Count);
+			settings.GeneralSettings.OpOpenLastProjectsOnStartup = false;
+			Assert.Empty(project.Start().Signals);
+			settings.GeneralSettings.OpOpenLastProjectsOnStartup = true;
+			project.Open(file);
 
 			// A missing or broken file does not open and leaves the settings as they were.
 			project.MarkChanged("Signals");
@@ -57,7 +63,8 @@ namespace Cysavik.Tests
 			Assert.False(project.Save(Sample(), Path.Combine(file + ".dir", "x.xml")));
 			Assert.Equal(file, settings.ProjectSettings.SignalProjectFileName);
 			Assert.True(settings.ProjectSettings.SignalProjectIsChanged);
-			project.New();
+			// A last project that no longer loads starts an empty one.
+			Assert.Empty(project.Start().Signals);
 			Assert.Equal("Untitled", project.Name);
 			File.Delete(file);
 		}
@@ -133,7 +140,7 @@ namespace Cysavik.Tests
 				AppSettingsComm settings = new AppSettingsComm();
 				settings.Reset();
 				settings.Port = link.End("program");
-				Assert.True(Task.Run(() => channel.Open(settings)).Wait(30000), "the port did not open");
+				channel.Open(settings);
 
 				using (SerialPort port = new SerialPort(link.End("device"), 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 })
 				{

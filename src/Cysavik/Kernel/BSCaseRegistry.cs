@@ -41,6 +41,16 @@ namespace Cysavik.Kernel
 			m_categories	= new ObservableCollection<BSCaseCategory>() ;
 			m_variables		= new ObservableCollection<BSCaseVariable>() ;
 			m_cases			= new ObservableCollection<BSCase>() ;
+			// Adding, removing or moving a variable is a change of the project.
+			m_variables.CollectionChanged += ( sender, e ) => OnCaseVariablesChanged() ;
+		}
+
+		/// <summary>
+		/// Reports a change of CaseVariables; the variable view calls it after editing a variable in place.
+		/// </summary>
+		public void	OnCaseVariablesChanged()
+		{
+			OnPropertyChanged( "CaseVariables" ) ;
 		}
 
 		/// <summary>

@@ -1,4 +1,6 @@
+using System.IO;
 using log4net;
+using log4net.Config;
 
 namespace Cysavik.Services
 {
@@ -18,6 +20,15 @@ namespace Cysavik.Services
     internal static class LogHelper
     {
         static readonly ILog log = LogManager.GetLogger(typeof(LogHelper));
+
+        /// <summary>
+        /// Configures log4net from the log4net section of the program's config file (App.config, built
+        /// as Cysavik.exe.config beside the program); Program.Main calls it once at start.
+        /// </summary>
+        public static void Configure()
+        {
+            XmlConfigurator.Configure(new FileInfo(typeof(LogHelper).Assembly.Location + ".config"));
+        }
 
         public static void WriteLog(ErrorLevel level, string message)
         {

@@ -11,10 +11,12 @@ namespace Cysavik.Services
     /// </summary>
     internal class SignalProjectFile
     {
+        readonly AppSettingsGeneral general;
         readonly AppSettingsProject project;
 
         public SignalProjectFile(AppSettings settings)
         {
+            general = settings.GeneralSettings;
             project = settings.ProjectSettings;
         }
 
@@ -31,6 +33,16 @@ namespace Cysavik.Services
             project.SignalProjectFileName = string.Empty;
             project.SignalProjectIsChanged = false;
             return new BSSignalRegistry();
+        }
+
+        /// <summary>
+        /// At start the last project opens when the general settings ask for it and it loads,
+        /// otherwise the project is new.
+        /// </summary>
+        public BSSignalRegistry Start()
+        {
+            string fileName = project.SignalProjectFileName;
+            return (general.OpOpenLastProjectsOnStartup && !string.IsNullOrEmpty(fileName) ? Open(fileName) : null) ?? New();
         }
 
         /// <summary>
