@@ -305,7 +305,6 @@ namespace Cysavik
             VMCaseRegistry.Processor = VMCaseRegistry.Processor ?? new CaseScheduler(AppData);
             VMCaseRegistry.CaseRegistry = caseRegistry;
             CurrentModule = ModuleKind.Case;
-            RefreshCaseRegistry();
             // The case variable view follows AppData.Case through this.
             RaisePropertyChanged(nameof(AppData));
         }
@@ -335,37 +334,46 @@ namespace Cysavik
         private const string CaseProjectFilter = "Case projects (*.xml)|*.xml|All files (*.*)|*.*";
 
         /// <summary>
-        /// True when the case project may be closed: it is unchanged, or the user saved it or
-        /// chose not to.
+        /// True when a project may be closed: it is unchanged, or the user saved it or chose not to.
         /// </summary>
-        internal bool QueryCloseCaseProject()
+        private static bool QueryCloseProject(bool changed, string question, Func<bool> save)
         {
-            if (!ApplicationOptions.instance().Settings.ProjectSettings.CaseProjectIsChanged)
+            if (!changed)
                 return true;
-            switch (ThemedMessageBox.Show("Cysavik", "Save the changes to the case project?", MessageBoxButton.YesNoCancel, MessageBoxImage.Question))
+            switch (ThemedMessageBox.Show("Cysavik", question, MessageBoxButton.YesNoCancel, MessageBoxImage.Question))
             {
-                case MessageBoxResult.Yes: return SaveCaseProject(false);
+                case MessageBoxResult.Yes: return save();
                 case MessageBoxResult.No: return true;
                 default: return false;
             }
         }
 
         /// <summary>
-        /// Save as, or a project without a file, asks for the file first.
+        /// Save as, or a project without a file, asks for the file first; a failed save is shown.
         /// </summary>
-        private bool SaveCaseProject(bool saveAs)
+        private static bool SaveProject(bool saveAs, string fileName, string filter, string kind, Func<string, bool> save)
         {
-            string fileName = ApplicationOptions.instance().Settings.ProjectSettings.CaseProjectFileName;
             if (saveAs || string.IsNullOrEmpty(fileName))
             {
-                Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog() { Filter = CaseProjectFilter, FileName = fileName };
+                Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog() { Filter = filter, FileName = fileName };
                 if (dialog.ShowDialog() != true)
                     return false;
                 fileName = dialog.FileName;
             }
-            bool saved = CaseProject.Save(AppData.Case, fileName);
+            bool saved = save(fileName);
             if (!saved)
-                ThemedMessageBox.Show("Cysavik", "The case project cannot be saved to " + fileName + ".", MessageBoxButton.OK, MessageBoxImage.Error);
+                ThemedMessageBox.Show("Cysavik", "The " + kind + " project cannot be saved to " + fileName + ".", MessageBoxButton.OK, MessageBoxImage.Error);
+            return saved;
+        }
+
+        internal bool QueryCloseCaseProject()
+        {
+            return QueryCloseProject(ApplicationOptions.instance().Settings.ProjectSettings.CaseProjectIsChanged, "Save the changes to the case project?", () => SaveCaseProject(false));
+        }
+
+        private bool SaveCaseProject(bool saveAs)
+        {
+            bool saved = SaveProject(saveAs, ApplicationOptions.instance().Settings.ProjectSettings.CaseProjectFileName, CaseProjectFilter, "case", fileName => CaseProject.Save(AppData.Case, fileName));
             RefreshCaseRegistry();
             RefreshRecentDocuments();
             return saved;
@@ -413,38 +421,14 @@ namespace Cysavik
 
         private const string SignalProjectFilter = "Signal projects (*.xml)|*.xml|All files (*.*)|*.*";
 
-        /// <summary>
-        /// True when the signal project may be closed: it is unchanged, or the user saved it or
-        /// chose not to.
-        /// </summary>
         internal bool QueryCloseSignalProject()
         {
-            if (!ApplicationOptions.instance().Settings.ProjectSettings.SignalProjectIsChanged)
-                return true;
-            switch (ThemedMessageBox.Show("Cysavik", "Save the changes to the signal project " + SignalProject.Name + "?", MessageBoxButton.YesNoCancel, MessageBoxImage.Question))
-            {
-                case MessageBoxResult.Yes: return SaveSignalProject(false);
-                case MessageBoxResult.No: return true;
-                default: return false;
-            }
+            return QueryCloseProject(ApplicationOptions.instance().Settings.ProjectSettings.SignalProjectIsChanged, "Save the changes to the signal project " + SignalProject.Name + "?", () => SaveSignalProject(false));
         }
 
-        /// <summary>
-        /// Save as, or a project without a file, asks for the file first.
-        /// </summary>
         private bool SaveSignalProject(bool saveAs)
         {
-            string fileName = ApplicationOptions.instance().Settings.ProjectSettings.SignalProjectFileName;
-            if (saveAs || string.IsNullOrEmpty(fileName))
-            {
-                Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog() { Filter = SignalProjectFilter, FileName = fileName };
-                if (dialog.ShowDialog() != true)
-                    return false;
-                fileName = dialog.FileName;
-            }
-            bool saved = SignalProject.Save(VMSignalRegistry.SignalRegistry, fileName);
-            if (!saved)
-                ThemedMessageBox.Show("Cysavik", "The signal project cannot be saved to " + fileName + ".", MessageBoxButton.OK, MessageBoxImage.Error);
+            bool saved = SaveProject(saveAs, ApplicationOptions.instance().Settings.ProjectSettings.SignalProjectFileName, SignalProjectFilter, "signal", fileName => SignalProject.Save(VMSignalRegistry.SignalRegistry, fileName));
             RefreshSignalRegistry();
             return saved;
         }
