@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Collections.Generic;
@@ -50,10 +49,7 @@ namespace Cysavik.Kernel
 			s.Cases				= new List<BSCase>( TreeExtensions.ToObservableCollection<BSCase>( registry.Cases, null, null ) ) ;
 			try
 			{
-				// Written to memory first, so a failure cannot leave a truncated project file.
-				MemoryStream stream = new MemoryStream() ;
-				new XmlSerializer( typeof( BSCaseRegistrySerializer ) ).Serialize( stream, s ) ;
-				File.WriteAllBytes( fileName, stream.ToArray() ) ;
+				BSXmlFile.Write( fileName, s ) ;
 				return true ;
 			}
 			catch ( Exception )
@@ -71,9 +67,7 @@ namespace Cysavik.Kernel
 		{
 			try
 			{
-				BSCaseRegistrySerializer s ;
-				using ( FileStream stream = File.OpenRead( fileName ) )
-					s = (BSCaseRegistrySerializer)new XmlSerializer( typeof( BSCaseRegistrySerializer ) ).Deserialize( stream ) ;
+				BSCaseRegistrySerializer s = BSXmlFile.Read<BSCaseRegistrySerializer>( fileName ) ;
 
 				BSCaseRegistry registry = new BSCaseRegistry() { Name = s.Name, Description = s.Description, WorkMode = s.WorkMode } ;
 				foreach ( BSCaseCategory c in s.CaseCategories ?? new List<BSCaseCategory>() )

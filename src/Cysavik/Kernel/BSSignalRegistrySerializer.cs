@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 
@@ -35,10 +34,7 @@ namespace Cysavik.Kernel
 			s.Signals		= new List<BSSignal>( registry.Signals ) ;
 			try
 			{
-				// Written to memory first, so a failure cannot leave a truncated project file.
-				MemoryStream stream = new MemoryStream() ;
-				new XmlSerializer( typeof( BSSignalRegistrySerializer ) ).Serialize( stream, s ) ;
-				File.WriteAllBytes( fileName, stream.ToArray() ) ;
+				BSXmlFile.Write( fileName, s ) ;
 				return true ;
 			}
 			catch ( Exception )
@@ -54,9 +50,7 @@ namespace Cysavik.Kernel
 		{
 			try
 			{
-				BSSignalRegistrySerializer s ;
-				using ( FileStream stream = File.OpenRead( fileName ) )
-					s = (BSSignalRegistrySerializer)new XmlSerializer( typeof( BSSignalRegistrySerializer ) ).Deserialize( stream ) ;
+				BSSignalRegistrySerializer s = BSXmlFile.Read<BSSignalRegistrySerializer>( fileName ) ;
 
 				BSSignalRegistry registry = new BSSignalRegistry() { Name = s.Name, Description = s.Description } ;
 				foreach ( BSSignal signal in s.Signals ?? new List<BSSignal>() )

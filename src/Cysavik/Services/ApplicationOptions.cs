@@ -65,11 +65,8 @@ namespace Cysavik.Services
                 return true;
             try
             {
-                using (FileStream stream = File.OpenRead(fileName))
-                {
-                    // Sections missing from the file keep the defaults the constructor gave them.
-                    Settings = (AppSettings)new XmlSerializer(typeof(AppSettings)).Deserialize(stream);
-                }
+                // Sections missing from the file keep the defaults the constructor gave them.
+                Settings = Kernel.BSXmlFile.Read<AppSettings>(fileName);
                 return true;
             }
             catch (Exception)
