@@ -1,37 +1,15 @@
 using System;
-using System.Windows.Input;
 
 namespace Cysavik
 {
     /// <summary>
     /// A command that runs a method; WPF asks again whether it can run whenever the command
-    /// manager suggests it.
+    /// manager suggests it (DevExpress's DelegateCommand, under the name the variable view uses).
     /// </summary>
-    internal class RelayCommand : ICommand
+    internal class RelayCommand : DevExpress.Mvvm.DelegateCommand
     {
-        readonly Action execute;
-        readonly Func<bool> canExecute;
-
-        public RelayCommand(Action execute, Func<bool> canExecute)
+        public RelayCommand(Action execute, Func<bool> canExecute) : base(execute, canExecute)
         {
-            this.execute = execute;
-            this.canExecute = canExecute;
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add { CommandManager.RequerySuggested += value; }
-            remove { CommandManager.RequerySuggested -= value; }
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return canExecute == null || canExecute();
-        }
-
-        public void Execute(object parameter)
-        {
-            execute();
         }
     }
 }

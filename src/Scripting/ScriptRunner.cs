@@ -17,7 +17,6 @@ namespace Scripting
         protected bool IsReady = false;
         protected object Options;
         private string script;
-        private string[] plugins;
         private bool running;
 
         /// <summary>
@@ -39,7 +38,6 @@ namespace Scripting
         {
             this.Language = scriptLanguage;
             this.script = script;
-            this.plugins = plugins;
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace CaseEditor.Converters
             return null;
         }
 
-        private ImageSource GetOverlayImage(string a)
+        internal static ImageSource GetOverlayImage(string a)
         {
             ImageSource b = null;
 

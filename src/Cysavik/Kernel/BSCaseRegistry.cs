@@ -97,7 +97,7 @@ namespace Cysavik.Kernel
 			{
 				Dictionary<int, BSCase> items = new Dictionary<int, BSCase>() ;
 				items[ BSCase.BSCASE_ROOT_PARENTID ] = new BSCase() { Children = m_cases } ;
-				foreach ( BSCase c in TreeExtensions.ToObservableCollection<BSCase>( m_cases, null, null ) )
+				foreach ( BSCase c in GetWalk( null ) )
 					items[ c.Id ] = c ;
 				return items ;
 			}
@@ -132,7 +132,7 @@ namespace Cysavik.Kernel
 
 		public BSCase	GetCase( int id )
 		{
-			return TreeExtensions.ToObservableCollection<BSCase>( m_cases, null, null ).FirstOrDefault( c => c.Id == id ) ;
+			return GetWalk( null ).FirstOrDefault( c => c.Id == id ) ;
 		}
 
 		/// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using Bootstrap;
 using Cysavik.Models;
 using ProjectInfo;
@@ -83,10 +82,7 @@ namespace Cysavik.Services
             try
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(fileName));
-                using (FileStream stream = File.Create(fileName))
-                {
-                    new XmlSerializer(typeof(AppSettings)).Serialize(stream, Settings);
-                }
+                Kernel.BSXmlFile.Write(fileName, Settings);
                 return true;
             }
             catch (Exception)

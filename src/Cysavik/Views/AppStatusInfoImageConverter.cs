@@ -1,15 +1,14 @@
 using System;
 using System.Globalization;
-using System.Reflection;
 using System.Windows.Data;
+using CaseEditor.Converters;
 using Cysavik.Enums;
-using DevExpress.Xpf.Editors.Helpers;
 
 namespace Cysavik.Views;
 
 /// <summary>
-/// Gives the status bar the image of a status kind from Res/: the error or warning image, none when
-/// ready (Res/ has no image for it). ConvertBack always yields null: an image never maps back to a kind.
+/// Gives the status bar the image of a status kind: the case tree's error or warning overlay image,
+/// none when ready (Res/ has no image for it). ConvertBack always yields null: an image never maps back to a kind.
 /// </summary>
 internal sealed class AppStatusInfoImageConverter : IValueConverter
 {
@@ -18,9 +17,9 @@ internal sealed class AppStatusInfoImageConverter : IValueConverter
 		switch (value)
 		{
 			case StatusType.ERROR:
-				return ImageLoadHelper.GetImageFromPackUri("pack://application:,,,/Res/Error8.png", Assembly.GetExecutingAssembly());
+				return ImageValueConverter.GetOverlayImage("Error");
 			case StatusType.WARNING:
-				return ImageLoadHelper.GetImageFromPackUri("pack://application:,,,/Res/Warning8.png", Assembly.GetExecutingAssembly());
+				return ImageValueConverter.GetOverlayImage("Warning");
 			default:
 				return (object)null;
 		}
