@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO.Ports;
 using System.Linq;
@@ -7,9 +6,7 @@ using System.Text;
 using Bootstrap;
 using CaseManagement;
 using Cysavik.Kernel;
-using Cysavik.Models;
 using Cysavik.Services;
-using Microsoft.CSharp;
 using Xunit;
 
 namespace Cysavik.Tests
@@ -24,12 +21,8 @@ namespace Cysavik.Tests
 
 		public CaseRunTests()
 		{
-			AppSettingsComm settings = new AppSettingsComm();
-			settings.Reset();
-			settings.Port = link.End("program");
-			data.Channel.Open(settings);
-			device = new SerialPort(link.End("device"), 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 };
-			device.Open();
+			data.Channel.Open(link.ProgramSettings());
+			device = link.OpenDevice();
 			scheduler = new CaseScheduler(data);
 		}
 
@@ -49,10 +42,7 @@ namespace Cysavik.Tests
 
 		private string Read(int count)
 		{
-			byte[] buffer = new byte[count];
-			for (int n = 0; n < count; )
-				n += device.Read(buffer, n, count - n);
-			return Encoding.ASCII.GetString(buffer);
+			return Encoding.ASCII.GetString(CommunicationTests.Read(device, count));
 		}
 
 		private static void WaitForEnd(BSCaseRegistry registry)
@@ -79,7 +69,7 @@ namespace Cysavik.Tests
 			a.ScriptLanguage = BSScriptLanguage.CSharp;
 			a.Script = "public static class S { public static bool Evaluate(Cysavik.Kernel.BSCaseContext c) { c.GotoCase(1); return true; } }";
 			a.ScriptHost = ScriptRunnerFactory.Create(a.ScriptLanguage, a.Script);
-			a.ScriptHost.Results = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(new[] { typeof(BSCaseContext).Assembly.Location, "System.dll" }) { GenerateInMemory = true }, a.Script);
+			a.ScriptHost.Results = ScriptTests.Compile(a.Script);
 
 			scheduler.StartCaseStimulation(registry);
 			Assert.True(registry.IsStimulating);

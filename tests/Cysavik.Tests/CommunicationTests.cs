@@ -36,21 +36,47 @@ namespace Cysavik.Tests
 
 		internal string End(string name) => Path.Combine(dir, name);
 
-		[Fact]
-		public async Task PowerOnExchangesBytesWithTheDeviceAndPowerOffRunsTheCloseHandlers()
+		/// <summary>
+		/// The port settings of the program's end of the link.
+		/// </summary>
+		internal AppSettingsComm ProgramSettings()
 		{
 			AppSettingsComm settings = new AppSettingsComm();
 			settings.Reset();
 			settings.Port = End("program");
+			return settings;
+		}
+
+		/// <summary>
+		/// The device's end of the link, open.
+		/// </summary>
+		internal SerialPort OpenDevice()
+		{
+			SerialPort device = new SerialPort(End("device"), 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 };
+			device.Open();
+			return device;
+		}
+
+		internal static byte[] Read(SerialPort port, int count)
+		{
+			byte[] buffer = new byte[count];
+			for (int n = 0; n < count; )
+				n += port.Read(buffer, n, count - n);
+			return buffer;
+		}
+
+		[Fact]
+		public async Task PowerOnExchangesBytesWithTheDeviceAndPowerOffRunsTheCloseHandlers()
+		{
+			AppSettingsComm settings = ProgramSettings();
 			Channel channel = new Channel();
 			BlockingCollection<LogEventArgs> events = new BlockingCollection<LogEventArgs>();
 			channel.OnEventChannel += (sender, e) => events.Add(e);
 			channel.Open(settings);
 			Assert.Equal(settings.Port, channel.PortName);
 
-			using (SerialPort device = new SerialPort(End("device"), 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 })
+			using (SerialPort device = OpenDevice())
 			{
-				device.Open();
 				device.Write(new byte[] { 0x7E, 0x01, 0x00, 0xFF }, 0, 4);
 				List<byte> received = new List<byte>();
 				while (received.Count < 4)
@@ -65,10 +91,7 @@ namespace Cysavik.Tests
 				Assert.True(events.TryTake(out LogEventArgs sent, 5000));
 				Assert.Equal(LogEventType.Sent, sent.Type);
 				Assert.Equal(2, channel.SentCount);
-				byte[] buffer = new byte[2];
-				for (int count = 0; count < 2; )
-					count += device.Read(buffer, count, 2 - count);
-				Assert.Equal(new byte[] { 0x55, 0xAA }, buffer);
+				Assert.Equal(new byte[] { 0x55, 0xAA }, Read(device, 2));
 			}
 
 			channel.Close();

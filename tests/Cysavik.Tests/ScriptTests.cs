@@ -14,6 +14,14 @@ namespace Cysavik.Tests
 {
 	public class ScriptTests
 	{
+		/// <summary>
+		/// A script built with a plain compiler, without the runners' hidden references.
+		/// </summary>
+		internal static CompilerResults Compile(string source)
+		{
+			return new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(new[] { typeof(BSCaseContext).Assembly.Location, "System.dll" }) { GenerateInMemory = true }, source);
+		}
+
 		static BSCaseContext Context(BSCase c, string format, int unitLength)
 		{
 			BSCaseRegistry registry = new BSCaseRegistry { Name = "project" };
@@ -119,7 +127,7 @@ namespace Cysavik.Tests
 			Assert.NotSame(first, runner.Results);
 
 			// A build without the hidden references runs the script's entry on the case context.
-			runner.Results = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(new[] { typeof(BSCaseContext).Assembly.Location, "System.dll" }) { GenerateInMemory = true }, source);
+			runner.Results = Compile(source);
 			Assert.False(runner.Results.Errors.HasErrors);
 			// Without the variant the script throws, with 0 it returns false: both stop the case.
 			Assert.Equal(stop, runner.Evaluate("s", context));

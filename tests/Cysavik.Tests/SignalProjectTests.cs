@@ -137,21 +137,11 @@ namespace Cysavik.Tests
 				Channel channel = new Channel();
 				SignalProcessor processor = new SignalProcessor(channel);
 				Assert.False(processor.CanStart);
-				AppSettingsComm settings = new AppSettingsComm();
-				settings.Reset();
-				settings.Port = link.End("program");
-				channel.Open(settings);
+				channel.Open(link.ProgramSettings());
 
-				using (SerialPort port = new SerialPort(link.End("device"), 9600, Parity.None, 8, StopBits.One) { ReadTimeout = 5000 })
+				using (SerialPort port = link.OpenDevice())
 				{
-					port.Open();
-					byte[] Read(int count)
-					{
-						byte[] buffer = new byte[count];
-						for (int n = 0; n < count; )
-							n += port.Read(buffer, n, count - n);
-						return buffer;
-					}
+					byte[] Read(int count) => CommunicationTests.Read(port, count);
 
 					// b is inactive: its data, which is no hex, is neither sent nor parsed.
 					BSSignalRegistry r = Sample();
