@@ -458,7 +458,7 @@ namespace CaseManagement
                     MessageBox.Show("Report Template not found.\n Please contact the Contoso Services.\n", "Template not found", MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { MessageBox.Show(ex.Message, "Report not saved", MessageBoxButton.OK, MessageBoxImage.Hand); }
         }
 
         /* private member functions */

@@ -9,9 +9,6 @@ namespace CrcSelection
 	{
 		public CrcAlgorithmWindow()
 		{
-			// The window is its own binding source, so the XAML bindings to Items and SelectedItem
-			// resolve against these properties.
-			DataContext = this;
 			InitializeComponent();
 			List<CrcAlgorithm> list = new List<CrcAlgorithm>();
 			CrcAlgorithm[] array = new CrcAlgorithm[5]
@@ -68,6 +65,9 @@ namespace CrcSelection
 			// list shows what they hold when bindings first evaluate.
 			SelectedItem = list[0];
 			Items = list;
+			// The window is its own binding source, set once both are filled, so the XAML bindings
+			// to Items and SelectedItem first evaluate against them.
+			DataContext = this;
 		}
 
 		public List<CrcAlgorithm> Items

@@ -82,7 +82,8 @@ namespace HtmlExport
 
         private void WriteChar(char value)
         {
-            this.htmlWriter.Write(value);
+            // Markup characters are written as entities, so the text stays text in the page.
+            this.htmlWriter.Write(System.Security.SecurityElement.Escape(value.ToString()));
             // Remembers whether the last character written was a CR or LF line break.
             this.needIndentation = (value == '\r') || ('\n' == value);
         }

@@ -18,9 +18,12 @@ namespace OpenSections
             return true;
         }
 
+        /// <summary>
+        /// The whole segment may be deleted.
+        /// </summary>
         public IEnumerable<ICSharpCode.AvalonEdit.Document.ISegment> GetDeletableSegments(ICSharpCode.AvalonEdit.Document.ISegment segment)
         {
-            return null;
+            return new[] { segment };
         }
     }
 }

@@ -29,6 +29,7 @@ namespace ScriptEvaluation
             {
                 // Replaces any earlier Results; compiler errors are reported in them.
                 this.Results = this.Compile(a, b);
+                this.cachedBuild = new General { Name = a, Sources = b, Results = this.Results };
             }
         }
 
@@ -45,7 +46,7 @@ namespace ScriptEvaluation
             string path = this.GetKernelPath();
             CSharpCodeProvider provider = new CSharpCodeProvider(new Dictionary<string, string> { { "CompilerVersion", this.GetConstant(0xFCF1E044) } });
             // This reference list has seven entries, one fewer than in the other runners.
-            CompilerParameters options = new CompilerParameters(new string[] { path, this.GetConstant(0xFD00C05E), this.GetConstant(0xFD03CBF2), this.GetConstant(0xFCF0C3F6), @"E:\VSS\Cysavik\Source\Program\Kernel\bin\x64\Debug\System.dll", this.GetConstant(0xFD002654), this.GetConstant(0xFCF8828C) }, this.GetConstant(0xFF184200), true) {
+            CompilerParameters options = new CompilerParameters(new string[] { path, this.GetConstant(0xFD00C05E), this.GetConstant(0xFD03CBF2), this.GetConstant(0xFCF0C3F6), "System.dll", this.GetConstant(0xFD002654), this.GetConstant(0xFCF8828C) }, this.GetConstant(0xFF184200), true) {
                 TreatWarningsAsErrors = false,
                 GenerateExecutable = false,
                 GenerateInMemory = true,
@@ -54,7 +55,7 @@ namespace ScriptEvaluation
             // Adds references on top of those passed to the constructor; some entries repeat.
             options.ReferencedAssemblies.Add(this.GetConstant(0xFD03CBF2));
             options.ReferencedAssemblies.Add(this.GetConstant(0xFCF0C3F6));
-            options.ReferencedAssemblies.Add(@"E:\VSS\Cysavik\Source\Program\Kernel\bin\x64\Debug\System.dll");
+            options.ReferencedAssemblies.Add("System.dll");
             options.ReferencedAssemblies.Add(path);
             options.ReferencedAssemblies.Add(this.GetConstant(0xFD000E58));
             // Each string in b becomes its own compilation unit.

@@ -30,6 +30,7 @@ namespace ScriptLoading
                 // Results is overwritten on every compile; errors appear in the results and are
                 // not thrown.
                 this.Results = this.Compile(a, b);
+                this.cachedBuild = new General { Name = a, Sources = b, Results = this.Results };
             }
         }
 
@@ -48,7 +49,7 @@ namespace ScriptLoading
             CSharpCodeProvider provider = new CSharpCodeProvider(new Dictionary<string, string> { { "CompilerVersion", this.GetConstant(0xFCC78C7F) } });
             // The array holds the references, the next argument is the output name, and true adds
             // debug information.
-            CompilerParameters options = new CompilerParameters(new string[] { path, this.GetConstant(0xFCA8A971), this.GetConstant(0xFCA7B90B), this.GetConstant(0xFFA26848), @"E:\VSS\Cysavik\Source\Program\Kernel\bin\x64\Debug\System.dll", this.GetConstant(0xFC961AFF), this.GetConstant(0xFC95C117), this.GetConstant(0xFC9A05C3) }, this.GetConstant(0xFF184200), true) {
+            CompilerParameters options = new CompilerParameters(new string[] { path, this.GetConstant(0xFCA8A971), this.GetConstant(0xFCA7B90B), this.GetConstant(0xFFA26848), "System.dll", this.GetConstant(0xFC961AFF), this.GetConstant(0xFC95C117), this.GetConstant(0xFC9A05C3) }, this.GetConstant(0xFF184200), true) {
                 TreatWarningsAsErrors = false,
                 GenerateExecutable = false,
                 GenerateInMemory = true,
@@ -57,7 +58,7 @@ namespace ScriptLoading
             // These additions overlap with the constructor's reference list.
             options.ReferencedAssemblies.Add(this.GetConstant(0xFCA7B90B));
             options.ReferencedAssemblies.Add(this.GetConstant(0xFFA26848));
-            options.ReferencedAssemblies.Add(@"E:\VSS\Cysavik\Source\Program\Kernel\bin\x64\Debug\System.dll");
+            options.ReferencedAssemblies.Add("System.dll");
             options.ReferencedAssemblies.Add(path);
             options.ReferencedAssemblies.Add(this.GetConstant(0xFC8C9B55));
             // Each element of b is compiled as its own source unit.

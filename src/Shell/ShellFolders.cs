@@ -13,6 +13,6 @@ namespace Shell
         public static FolderRoot GetUserRoot() => new FolderRoot { Path = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic) };
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static FolderRoot GetNetworkRoot() => new FolderRoot { Path = Environment.GetFolderPath(Environment.SpecialFolder.MyComputer) };
+        public static FolderRoot GetNetworkRoot() => new FolderRoot { Path = Environment.GetFolderPath(Environment.SpecialFolder.NetworkShortcuts) };
     }
 }

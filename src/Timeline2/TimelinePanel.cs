@@ -249,30 +249,25 @@ namespace Timeline2
             }
         }
 
-        /// <summary>
-        /// Changes no offset; it only requests a new measure pass.
-        /// </summary>
         public void LineLeft()
         {
-            InvalidateMeasure();
+            SetHorizontalOffset(offset.X - 16);
         }
 
         public void LineUp()
         {
-            offset.Y = offset.Y - 16;
-            InvalidateMeasure();
+            SetVerticalOffset(offset.Y - 16);
         }
 
         public void LineDown()
         {
-            offset.Y = offset.Y + 16;
-            InvalidateMeasure();
+            SetVerticalOffset(offset.Y + 16);
         }
 
         public void LineRight()
         {
             {
-                LineDown();
+                SetHorizontalOffset(offset.X + 16);
             }
         }
 
@@ -313,39 +308,31 @@ namespace Timeline2
         }
 
         /// <summary>
-        /// Moves down by one full rendered height with no upper clamp, so repeated calls can push
-        /// offset.Y past the extent.
+        /// Moves down by one full rendered height, at most to the end of the extent.
         /// </summary>
         public void PageDown()
         {
             {
-                offset.Y = offset.Y + RenderSize.Height;
-                InvalidateMeasure();
+                SetVerticalOffset(offset.Y + RenderSize.Height);
             }
         }
 
-        /// <summary>
-        /// Returns to the left edge rather than stepping by a page width.
-        /// </summary>
         public void PageLeft()
         {
-            offset.X = 0;
-            InvalidateMeasure();
+            SetHorizontalOffset(offset.X - RenderSize.Width);
         }
 
         public void PageRight()
         {
-            LineDown();
+            SetHorizontalOffset(offset.X + RenderSize.Width);
         }
 
         /// <summary>
-        /// Moves up by one rendered height with no lower clamp; from 0 with a height of 300 the
-        /// offset becomes -300.
+        /// Moves up by one rendered height, at most to the top.
         /// </summary>
         public void PageUp()
         {
-            offset.Y = offset.Y - RenderSize.Height;
-            InvalidateMeasure();
+            SetVerticalOffset(offset.Y - RenderSize.Height);
         }
 
         /// <summary>
@@ -364,15 +351,18 @@ namespace Timeline2
             }
         }
 
+        /// <summary>
+        /// The offsets stay between 0 and the part of the extent past the rendered size.
+        /// </summary>
         public void SetHorizontalOffset(double offset)
         {
-            this.offset.X = offset;
+            this.offset.X = Math.Max(0, Math.Min(offset, extent.Width - RenderSize.Width));
             InvalidateMeasure();
         }
 
         public void SetVerticalOffset(double offset)
         {
-            this.offset.Y = offset;
+            this.offset.Y = Math.Max(0, Math.Min(offset, extent.Height - RenderSize.Height));
             InvalidateMeasure();
         }
 

@@ -87,6 +87,8 @@ namespace Cysavik.Tests
 			vm.AppData.Case.CaseVariables.Add(new BSCaseVariable() { Name = "v" });
 			Assert.True(ApplicationOptions.instance().Settings.ProjectSettings.CaseProjectIsChanged);
 			Assert.EndsWith("*", vm.Title);
+			// The Case Variables command shows the variable view.
+			Assert.PropertyChanged(vm, nameof(vm.ShowCaseVariableView), () => vm.CommandShowCaseVariableView.Execute(null));
 		}
 
 		[Fact]

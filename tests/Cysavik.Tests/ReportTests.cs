@@ -34,7 +34,7 @@ namespace Cysavik.Tests
 			// The Report command shows the report of the open project.
 			MainViewModel vm = new MainViewModel();
 			vm.VMCaseRegistry.CaseRegistry = Registry();
-			vm.CommandReport.Execute(null);
+			Assert.PropertyChanged(vm, nameof(vm.ShowCaseReport), () => vm.CommandReport.Execute(null));
 			Assert.True(vm.ShowCaseReport);
 			CaseReport report = vm.VMCaseRegistry.CaseReport;
 			Assert.Equal(new[] { "a", "b" }, report.GraphParams.Select(p => p.CaseName));

@@ -3,6 +3,10 @@ using System.IO;
 using System.Linq;
 using ActionScopes;
 using Cysavik.Views;
+using ICSharpCode.AvalonEdit.Document;
+using ICSharpCode.AvalonEdit.Editing;
+using ICSharpCode.AvalonEdit.Folding;
+using OpenSections;
 using Xunit;
 
 namespace Cysavik.Tests
@@ -42,6 +46,18 @@ namespace Cysavik.Tests
 			{
 				Directory.Delete(root, true);
 			}
+		}
+
+		[Fact]
+		public void EditorPiecesFoldCommentsWholeAndLetTextBeDeleted()
+		{
+			string xml = "<!-- x -->\n<a>\n<!-- yz -->\n</a>";
+			List<NewFolding> folds = new XmlFoldingStrategy().CreateNewFoldings(new TextDocument(xml), out int firstError).ToList();
+			Assert.Equal(-1, firstError);
+			Assert.Equal(new[] { "<!-- x -->", "<!-- yz -->" }, folds.Where(f => f.Name == null).Select(f => xml.Substring(f.StartOffset, f.EndOffset - f.StartOffset)));
+
+			ISegment segment = new AnchorSegment();
+			Assert.Equal(new[] { segment }, ((IReadOnlySectionProvider)OpenSectionProvider.Instance).GetDeletableSegments(segment));
 		}
 
 		[Fact]

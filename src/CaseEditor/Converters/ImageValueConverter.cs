@@ -18,14 +18,16 @@ namespace CaseEditor.Converters
             }
             else
             {
-                // With two or more values, values[0] must be an ImageSource, or this cast throws.
-                // Values beyond index 1 are ignored.
-                ImageSource imgSrc0 = (ImageSource)values[0];
+                // With two or more values, values[0] is the base icon; anything else (such as the
+                // unset value before the binding resolves) counts as no icon. Values beyond index 1
+                // are ignored.
+                ImageSource imgSrc0 = values[0] as ImageSource;
                 ImageSource imgSrc = GetOverlayImage(values[1] as string);
                 
-                // An unknown status leaves the base icon unchanged, and no drawing is built.
-                if (null == imgSrc)
-                    return imgSrc0;
+                // An unknown status leaves the base icon unchanged, and no drawing is built; with
+                // no base icon the badge alone is shown.
+                if (null == imgSrc || null == imgSrc0)
+                    return imgSrc0 ?? imgSrc;
 
                 DrawingGroup drawingGourp = new DrawingGroup();
 

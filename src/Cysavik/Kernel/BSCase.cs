@@ -605,6 +605,9 @@ namespace Cysavik.Kernel
 							else if (f[i] == CodeFormat.UTF8)
 								//UTF-8文本
 								unit = Encoding.UTF8.GetString(data, idx, len);
+							else if (f[i] == CodeFormat.Hex)
+								//Hex文本
+								unit = System.BitConverter.ToString(data, idx, len);
 							else if (f[i] == CodeFormat.IEEE32)
 							{
 								if (len == 4)
@@ -801,18 +804,15 @@ namespace Cysavik.Kernel
 				j = 0;
 				for (i = 0; i < f.Length; i++)
 				{
-					// Here a separator in the first two positions resets the offset but does not
-					// skip the unit check: it falls through, and the offset still advances by len
-					// below. A later separator only skips len bytes.
+					// As in Parse, a separator in the first two positions resets the offset and a
+					// later one skips len bytes; neither is a unit.
 					if (f[i] == c)
 					{
 						if (i < 2)
 							idx = 0;
 						else
-						{
 							idx += len;
-							continue;
-						}
+						continue;
 					}
 
 					// Only the listed format codes count as units, so any other character takes
@@ -883,14 +883,11 @@ namespace Cysavik.Kernel
 						if (i < 2)
 							idx = 0;
 						else
-						{
 							idx += len;
-							continue;
-						}
+						continue;
 					}
 
-					// Unlike GetUnitData, every non-separator character counts as a unit here, and
-					// a leading separator counts too.
+					// Unlike GetUnitData, every non-separator character counts as a unit here.
 					if (unitIndex == j)
 						break;
 					else
@@ -901,16 +898,17 @@ namespace Cysavik.Kernel
 
 				if (i < f.Length)
 				{
-					// Text encoders write the whole unitValue starting at idx, with no cap at len
-					// bytes.
+					// Text encoders write unitValue starting at idx, cut at len bytes so the
+					// following units stay.
+					Byte[] text = null;
 					if (f[i] == CodeFormat.ANSI)
-						Encoding.GetEncoding(CultureInfo.CurrentCulture.TextInfo.ANSICodePage).GetBytes(unitValue, 0, unitValue.Length, data, idx);
+						text = Encoding.GetEncoding(CultureInfo.CurrentCulture.TextInfo.ANSICodePage).GetBytes(unitValue);
 					else if (f[i] == CodeFormat.Unicode)
-						Encoding.GetEncoding(TSCommonStatement.BSCODEPAGE_UNICODE).GetBytes(unitValue, 0, unitValue.Length, data, idx);
+						text = Encoding.GetEncoding(TSCommonStatement.BSCODEPAGE_UNICODE).GetBytes(unitValue);
 					else if (f[i] == CodeFormat.Unicode_BE)
-						Encoding.GetEncoding(TSCommonStatement.BSCODEPAGE_UNICODE_BE).GetBytes(unitValue, 0, unitValue.Length, data, idx);
+						text = Encoding.GetEncoding(TSCommonStatement.BSCODEPAGE_UNICODE_BE).GetBytes(unitValue);
 					else if (f[i] == CodeFormat.UTF8)
-						Encoding.UTF8.GetBytes(unitValue, 0, unitValue.Length, data, idx);
+						text = Encoding.UTF8.GetBytes(unitValue);
 					else if (f[i] == CodeFormat.IEEE32)
 					{
 						if (len == 4)
@@ -941,6 +939,8 @@ namespace Cysavik.Kernel
 							data[idx] = Convert.ToByte(Convert.ToInt32(unitValue));
 						}
 					}
+					if (text != null)
+						Array.Copy(text, 0, data, idx, Math.Min(text.Length, len));
 
 					// The result encodes the byte offset of the edited unit as 0xF0 plus that
 					// offset. For example, an offset of 8 returns 248. It is returned even when
@@ -1016,6 +1016,19 @@ namespace Cysavik.Kernel
 				{
 					//完整继承
 					BSCase c;
+					// As on the append path, the parent link takes the target case's id, and the
+					// new id is set before the siblings below are linked to it.
+					_parentId = des._id;
+					//准备全局唯一的序列
+					if (newId >= 0)
+					{
+						_id = newId;
+					}
+					else
+					{
+						_lastId++;
+						_id = _lastId;
+					}
 					for (int i = index; i < des.Children.Count; i++)
 					{
 						//序号继承
@@ -1033,16 +1046,6 @@ namespace Cysavik.Kernel
 							c._id = _lastId;
 							c._parentId = _id;
 						}
-					}
-					//准备全局唯一的序列
-					if (newId >= 0)
-					{
-						_id = newId;
-					}
-					else
-					{
-						_lastId++;
-						_id = _lastId;
 					}
 
 					//插入
@@ -1093,8 +1096,8 @@ namespace Cysavik.Kernel
             foreach (BSCase c in Parent.Children)
             {
                 // A sibling with id 2 wins outright as the replacement. Otherwise the last sibling
-                // whose id is one above this case's id is taken.
-                if (2 == c._id)
+                // whose id is one above this case's id is taken. The case itself is never taken.
+                if (2 == c._id && c != this)
                 {
                     t = c;
                     break;
@@ -1147,7 +1150,7 @@ namespace Cysavik.Kernel
 
 			foreach (BSCase c in parent)
 			{
-				if (2 == c._id)
+				if (2 == c._id && c != this)
 				{
 					t = c;
 					break;

@@ -8,6 +8,7 @@ namespace Cysavik.Kernel
     [Serializable]
     public class BSSubject : INotifyPropertyChanged
     {
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         protected virtual void OnPropertyChanged(string property)
@@ -72,6 +73,7 @@ namespace Cysavik.Kernel
             }
         }
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         protected virtual void OnPropertyChanged(string name)

@@ -44,6 +44,8 @@ namespace ICSharpCode.AvalonEdit.Folding
 		{
 			if (textView != null) {
 				textViews.Add(textView);
+				if (foldingManager != null)
+					foldingManager.textViews.Add(textView);
 			}
 		}
 		
@@ -51,6 +53,8 @@ namespace ICSharpCode.AvalonEdit.Folding
 		{
 			if (textView != null) {
 				textViews.Remove(textView);
+				if (foldingManager != null)
+					foldingManager.textViews.Remove(textView);
 			}
 		}
 		
@@ -70,7 +74,9 @@ namespace ICSharpCode.AvalonEdit.Folding
 		/// <inheritdoc/>
 		public override VisualLineElement ConstructElement(int offset)
 		{
-			return foldingManager != null ? foldingManager.GetFoldedFolding(offset) != null ? new FoldingMarkerElement(this, TextBrush) : null : null;
+			// The marker covers the whole folded section.
+			FoldingSection fs = foldingManager != null ? foldingManager.GetFoldedFolding(offset) : null;
+			return fs != null ? new FoldingMarkerElement(this, TextBrush, fs.EndOffset - offset) : null;
 		}
 
 		/// <summary>
@@ -89,8 +95,8 @@ namespace ICSharpCode.AvalonEdit.Folding
 			readonly FoldingElementGenerator generator;
 			internal object Tag;
 			
-			public FoldingMarkerElement(FoldingElementGenerator generator, Brush textBrush)
-				: base("...", 1)
+			public FoldingMarkerElement(FoldingElementGenerator generator, Brush textBrush, int documentLength)
+				: base("...", documentLength)
 			{
 				this.generator = generator;
 				this.TextRunProperties.SetForegroundBrush(textBrush);

@@ -60,14 +60,9 @@ namespace ICSharpCode.AvalonEdit.Folding
                                 // The reader reports an element's position at its name, one past
                                 // '<', so subtracting 1 gives the offset of '<'.
                                 int tagStart = GetOffset(document, info.LineNumber, info.LinePosition) - 1;
-                                // An empty element here ends the scan, and its '<' is reported as
-                                // the first error offset, so the manager treats everything from
-                                // there on as it would after malformed XML.
+                                // An empty element has no content to fold; the scan goes on.
                                 if (reader.IsEmptyElement)
-                                {
-                                    firstErrorOffset = tagStart;
-                                    return newFoldings;
-                                }
+                                    break;
 
 
                                 int tagEnd = 0;
@@ -96,9 +91,10 @@ namespace ICSharpCode.AvalonEdit.Folding
 
                         case XmlNodeType.Comment:
                             IXmlLineInfo commentInfo = reader as IXmlLineInfo;
-                            // Without line info, the comment fold starts at offset 0.
+                            // The reader reports a comment at its text, past "<!--", so the fold
+                            // starts 4 before. Without line info, it starts at offset 0.
                             int startOffset = commentInfo != null && commentInfo.LineNumber
-                             > 0 ? document.GetOffset(commentInfo.LineNumber, commentInfo.LinePosition) : 0;
+                             > 0 ? document.GetOffset(commentInfo.LineNumber, commentInfo.LinePosition) - 4 : 0;
                             newFoldings.Add(new NewFolding()
                             {
                                 DefaultClosed = false,
@@ -195,7 +191,7 @@ namespace ICSharpCode.AvalonEdit.Folding
                     case XmlNodeType.Comment:
                         IXmlLineInfo commentInfo = reader as IXmlLineInfo;
                         int startOffset = commentInfo != null && commentInfo.LineNumber
-                         > 0 ? document.GetOffset(commentInfo.LineNumber, commentInfo.LinePosition) : 0;
+                         > 0 ? document.GetOffset(commentInfo.LineNumber, commentInfo.LinePosition) - 4 : 0;
                         newFoldings.Add(new NewFolding()
                         {
                             DefaultClosed = false,
