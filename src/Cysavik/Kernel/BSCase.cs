@@ -993,42 +993,28 @@ namespace Cysavik.Kernel
 			if (des != null &&index >= 0)
 			{
 				Parent = des;
+				// The parent link takes the target case's id, so the target must already have its
+				// own id. The new id is set before an insert links the following siblings to it.
+				_parentId = des._id;
+				//准备全局唯一的序列
+				if (newId >= 0)
+				{
+					_id = newId;
+				}
+				else
+				{
+					_lastId++;
+					_id = _lastId;
+				}
 				if (index >= des.Children.Count)
 				{
 					//添加
 					des.Children.Add(this);
-					// The parent link takes the target case's id, so the target must already have
-					// its own id.
-					_parentId = des._id;
-					//准备全局唯一的序列
-					if (newId >= 0)
-					{
-						_id = newId;
-					}
-					else
-					{
-						_lastId++;
-						_id = _lastId;
-					}
-
 				}
 				else
 				{
 					//完整继承
 					BSCase c;
-					// As on the append path, the parent link takes the target case's id, and the
-					// new id is set before the siblings below are linked to it.
-					_parentId = des._id;
-					//准备全局唯一的序列
-					if (newId >= 0)
-					{
-						_id = newId;
-					}
-					else
-					{
-						_lastId++;
-						_id = _lastId;
-					}
 					for (int i = index; i < des.Children.Count; i++)
 					{
 						//序号继承
